@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Ingredient with no behaviour beyond IngredientBase.
+/// </summary>
+public class EggPlant : IngredientBase
+{
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class IngredientDraggingPlaneInKitchen : MonoBehaviour {
+
+	void Start () 
+    {		
+	}
+	
+	void Update () 
+    {
+	}
+	
+	/// <summary>
+	/// Plane through this object facing along its forward axis.
+	/// </summary>
+	public Plane GetDraggingPlane()
+	{
+		Plane draggingPlane = new Plane(transform.forward, transform.position);
+		return draggingPlane;
+	}
+}

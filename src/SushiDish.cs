@@ -1,0 +1,15 @@
+using UnityEngine;
+using P31RestKit;
+
+public class SushiDish : DishBase
+{
+    /// <summary>
+    /// Once the drag plane is set, the dish's collider is turned off.
+    /// </summary>
+    public override void SetDragPlane()
+    {
+        base.SetDragPlane();
+        DisableCollider();
+    }
+    
+}
