@@ -1,6 +1,4 @@
 using UnityEngine;
-using VelteLix.Common.Input.Detector;
-using DoozyUI;
 
 /// <summary>
 /// Per-item state machine for the vertical fridge list. A touch lifts the item out, and the drag

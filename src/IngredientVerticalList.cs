@@ -1,4 +1,3 @@
-using VelteLix.Common.Input.Detector;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -73,7 +73,7 @@ public class Sushi : MonoBehaviour {
     public IngredientSlot GetEmptySlot()
     {
         foreach(IngredientSlot slot in ingredientSlots){
-			if(slot.GetSlotState() == IngredientSlot.SlotState.Ready)
+			if(slot.GetSlotState() == IngredientSlot.State.Empty)
             return slot;
 		}
         return null;

@@ -35,4 +35,22 @@ public class SushiFinalScene : FinalUtensil {
     {
         // don't need to implement
     }
+
+    public override void ActivateCollider()
+    {
+        collider.enabled = true;
+    }
+
+    public override void DesactivateCollider()
+    {
+        collider.enabled = false;
+    }
+
+    /// <summary>
+    /// Labels go over the plate.
+    /// </summary>
+    public override Vector3 GetIngredientLabelPosition()
+    {
+        return plate.transform.position;
+    }
 }

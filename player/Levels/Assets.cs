@@ -1,0 +1,32 @@
+// Stands in for the game's Resources folder: the panda prefab ("prefab/Panda") and the music clips ("music/<clip>").
+using System.Reflection;
+using UnityEngine;
+
+public static class GameAssets
+{
+    public static void Add()
+    {
+        foreach (string clip in new[] { "SplashAsianKitchen", "AsianKitchen1", "AsianKitchen2" })
+            Engine.AddResource("music/" + clip, new AudioClip { name = clip, length = 60f });
+        Engine.AddResource("prefab/Panda", Panda());
+    }
+
+    static GameObject Panda()
+    {
+        GameObject panda = new GameObject("Panda");
+        Engine.MakePrefab(panda);
+        // An asset, not a scene object: no level load frees it.
+        Object.DontDestroyOnLoad(panda);
+        Kit.Box(panda, 2f, 3f);
+        panda.AddComponent<UnityInputDetectorBehaviour>();
+        Kit.Add<PandaEyeFollow>(panda, "eyes", new Transform[0]);
+        Animation clips = Kit.Clips(panda, 1.5f);
+        foreach (FieldInfo f in typeof(PandaAnimations).GetFields())
+            if (f.IsLiteral) Kit.Clips(panda, 1.5f, (string)f.GetValue(null));
+        // Panda.PlaySound picks the source whose object is named like the clip.
+        foreach (string voice in new[] { PandaAnimations.hello, PandaAnimations.fireworksReaction })
+            Kit.Sound(Kit.Obj(voice, panda.transform), voice);
+        panda.AddComponent<Panda>();
+        return panda;
+    }
+}

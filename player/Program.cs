@@ -1,0 +1,160 @@
+// The player: does the engine's and the device's part (levels, frames at 60 a second, pointer and keys from typed commands).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Game
+{
+    public static TextWriter Out = Console.Out;
+    static SceneType shownScene;
+    static bool hooked;
+
+    /// <summary>Registers the levels and starts as the first scene would: the persistent levels, then the intro through the loader.</summary>
+    public static void Start()
+    {
+        Engine.RegisterLevel(AsianKitchenSceneName.Loader, LoaderLevel.Build);
+        Engine.RegisterLevel(AsianKitchenSceneName.AsianKitchenUI, UILevel.Build);
+        Engine.RegisterLevel(AsianKitchenSceneName.Empty, EmptyLevel.Build);
+        Engine.RegisterLevel(AsianKitchenSceneName.Intro, IntroLevel.Build);
+        Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
+        if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
+        GameAssets.Add();
+        shownScene = SceneStepManager.GetCurrentSceneType();
+
+        Application.LoadLevelAdditive(AsianKitchenSceneName.Loader);
+        Frame();
+        Application.LoadLevelAdditive(AsianKitchenSceneName.AsianKitchenUI);
+        Frame();
+        Frame();
+        // The loader's target scene is left at its default, Start: the intro.
+        CustomLoader.LoadScene(AsianKitchenSceneName.Intro);
+        for (int i = 0; i < 600 && !Engine.QuitRequested && shownScene != SceneType.Start; i++) Frame();
+    }
+
+    static string Stamp() { return Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s "; }
+
+    /// <summary>One frame, then a line if the scene changed.</summary>
+    public static void Frame()
+    {
+        Engine.Step();
+        SceneType now = SceneStepManager.GetCurrentSceneType();
+        if (now != shownScene) { shownScene = now; Out.WriteLine(Stamp() + "scene: " + now); }
+    }
+
+    static void Frames(float seconds)
+    {
+        int n = (int)Math.Round(seconds * 60f);
+        for (int i = 0; i < n && !Engine.QuitRequested; i++) Frame();
+    }
+
+    /// <summary>Runs one typed command; false when the player should end.</summary>
+    public static bool Run(string line)
+    {
+        string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return true;
+        // A single name may hold spaces ("Main Camera").
+        string name = line.Trim().Substring(w[0].Length).Trim();
+        Vector3 p, q;
+        switch (w[0])
+        {
+            case "quit": return false;
+            case "wait":
+                float s;
+                if (w.Length > 1 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s)) Frames(s);
+                else Out.WriteLine("usage: wait SECONDS");
+                break;
+            case "tap":
+                if (w.Length > 1 && Point(name, out p))
+                {
+                    Input.SetMouse(p, true);
+                    Frames(0.05f);
+                    Input.SetMouse(p, false);
+                    Frame();
+                }
+                break;
+            case "drag":
+                if (w.Length > 2 && Point(w[1], out p) && Point(w[2], out q))
+                {
+                    Input.SetMouse(p, true);
+                    Frame();
+                    for (int i = 1; i <= 30; i++) { Input.SetMouse(Vector3.Lerp(p, q, i / 30f), true); Frame(); }
+                    Input.SetMouse(q, false);
+                    Frame();
+                }
+                break;
+            case "key":
+                KeyCode k;
+                if (w.Length > 1 && Enum.TryParse(w[1], true, out k))
+                {
+                    Input.SetKey(k, true);
+                    Frame();
+                    Input.SetKey(k, false);
+                    Frame();
+                }
+                else Out.WriteLine("unknown key: " + (w.Length > 1 ? w[1] : ""));
+                break;
+            case "show":
+                if (w.Length > 1) Show(name);
+                break;
+            case "scene":
+                Out.WriteLine("level " + Application.loadedLevelName + ", scene " + SceneStepManager.GetCurrentSceneType());
+                break;
+            default:
+                Out.WriteLine("commands: wait SECONDS, tap NAME, drag NAME TARGET, key KEYCODE, show NAME, scene, quit");
+                break;
+        }
+        return !Engine.QuitRequested;
+    }
+
+    /// <summary>An object by name: active ones first, then inactive children of active ones.</summary>
+    static GameObject Find(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go != null) return go;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            foreach (Transform child in t)
+                if (child.name == name) return child.gameObject;
+        Out.WriteLine("no object named " + name);
+        return null;
+    }
+
+    /// <summary>Screen point of the object's collider centre, through the top camera that has it in view.</summary>
+    static bool Point(string name, out Vector3 screen)
+    {
+        screen = Vector3.zero;
+        GameObject go = Find(name);
+        if (go == null) return false;
+        Vector3 at = go.collider != null ? go.collider.bounds.center : go.transform.position;
+        List<Camera> cams = new List<Camera>(Camera.allCameras);
+        cams.Sort((a, b) => b.depth.CompareTo(a.depth));
+        foreach (Camera c in cams)
+        {
+            Vector3 v = c.WorldToViewportPoint(at);
+            if (v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) { screen = c.WorldToScreenPoint(at); return true; }
+        }
+        Out.WriteLine("no camera sees " + name);
+        return false;
+    }
+
+    static void Show(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null) return;
+        List<string> types = new List<string>();
+        foreach (Component c in go.GetComponents(typeof(Component))) types.Add(c.GetType().Name);
+        Vector3 p = go.transform.position;
+        Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at ({2:0.##}, {3:0.##}, {4:0.##}), {5}",
+            name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z, string.Join(" ", types)));
+    }
+
+    public static void Main()
+    {
+        Start();
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            if (!Run(line)) break;
+        if (Engine.QuitRequested) Out.WriteLine(Stamp() + "the game quit");
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Family of a mixed ingredient; the mixer and Mixture pick the textures named
+/// "&lt;type&gt;ingredientmixtureraw" and "&lt;type&gt;ingredientmixturecooked" (lower case) from it.
+/// </summary>
+public enum MixtureType
+{
+	Vegetable,
+	Fruit,
+	Meat,
+	Seafood,
+	Egg
+}

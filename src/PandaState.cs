@@ -1,0 +1,8 @@
+public enum PandaState
+{
+	None,
+	InEatingScene,
+	InKitchen,
+	WithContainer,
+	ServeDish
+}

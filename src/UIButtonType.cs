@@ -1,0 +1,7 @@
+public enum UIButtonType
+{
+	Back,
+	Done,
+	Home,
+	LeftDone
+}
