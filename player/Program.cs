@@ -18,6 +18,8 @@ public static class Game
         Engine.RegisterLevel(AsianKitchenSceneName.AsianKitchenUI, UILevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.Empty, EmptyLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.Intro, IntroLevel.Build);
+        // AsianKitchenLoader.LoadScene(SceneType.Start), the way home, names the intro "start".
+        Engine.RegisterLevel("start", IntroLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
         if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
         GameAssets.Add();

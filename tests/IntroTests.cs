@@ -14,11 +14,19 @@ public class IntroTests
     {
         Engine.Reset();
         PlayerPrefs.FilePath = Path.GetTempFileName();
-        typeof(Intro).GetField("firstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-        typeof(SceneStepManager).GetField("currentSceneType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SceneType.Undefined);
+        SetStatic(typeof(Intro), "firstTime", true);
+        SetStatic(typeof(SceneStepManager), "currentSceneType", SceneType.Undefined);
+        SetStatic(typeof(AsianKitchenMusicManager), "activeMusic", null);
+        SetStatic(typeof(SavingManager), "manager", null);
+        AsianKitchenLoader.nextSceneType = SceneType.Start;
         Game.Out = TextWriter.Null;
         Game.Start();
         Assert.Equal(SceneType.Start, SceneStepManager.GetCurrentSceneType());
+    }
+
+    static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
     }
 
     [Fact]

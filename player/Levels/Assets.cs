@@ -15,8 +15,6 @@ public static class GameAssets
     {
         GameObject panda = new GameObject("Panda");
         Engine.MakePrefab(panda);
-        // An asset, not a scene object: no level load frees it.
-        Object.DontDestroyOnLoad(panda);
         Kit.Box(panda, 2f, 3f);
         panda.AddComponent<UnityInputDetectorBehaviour>();
         Kit.Add<PandaEyeFollow>(panda, "eyes", new Transform[0]);

@@ -39,7 +39,12 @@ namespace UnityEngine
             go.SetActive(false);
         }
 
-        public static void AddResource(string path, Object asset) { resources[path] = asset; }
+        public static void AddResource(string path, Object asset)
+        {
+            // A resource is an asset, not a scene object: no level load frees it.
+            if (asset is GameObject go) go.keep = true;
+            resources[path] = asset;
+        }
 
         public static void Reset()
         {
@@ -198,18 +203,26 @@ namespace UnityEngine
 
         static void DestroyTree(GameObject go)
         {
-            foreach (Component c in go.components.ToArray()) FinishComponent(c);
-            foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
+            // Every script of the tree hears OnDestroy before any of them is gone, so they still find each other.
+            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+                if (mb.awoken && !mb.destroyed) mb.CallMessage("OnDestroy", null, false);
+            RemoveTree(go);
+        }
+
+        static void RemoveTree(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray()) FinishComponent(c, false);
+            foreach (Transform child in go.transform.children.ToArray()) RemoveTree(child.gameObject);
             go.destroyed = true;
             objects.Remove(go);
         }
 
-        static void FinishComponent(Component c)
+        static void FinishComponent(Component c, bool sendOnDestroy = true)
         {
             if (c.destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (mb.awoken) mb.CallMessage("OnDestroy", null, false);
+                if (mb.awoken && sendOnDestroy) mb.CallMessage("OnDestroy", null, false);
                 behaviours.Remove(mb);
                 invokes.RemoveAll(i => i.owner == (object)mb);
                 StopCoroutines(mb, null, null);
