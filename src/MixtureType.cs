@@ -4,9 +4,4 @@
 /// </summary>
 public enum MixtureType
 {
-	Vegetable,
-	Fruit,
-	Meat,
-	Seafood,
-	Egg
 }

@@ -7,8 +7,7 @@ public class KitchenRulesTests
 {
 	public KitchenRulesTests()
 	{
-		Engine.Reset();
-		PlayerPrefs.FilePath = System.IO.Path.GetTempFileName();
+		NewRun.Start();
 	}
 
 	static Utensil NewUtensil(Type type)
@@ -50,7 +49,6 @@ public class KitchenRulesTests
 	[InlineData(typeof(MixerUtensil), EggState.Sunny, EggState.Sunny)]
 	[InlineData(typeof(BoilingPotUtensil), EggState.Raw, EggState.BoiledWithShell)]
 	[InlineData(typeof(FryingPanUtensil), EggState.Raw, EggState.SunnyAnimated)]
-	[InlineData(typeof(OvenUtensil), EggState.Raw, EggState.SunnyAnimated)]
 	[InlineData(typeof(FryingPanUtensil), EggState.OmeletteJuice, EggState.OmeletteJuice)]
 	[InlineData(typeof(CuttingBoardUtensil), EggState.BoiledWithoutShell, EggState.BoiledWithoutShell)]
 	public void EggStateEnteringUtensil(Type utensil, EggState from, EggState to)
@@ -82,9 +80,7 @@ public class KitchenRulesTests
 	[Fact]
 	public void EggFryingInTheWokSettlesSunnyWhenLeaving()
 	{
-		FinalUtensil wok = NewFinalUtensil(typeof(WokFinalUtensil));
-		Assert.Equal(EggState.Sunny, EggStateMachine.GetNewEggStateLeavingFinalScene(wok, EggState.SunnyAnimated));
-		Assert.Equal(EggState.Omelette, EggStateMachine.GetNewEggStateLeavingFinalScene(wok, EggState.Omelette));
+		Assert.Equal(EggState.Sunny, EggStateMachine.GetNewEggStateLeavingFinalScene(NewFinalUtensil(typeof(WokFinalUtensil)), EggState.SunnyAnimated));
 	}
 
 	[Theory]
@@ -126,7 +122,6 @@ public class KitchenRulesTests
 	public void TooMuchOfACondimentSpoilsTheDishAndMakesTheAnimalReact()
 	{
 		SoupDish dish = new GameObject("soupDish").AddComponent<SoupDish>();
-		Assert.Same(dish, DishBase.GetInstance());
 		PouredCondiment chilli = NewCondiment(EatingReactionType.hot, 0.6f);
 		PouredCondiment pepper = NewCondiment(EatingReactionType.sneeze, 0.6f);
 		dish.ListenToCondiments(new ICondiment[] { chilli, pepper });

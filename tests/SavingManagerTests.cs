@@ -1,30 +1,23 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
 public class SavingManagerTests
 {
-	static SavingManager NewManager()
-	{
-		// A new manager reads the prefs file again, as a new run of the game does.
-		typeof(SavingManager).GetField("manager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		return SavingManager.GetManager();
-	}
-
+	// Each GetManager after NewRun.Start(file) is a new run of the game reading the same prefs file.
 	[Fact]
 	public void SettingsSurviveANewRun()
 	{
-		string file = Path.GetTempFileName();
-		PlayerPrefs.FilePath = file;
-		SavingManager first = NewManager();
+		NewRun.Start();
+		string file = PlayerPrefs.FilePath;
+		SavingManager first = SavingManager.GetManager();
 		Assert.True(first.soundEnabled && first.musicEnabled && first.isFirstRun);
 		first.musicEnabled = false;
 		first.isFirstRun = false;
 		first.Save();
 
-		PlayerPrefs.FilePath = file;
-		SavingManager second = NewManager();
+		NewRun.Start(file);
+		SavingManager second = SavingManager.GetManager();
 		Assert.False(second.musicEnabled);
 		Assert.False(second.isFirstRun);
 		Assert.True(second.soundEnabled);
@@ -33,17 +26,17 @@ public class SavingManagerTests
 	[Fact]
 	public void ResetGameStateWritesOnlyIsFirstRun()
 	{
-		string file = Path.GetTempFileName();
-		PlayerPrefs.FilePath = file;
-		SavingManager manager = NewManager();
+		NewRun.Start();
+		string file = PlayerPrefs.FilePath;
+		SavingManager manager = SavingManager.GetManager();
 		manager.soundEnabled = false;
 		manager.isFirstRun = false;
 		manager.Save();
 		manager.musicEnabled = false;
 		manager.ResetGameState();
 
-		PlayerPrefs.FilePath = file;
-		SavingManager reloaded = NewManager();
+		NewRun.Start(file);
+		SavingManager reloaded = SavingManager.GetManager();
 		Assert.True(reloaded.isFirstRun);
 		Assert.False(reloaded.soundEnabled);
 		Assert.True(reloaded.musicEnabled);

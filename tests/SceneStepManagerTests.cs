@@ -5,78 +5,56 @@ using Xunit;
 public class SceneStepManagerTests
 {
 	readonly Camera mainCamera;
+	readonly SaladScene salad;
 
+	// The salad step stands as the final scene, its start camera at x 5; starting it switches the bowl's collider off.
 	public SceneStepManagerTests()
 	{
-		Engine.Reset();
-		PlayerPrefs.FilePath = System.IO.Path.GetTempFileName();
-		GameObject cameraObject = new GameObject("Main Camera");
-		cameraObject.tag = "MainCamera";
-		mainCamera = cameraObject.AddComponent<Camera>();
-	}
-
-	// The salad step stands as the final scene; starting it switches the bowl's collider off.
-	static SaladScene NewSaladScene(Vector3 cameraPosition)
-	{
-		SaladScene scene = new GameObject("saladscene").AddComponent<SaladScene>();
-		scene.sceneType = SceneType.FinalScene;
-		scene.startCamera = new GameObject("startcamera").AddComponent<Camera>();
-		scene.startCamera.enabled = false;
-		scene.startCamera.transform.position = cameraPosition;
+		NewRun.Start();
+		mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
+		mainCamera.tag = "MainCamera";
+		salad = new GameObject("saladscene").AddComponent<SaladScene>();
+		salad.sceneType = SceneType.FinalScene;
+		salad.startCamera = new GameObject("startcamera").AddComponent<Camera>();
+		salad.startCamera.enabled = false;
+		salad.startCamera.transform.position = new Vector3(5, 0, 0);
 		GameObject bowl = new GameObject("bowl");
 		bowl.AddComponent<BoxCollider>();
 		bowl.AddComponent<UnityInputDetectorBehaviour>();
-		scene.saladFinalUtensil = bowl.AddComponent<SaladFinalUtensil>();
-		return scene;
+		salad.saladFinalUtensil = bowl.AddComponent<SaladFinalUtensil>();
 	}
 
 	[Fact]
-	public void LoadedSceneIsEnteredAtOnceWithTheCameraAtItsStart()
+	public void RegisteredSceneIsEnteredAtOnceAndOneOfAnUnloadedLevelIsAskedOfTheLoader()
 	{
-		SaladScene scene = NewSaladScene(new Vector3(5, 0, 0));
+		new GameObject("wokscene").AddComponent<WokScene>().sceneType = SceneType.WokScene;
 		Engine.Step();
 
 		SceneStepManager.GoToScene(SceneType.FinalScene);
-
-		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
 		Assert.Equal(new Vector3(5, 0, 0), mainCamera.transform.position);
-		Assert.False(scene.saladFinalUtensil.collider.enabled);
+		Assert.False(salad.saladFinalUtensil.collider.enabled);
+
+		// The wok step goes straight on to the fridge, whose level is not loaded.
+		SceneStepManager.GoToScene(SceneType.WokScene);
+		Assert.Equal(SceneType.FridgeScene, AsianKitchenLoader.nextSceneType);
+		Assert.Equal("fridgelevel", Loader.GetLoadingScene());
+		Assert.Equal(SceneType.WokScene, SceneStepManager.GetCurrentSceneType());
+		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetPreviousSceneType());
 	}
 
 	[Fact]
 	public void GradualTransitionStartsTheSceneWhenTheCameraArrives()
 	{
-		SaladScene scene = NewSaladScene(new Vector3(5, 0, 0));
 		Engine.Step();
-
 		SceneStepManager.GoToScene(SceneType.FinalScene, TransitionType.Gradually);
 		Engine.Run(0.5f);
 
 		float x = mainCamera.transform.position.x;
 		Assert.True(x > 0f && x < 5f);
-		Assert.True(scene.saladFinalUtensil.collider.enabled);
+		Assert.True(salad.saladFinalUtensil.collider.enabled);
 
 		Engine.Run(0.6f);
-
 		Assert.Equal(new Vector3(5, 0, 0), mainCamera.transform.position);
-		Assert.False(scene.saladFinalUtensil.collider.enabled);
-	}
-
-	[Fact]
-	public void SceneOfAnUnloadedLevelIsAskedOfTheLoader()
-	{
-		NewSaladScene(Vector3.zero);
-		WokScene wokScene = new GameObject("wokscene").AddComponent<WokScene>();
-		wokScene.sceneType = SceneType.WokScene;
-		Engine.Step();
-
-		SceneStepManager.GoToScene(SceneType.FinalScene);
-		// The wok step goes straight on to the fridge, whose level is not loaded.
-		SceneStepManager.GoToScene(SceneType.WokScene);
-
-		Assert.Equal(SceneType.FridgeScene, AsianKitchenLoader.nextSceneType);
-		Assert.Equal("fridgelevel", Loader.GetLoadingScene());
-		Assert.Equal(SceneType.WokScene, SceneStepManager.GetCurrentSceneType());
-		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetPreviousSceneType());
+		Assert.False(salad.saladFinalUtensil.collider.enabled);
 	}
 }

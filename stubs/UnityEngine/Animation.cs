@@ -11,9 +11,7 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
         public bool enabled { get; set; }
-        public WrapMode wrapMode { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
         public float normalizedTime
         {
@@ -21,41 +19,22 @@ namespace UnityEngine
             set { time = value * length; }
         }
 
-        internal WrapMode Mode
-        {
-            get
-            {
-                if (wrapMode != WrapMode.Default) return wrapMode;
-                if (owner.wrapMode != WrapMode.Default) return owner.wrapMode;
-                return clip != null ? clip.wrapMode : WrapMode.Default;
-            }
-        }
-
         internal void Advance(float dt)
         {
             if (!enabled) return;
             time += dt * speed;
             float len = length;
-            switch (Mode)
+            if (owner.wrapMode == WrapMode.Loop)
             {
-                case WrapMode.Loop:
-                case WrapMode.PingPong:
-                    if (len > 0f && (time >= len || time < 0f)) time = ((time % len) + len) % len;
-                    break;
-                case WrapMode.ClampForever:
-                    if (time > len) time = len;
-                    break;
-                default:
-                    if ((speed >= 0f && time >= len) || (speed < 0f && time <= 0f)) { enabled = false; time = 0f; }
-                    break;
+                if (len > 0f && (time >= len || time < 0f)) time = ((time % len) + len) % len;
             }
+            else if ((speed >= 0f && time >= len) || (speed < 0f && time <= 0f)) { enabled = false; time = 0f; }
         }
     }
 
     public sealed class Animation : Behaviour, IEnumerable, IFrameAdvance
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
         List<AnimationState> states = new List<AnimationState>();
 
@@ -97,7 +76,6 @@ namespace UnityEngine
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
         public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
         public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
         public void Sample() { }
 
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
@@ -108,13 +86,14 @@ namespace UnityEngine
             foreach (AnimationState s in states.ToArray()) s.Advance(dt);
         }
 
-        internal override void BecameActive() { if (playAutomatically && enabled && clip != null) Play(); }
+        // Plays automatically, as Unity's default.
+        internal override void BecameActive() { if (enabled && clip != null) Play(); }
 
         internal override void AfterClone(Component source)
         {
             states = new List<AnimationState>();
             foreach (AnimationState s in ((Animation)source).states)
-                states.Add(new AnimationState { owner = this, clip = s.clip, name = s.name, speed = s.speed, wrapMode = s.wrapMode, weight = s.weight });
+                states.Add(new AnimationState { owner = this, clip = s.clip, name = s.name, speed = s.speed });
         }
     }
 }

@@ -7,24 +7,18 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool mute;
         public bool playOnAwake = true;
-        bool playing, paused;
+        bool playing;
         float elapsed;
 
-        public bool isPlaying { get { return playing && !paused; } }
-        public float time { get { return elapsed; } set { elapsed = value; } }
+        public bool isPlaying { get { return playing; } }
 
-        public void Play() { if (clip == null) return; playing = true; paused = false; elapsed = 0f; }
-        public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void Stop() { playing = paused = false; elapsed = 0f; }
-        public void Pause() { if (playing) paused = true; }
+        public void Play() { if (clip == null) return; playing = true; elapsed = 0f; }
+        public void Stop() { playing = false; elapsed = 0f; }
 
         void IFrameAdvance.Advance(float dt)
         {
-            if (!playing || paused || !enabled) return;
+            if (!playing || !enabled) return;
             elapsed += dt * Mathf.Abs(pitch);
             float len = clip != null ? clip.length : 0f;
             if (elapsed >= len)
@@ -39,9 +33,5 @@ namespace UnityEngine
         internal override void BecameInactive() { Stop(); }
     }
 
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
+    public sealed class AudioListener : Behaviour { }
 }

@@ -9,19 +9,14 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float depth;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public RenderTexture targetTexture;
-        public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        float aspectOverride = -1f;
 
-        public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
-        public float near { get { return nearClipPlane; } set { nearClipPlane = value; } }
-        public float aspect { get { return aspectOverride > 0f ? aspectOverride : (float)pixelWidth / pixelHeight; } set { aspectOverride = value; } }
-        public int pixelWidth { get { return Mathf.Max(1, (int)(Screen.width * rect.width)); } }
-        public int pixelHeight { get { return Mathf.Max(1, (int)(Screen.height * rect.height)); } }
-        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
+        public bool isOrthoGraphic { get { return orthographic; } }
+        public float near { get { return nearClipPlane; } }
+        // Every camera fills the screen.
+        public int pixelWidth { get { return Screen.width; } }
 
         public static Camera main
         {
@@ -46,7 +41,7 @@ namespace UnityEngine
         void HalfSize(float z, out float halfW, out float halfH)
         {
             halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
-            halfW = halfH * aspect;
+            halfW = halfH * Screen.width / Screen.height;
         }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -62,16 +57,8 @@ namespace UnityEngine
             var local = new Vector3((position.x - 0.5f) * 2f * hw, (position.y - 0.5f) * 2f * hh, position.z);
             return transform.position + transform.rotation * local;
         }
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            Rect p = pixelRect;
-            return new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z);
-        }
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            Rect p = pixelRect;
-            return new Vector3(position.x * p.width + p.x, position.y * p.height + p.y, position.z);
-        }
+        static Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
+        static Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 

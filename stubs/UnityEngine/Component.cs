@@ -15,31 +15,21 @@ namespace UnityEngine
         public Collider collider { get { return gameObjectField.collider; } }
         public Rigidbody rigidbody { get { return gameObjectField.rigidbody; } }
         public Animation animation { get { return gameObjectField.animation; } }
-        public AudioSource audio { get { return gameObjectField.audio; } }
-        public Camera camera { get { return gameObjectField.camera; } }
+        public AudioSource audio { get { return gameObjectField.GetComponent<AudioSource>(); } }
+        public Camera camera { get { return gameObjectField.GetComponent<Camera>(); } }
         public ParticleSystem particleSystem { get { return gameObjectField.particleSystem; } }
 
         public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
         public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
         public Component GetComponent(string type) { return gameObjectField.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return gameObjectField.GetComponents(type); }
         public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return gameObjectField.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return gameObjectField.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return gameObjectField.GetComponentsInChildren(type); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObjectField.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectField.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return gameObjectField.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObjectField.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObjectField.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObjectField.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { gameObjectField.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.BroadcastMessage(methodName, value, options); }
 
         // Engine hooks: the object became active / inactive in the hierarchy, was cloned, is being destroyed.
         internal virtual void BecameActive() { }

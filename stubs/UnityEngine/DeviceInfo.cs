@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class QualitySettings
 	{
-		public static BlendWeights blendWeights = BlendWeights.TwoBones;
+		public static BlendWeights blendWeights;
 	}
 
 	public static class SystemInfo
@@ -17,8 +17,5 @@ namespace UnityEngine
 		public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
 	}
 
-	public class Gyroscope
-	{
-		public bool enabled;
-	}
+	public class Gyroscope { }
 }

@@ -13,13 +13,11 @@ namespace UnityEngine
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
-        static readonly List<string> levelOrder = new List<string>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static string pendingLevel;
         static bool pendingAdditive;
         static AsyncOperation pendingOp;
         internal static string loadedLevelName = "";
-        internal static int loadedLevel = -1;
         internal static bool inGUI;
 
         internal sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float time, rate; }
@@ -27,11 +25,7 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static event Action<string> LevelLoaded;
 
-        public static void RegisterLevel(string name, Action build)
-        {
-            if (!levels.ContainsKey(name)) levelOrder.Add(name);
-            levels[name] = build;
-        }
+        public static void RegisterLevel(string name, Action build) { levels[name] = build; }
 
         public static void MakePrefab(GameObject go)
         {
@@ -51,10 +45,9 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentField == null) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
-            pendingLevel = null; pendingOp = null; loadedLevelName = ""; loadedLevel = -1;
+            pendingLevel = null; pendingOp = null; loadedLevelName = "";
             QuitRequested = false;
             Time.Reset(); Input.Reset(); Physics.Reset();
-            Screen.width = 1024; Screen.height = 768; AudioListener.volume = 1f; Application.targetFrameRate = -1;
         }
 
         public static void Run(float seconds)
@@ -67,17 +60,17 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.BeginFrame();
+            // As in Unity, a script's Start comes before its first FixedUpdate, physics message and Update.
+            RunStarts();
             while (Time.fixedTimeInternal + Time.fixedDeltaTime <= Time.time)
             {
                 Time.fixedTimeInternal += Time.fixedDeltaTime;
                 ForActive(mb => mb.started, "FixedUpdate");
-                RunCoroutines(c => c.fixedWait);
             }
             Physics.SendContactMessages();
-            RunStarts();
             ForActive(mb => mb.started, "Update");
             RunInvokes();
-            RunCoroutines(c => c.Ready);
+            RunCoroutines();
             ForActive(mb => mb.started, "LateUpdate");
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.activeInHierarchy)
@@ -85,7 +78,6 @@ namespace UnityEngine
                         if (c is IFrameAdvance fa && !c.destroyed) fa.Advance(Time.deltaTime);
             inGUI = true;
             try { ForActive(mb => mb.started, "OnGUI"); } finally { inGUI = false; }
-            RunCoroutines(c => c.endOfFrame);
             DestroyDue();
             LoadPendingLevel();
         }
@@ -123,22 +115,21 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(Func<Coroutine, bool> due)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-                if (due(c)) c.Advance();
+                if (c.Ready) c.Advance();
             }
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName, System.Collections.IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && (methodName == null || c.methodName == methodName) && (routine == null || c.routine == routine))
-                    c.done = true;
+                if (c.owner == (object)owner) c.done = true;
         }
 
         internal static object Call(MonoBehaviour target, MethodInfo m, object[] args)
@@ -225,7 +216,7 @@ namespace UnityEngine
                 if (mb.awoken && sendOnDestroy) mb.CallMessage("OnDestroy", null, false);
                 behaviours.Remove(mb);
                 invokes.RemoveAll(i => i.owner == (object)mb);
-                StopCoroutines(mb, null, null);
+                StopCoroutines(mb);
             }
             c.Destroyed();
             c.destroyed = true;
@@ -235,12 +226,10 @@ namespace UnityEngine
         {
             pendingLevel = name; pendingAdditive = additive; pendingOp = op;
         }
-        internal static string LevelName(int index) { return index >= 0 && index < levelOrder.Count ? levelOrder[index] : "#" + index; }
 
         static void LoadPendingLevel()
         {
             if (pendingLevel == null) return;
-            if (pendingOp != null && !pendingOp.allowSceneActivation) return;
             string name = pendingLevel; bool additive = pendingAdditive; AsyncOperation op = pendingOp;
             pendingLevel = null; pendingOp = null;
             if (!levels.TryGetValue(name, out Action build))
@@ -254,7 +243,6 @@ namespace UnityEngine
                 foreach (GameObject go in objects.ToArray())
                     if (!go.destroyed && go.transform.parentField == null && !go.keep) DestroyNow(go);
                 loadedLevelName = name;
-                loadedLevel = levelOrder.IndexOf(name);
             }
             build();
             if (op != null) op.Finish();

@@ -11,8 +11,5 @@ namespace UnityEngine
             return position.Contains(new Vector2(m.x, Screen.height - m.y));
         }
         public static bool Button(Rect position, string text) { return Clicked(position); }
-        public static bool Button(Rect position, Texture image) { return Clicked(position); }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
             set { if (this is Component c && (object)c.gameObject != null) c.gameObject.name = value; else objName = value; }
         }
 
-        public int GetInstanceID() { return instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -64,13 +63,12 @@ namespace UnityEngine
             for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
             return (Object[])arr;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
         public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
 
-        // The copy is placed before its Awake runs, as in Unity.
+        // The copy is placed before its Awake runs, as in Unity; unplaced, it keeps the original's world position and rotation.
         static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -86,7 +84,8 @@ namespace UnityEngine
             GameObject root = CloneTree(srcGo, null, map);
             root.name = srcGo.name + "(Clone)";
             if (srcGo.isPrefab) root.activeSelfField = true;
-            if (place) { root.transform.localPosition = position; root.transform.localRotation = rotation; }
+            root.transform.localPosition = place ? position : srcGo.transform.position;
+            root.transform.localRotation = place ? rotation : srcGo.transform.rotation;
             foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
                 if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
             foreach (var pair in map)

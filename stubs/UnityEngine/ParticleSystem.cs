@@ -10,46 +10,28 @@ namespace UnityEngine
             public Vector3 position { get; set; }
             public Vector3 velocity { get; set; }
             public float size { get; set; }
-            public float rotation { get; set; }
-            public float angularVelocity { get; set; }
-            public Color color { get; set; }
             public float lifetime { get; set; }
-            public float startLifetime { get; set; }
         }
 
+        // Loops and plays on awake, as Unity's defaults.
         public float emissionRate = 10f;
-        public bool enableEmission = true;
-        public bool loop = true;
-        public bool playOnAwake = true;
-        public float duration = 5f;
         public float startLifetime = 5f;
         public float startSpeed = 5f;
         public float startSize = 1f;
-        public Color startColor = Color.white;
         List<Particle> particles = new List<Particle>();
-        bool playing, paused;
-        float playTime, toEmit;
+        bool playing;
+        float toEmit;
 
-        public bool isPlaying { get { return playing && !paused; } }
+        public bool isPlaying { get { return playing; } }
         public int particleCount { get { return particles.Count; } }
 
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) { ForTree(withChildren, p => { p.playing = true; p.paused = false; }); }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { ForTree(withChildren, p => { p.playing = p.paused = false; p.playTime = 0f; }); }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { ForTree(withChildren, p => { if (p.playing) p.paused = true; }); }
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren) { ForTree(withChildren, p => p.particles.Clear()); }
-        public void Simulate(float t) { Simulate(t, true, true); }
-        public void Simulate(float t, bool withChildren, bool restart)
-        {
-            ForTree(withChildren, p => { if (restart) { p.particles.Clear(); p.playTime = 0f; } p.playing = true; p.paused = true; p.Step(t); });
-        }
+        // Each acts on the child systems too, as Unity's do by default.
+        public void Play() { ForTree(p => p.playing = true); }
+        public void Stop() { ForTree(p => p.playing = false); }
+        public void Clear() { ForTree(p => p.particles.Clear()); }
 
-        void ForTree(bool withChildren, System.Action<ParticleSystem> act)
+        void ForTree(System.Action<ParticleSystem> act)
         {
-            if (!withChildren) { act(this); return; }
             foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) act(p);
         }
 
@@ -57,7 +39,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < count; i++)
                 particles.Add(new Particle { position = transform.position, velocity = Random.onUnitSphere * startSpeed, size = startSize,
-                    color = startColor, lifetime = startLifetime, startLifetime = startLifetime });
+                    lifetime = startLifetime });
         }
 
         public int GetParticles(Particle[] buffer)
@@ -82,20 +64,15 @@ namespace UnityEngine
                 if (p.lifetime <= 0f) particles.RemoveAt(i); else particles[i] = p;
             }
             if (!playing) return;
-            playTime += dt;
-            if (!loop && playTime >= duration) { playing = false; return; }
-            if (enableEmission)
-            {
-                toEmit += emissionRate * dt;
-                int n = (int)toEmit;
-                toEmit -= n;
-                Emit(n);
-            }
+            toEmit += emissionRate * dt;
+            int n = (int)toEmit;
+            toEmit -= n;
+            Emit(n);
         }
 
-        void IFrameAdvance.Advance(float dt) { if (!paused) Step(dt); }
+        void IFrameAdvance.Advance(float dt) { Step(dt); }
 
-        internal override void BecameActive() { if (playOnAwake) { playing = true; paused = false; } }
+        internal override void BecameActive() { playing = true; }
 
         internal override void AfterClone(Component source) { particles = new List<Particle>(((ParticleSystem)source).particles); }
     }

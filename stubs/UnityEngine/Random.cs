@@ -5,15 +5,8 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_Seed = 0;
-		static System.Random s_Rng = new System.Random(0);
-
-		// Setting the seed restarts the sequence.
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { s_Seed = value; s_Rng = new System.Random(value); }
-		}
+		// One fixed seed, so every run draws the same numbers.
+		static readonly System.Random s_Rng = new System.Random(0);
 
 		// 0..1, both ends included.
 		public static float value { get { return (float)(s_Rng.Next(0, 16777217) / 16777216.0); } }
@@ -34,17 +27,6 @@ namespace UnityEngine
 			{
 				double z = s_Rng.NextDouble() * 2.0 - 1.0, t = s_Rng.NextDouble() * 2.0 * Math.PI, r = Math.Sqrt(1.0 - z * z);
 				return new Vector3((float)(r * Math.Cos(t)), (float)(r * Math.Sin(t)), (float)z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(s_Rng.NextDouble(), 1.0 / 3.0); } }
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double t = s_Rng.NextDouble() * 2.0 * Math.PI, r = Math.Sqrt(s_Rng.NextDouble());
-				return new Vector2((float)(r * Math.Cos(t)), (float)(r * Math.Sin(t)));
 			}
 		}
 	}

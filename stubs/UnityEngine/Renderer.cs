@@ -3,42 +3,35 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        bool enabledField = true;
+        public bool enabled = true;
         Material[] mats;
-        bool boundsSet;
-        Bounds boundsField;
-
-        public bool enabled { get { return enabledField; } set { enabledField = value; } }
-        public int sortingOrder { get; set; }
+        [System.NonSerialized] bool ownMaterial;
 
         public Material sharedMaterial
         {
             get { return mats != null && mats.Length > 0 ? mats[0] : null; }
-            set { if (mats == null || mats.Length == 0) mats = new Material[1]; mats[0] = value; }
+            set { if (mats == null || mats.Length == 0) mats = new Material[1]; mats[0] = value; ownMaterial = false; }
         }
-        // Unity gives each renderer its own copy the first time `material` is read.
+        // Unity gives each renderer its own copy the first time `material` is read (a copy shares nothing with the original).
         public Material material
         {
             get
             {
                 Material m = sharedMaterial;
-                if (m == null) sharedMaterial = m = new Material((Shader)null) { name = name };
+                if (!ownMaterial) { sharedMaterial = m = m == null ? new Material { name = name } : new Material(m); ownMaterial = true; }
                 return m;
             }
-            set { sharedMaterial = value; }
         }
         public Material[] materials
         {
             get { if (mats == null || mats.Length == 0) { Material m = material; } return mats; }
-            set { mats = value; }
         }
 
-        // Unit cube at the transform, scaled, unless the bounds were set.
+        // Unit cube at the transform, scaled by the mesh's bounds when it has some.
         public Bounds bounds
         {
             get
             {
-                if (boundsSet) return boundsField;
                 MeshFilter mf = gameObject.GetComponent<MeshFilter>();
                 Mesh mesh = this is SkinnedMeshRenderer s && s.sharedMesh != null ? s.sharedMesh : mf?.sharedMesh;
                 Vector3 c = Vector3.zero, h = new Vector3(0.5f, 0.5f, 0.5f);
@@ -48,7 +41,6 @@ namespace UnityEngine
                     b.Encapsulate(transform.TransformPoint(c + new Vector3((i & 1) != 0 ? h.x : -h.x, (i & 2) != 0 ? h.y : -h.y, (i & 4) != 0 ? h.z : -h.z)));
                 return b;
             }
-            set { boundsField = value; boundsSet = true; }
         }
     }
 
@@ -63,6 +55,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
+        public Mesh mesh { set { sharedMesh = value; } }
     }
 }

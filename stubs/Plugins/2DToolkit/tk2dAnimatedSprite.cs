@@ -18,17 +18,14 @@ public class tk2dAnimatedSprite : tk2dSprite
     }
 
     public Clip[] clips = new Clip[0];
-    /// <summary>The default clip, played by Play() and when playAutomatically is set.</summary>
+    /// <summary>The default clip, played by Play().</summary>
     public int clipId;
-    public bool playAutomatically;
     public AnimationCompleteDelegate animationCompleteDelegate;
 
     private int currentClip = -1;
     private float clipTime;
     private bool playing;
-
-    /// <summary>The current frame of the playing clip.</summary>
-    public int CurrentFrame { get; private set; }
+    private int currentFrame;
 
     /// <summary>Length in seconds of the current clip (the default clip when none is playing).</summary>
     public float ClipTimeSeconds
@@ -38,11 +35,6 @@ public class tk2dAnimatedSprite : tk2dSprite
             Clip c = ClipAt(currentClip >= 0 ? currentClip : clipId);
             return c == null || c.fps <= 0f ? 0f : c.frames / c.fps;
         }
-    }
-
-    private void Start()
-    {
-        if (playAutomatically) Play(clipId);
     }
 
     public int GetClipIdByName(string name)
@@ -78,9 +70,9 @@ public class tk2dAnimatedSprite : tk2dSprite
     {
         Clip c = ClipAt(currentClip >= 0 ? currentClip : clipId);
         if (c == null) return;
-        CurrentFrame = Mathf.Clamp(frame, 0, c.frames - 1);
-        if (c.fps > 0f) clipTime = CurrentFrame / c.fps;
-        spriteId = c.firstSpriteId + CurrentFrame;
+        currentFrame = Mathf.Clamp(frame, 0, c.frames - 1);
+        if (c.fps > 0f) clipTime = currentFrame / c.fps;
+        spriteId = c.firstSpriteId + currentFrame;
     }
 
     private Clip ClipAt(int id) { return id >= 0 && id < clips.Length ? clips[id] : null; }
@@ -103,7 +95,7 @@ public class tk2dAnimatedSprite : tk2dSprite
             return;
         }
         int frame = (int)(clipTime * c.fps);
-        CurrentFrame = Mathf.Clamp(frame, 0, c.frames - 1);
-        spriteId = c.firstSpriteId + CurrentFrame;
+        currentFrame = Mathf.Clamp(frame, 0, c.frames - 1);
+        spriteId = c.firstSpriteId + currentFrame;
     }
 }

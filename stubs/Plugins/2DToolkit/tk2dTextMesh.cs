@@ -1,4 +1,4 @@
-// Working replacement of the 2D Toolkit plug-in's text mesh: text, colour and scale take effect on Commit, as the mesh is rebuilt then.
+// Working replacement of the 2D Toolkit plug-in's text mesh: text, colour and scale, which the mesh would show after Commit (nothing renders it here).
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -7,17 +7,6 @@ public class tk2dTextMesh : MonoBehaviour
     public Color color = Color.white;
     public Vector3 scale = Vector3.one;
 
-    /// <summary>What the mesh shows: the values of the last Commit.</summary>
-    public string shownText { get; private set; }
-    public Color shownColor { get; private set; }
-    public Vector3 shownScale { get; private set; }
-
-    private void Awake() { Commit(); }
-
-    public void Commit()
-    {
-        shownText = text;
-        shownColor = color;
-        shownScale = scale;
-    }
+    /// <summary>Rebuilds the mesh from text, colour and scale; there is no mesh to rebuild here.</summary>
+    public void Commit() { }
 }

@@ -5,7 +5,7 @@ public class CsMainScreenOverlay : CsScreen
 {
     private enum State { Hidden, AnimatingIn, Shown, AnimatingOut }
 
-    public static float animationTime = 0.5f;
+    private const float animationTime = 0.5f;
     private const float OffScreen = -10f;
 
     private static ICsConnector connector;

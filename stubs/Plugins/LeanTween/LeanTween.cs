@@ -1,17 +1,10 @@
-// Working replacement of the LeanTween plug-in: move, rotate, scale and value tweens advanced each frame by a hidden runner, honouring the options Hashtable (ease, delay, onComplete...).
+// Working replacement of the LeanTween plug-in: move, rotate, scale and value tweens advanced each frame by a hidden runner, honouring the options Hashtable (ease, onComplete, onCompleteTarget).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType
-{
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-    easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-    easeInCirc, easeOutCirc, easeInOutCirc, easeInBounce, easeOutBounce, easeInOutBounce,
-    easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, easeSpring
-}
+public enum LeanTweenType { linear, easeInOutSine, easeInBack, easeOutBack }
 
 public class LeanTween : MonoBehaviour
 {
@@ -19,50 +12,36 @@ public class LeanTween : MonoBehaviour
 
     private class Tween
     {
-        public int id;
         public GameObject target;
         public Kind kind;
         public Hashtable options;
         public Vector3 from, to;
-        public float time, delay, passed;
+        public float time, passed;
         public bool started, done;
         public LeanTweenType ease = LeanTweenType.linear;
         public Action<float> onValue;
-        public string valueMessage;
     }
 
     private static LeanTween runner;
     private static readonly List<Tween> tweens = new List<Tween>();
-    private static int lastId;
 
-    public static int move(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, Kind.Move, to, time, null); }
-    public static int move(GameObject gameObject, Vector3 to, float time, Hashtable optional) { return Add(gameObject, Kind.Move, to, time, optional); }
-    public static int rotate(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, Kind.Rotate, to, time, null); }
-    public static int rotate(GameObject gameObject, Vector3 to, float time, Hashtable optional) { return Add(gameObject, Kind.Rotate, to, time, optional); }
-    public static int rotateLocal(GameObject gameObject, Vector3 to, float time, Hashtable optional) { return Add(gameObject, Kind.RotateLocal, to, time, optional); }
-    public static int scale(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, Kind.Scale, to, time, null); }
-    public static int scale(GameObject gameObject, Vector3 to, float time, Hashtable optional) { return Add(gameObject, Kind.Scale, to, time, optional); }
+    public static void move(GameObject gameObject, Vector3 to, float time) { Add(gameObject, Kind.Move, to, time, null); }
+    public static void move(GameObject gameObject, Vector3 to, float time, Hashtable optional) { Add(gameObject, Kind.Move, to, time, optional); }
+    public static void rotate(GameObject gameObject, Vector3 to, float time) { Add(gameObject, Kind.Rotate, to, time, null); }
+    public static void rotateLocal(GameObject gameObject, Vector3 to, float time, Hashtable optional) { Add(gameObject, Kind.RotateLocal, to, time, optional); }
+    public static void scale(GameObject gameObject, Vector3 to, float time) { Add(gameObject, Kind.Scale, to, time, null); }
+    public static void scale(GameObject gameObject, Vector3 to, float time, Hashtable optional) { Add(gameObject, Kind.Scale, to, time, optional); }
 
-    public static int value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
+    public static void value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
     {
-        return value(gameObject, callOnUpdate, from, to, time, null);
+        value(gameObject, callOnUpdate, from, to, time, null);
     }
 
-    public static int value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time, Hashtable optional)
+    public static void value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time, Hashtable optional)
     {
-        int id = Add(gameObject, Kind.Value, new Vector3(to, 0f, 0f), time, optional);
-        Tween t = tweens[tweens.Count - 1];
+        Tween t = Add(gameObject, Kind.Value, new Vector3(to, 0f, 0f), time, optional);
         t.onValue = callOnUpdate;
         t.from = new Vector3(from, 0f, 0f);
-        return id;
-    }
-
-    /// <summary>The callback given by name is sent to the tweened object with each value.</summary>
-    public static int value(GameObject gameObject, string callOnUpdate, float from, float to, float time, Hashtable optional)
-    {
-        int id = value(gameObject, (Action<float>)null, from, to, time, optional);
-        tweens[tweens.Count - 1].valueMessage = callOnUpdate;
-        return id;
     }
 
     public static void cancel(GameObject gameObject)
@@ -71,17 +50,10 @@ public class LeanTween : MonoBehaviour
             if (t.target == gameObject) t.done = true;
     }
 
-    public static void cancel(GameObject gameObject, int id)
+    private static Tween Add(GameObject target, Kind kind, Vector3 to, float time, Hashtable options)
     {
-        foreach (Tween t in tweens)
-            if (t.target == gameObject && t.id == id) t.done = true;
-    }
-
-    private static int Add(GameObject target, Kind kind, Vector3 to, float time, Hashtable options)
-    {
-        Tween t = new Tween { id = ++lastId, target = target, kind = kind, to = to, time = time, options = options ?? new Hashtable() };
+        Tween t = new Tween { target = target, kind = kind, to = to, time = time, options = options ?? new Hashtable() };
         if (t.options["ease"] is LeanTweenType) t.ease = (LeanTweenType)t.options["ease"];
-        if (t.options.ContainsKey("delay")) t.delay = Convert.ToSingle(t.options["delay"]);
         tweens.Add(t);
         if (runner == null)
         {
@@ -89,7 +61,7 @@ public class LeanTween : MonoBehaviour
             DontDestroyOnLoad(go);
             runner = go.AddComponent<LeanTween>();
         }
-        return t.id;
+        return t;
     }
 
     private void Update()
@@ -100,11 +72,10 @@ public class LeanTween : MonoBehaviour
         {
             Tween t = tweens[i];
             if (t.done || t.target == null) { t.done = true; continue; }
-            if (t.delay > 0f) { t.delay -= dt; if (t.delay > 0f) continue; }
             if (!t.started) Begin(t);
             t.passed += dt;
             bool end = t.passed >= t.time;
-            float f = end ? 1f : iTweenEase(t.ease, t.passed / t.time);
+            float f = end ? 1f : iTween.EaseValue(t.ease.ToString(), t.passed / t.time);
             Apply(t, f);
             if (!end) continue;
             t.done = true;
@@ -113,12 +84,7 @@ public class LeanTween : MonoBehaviour
         tweens.RemoveAll(t => t.done);
     }
 
-    private static float iTweenEase(LeanTweenType ease, float f)
-    {
-        return ease == LeanTweenType.notUsed ? f : iTween.EaseValue(ease.ToString(), f);
-    }
-
-    /// <summary>The start values are read when the tween starts, after its delay.</summary>
+    /// <summary>The start values are read when the tween starts, on its first frame.</summary>
     private static void Begin(Tween t)
     {
         t.started = true;
@@ -152,33 +118,16 @@ public class LeanTween : MonoBehaviour
             case Kind.Scale: tr.localScale = v; break;
             case Kind.Rotate: tr.rotation = Quaternion.Euler(v); break;
             case Kind.RotateLocal: tr.localRotation = Quaternion.Euler(v); break;
-            case Kind.Value:
-                if (t.onValue != null) t.onValue(v.x);
-                if (t.valueMessage != null) t.target.SendMessage(t.valueMessage, v.x, SendMessageOptions.DontRequireReceiver);
-                break;
+            case Kind.Value: t.onValue(v.x); break;
         }
-        Call(t, "onUpdate", "onUpdateTarget", v.x);
     }
 
+    /// <summary>onComplete is a method name sent to onCompleteTarget, or else to the tweened object.</summary>
     private static void Complete(Tween t)
     {
-        object param = t.options["onCompleteParam"];
-        Call(t, "onComplete", "onCompleteTarget", param);
-    }
-
-    /// <summary>A callback is an Action, an Action taking the parameter, or a method name sent to the target (default the tweened object).</summary>
-    private static void Call(Tween t, string key, string targetKey, object param)
-    {
-        object callback = t.options[key];
-        if (callback == null) return;
-        if (callback is Action) { ((Action)callback)(); return; }
-        if (callback is Action<float> && param is float) { ((Action<float>)callback)((float)param); return; }
-        if (callback is Action<object>) { ((Action<object>)callback)(param); return; }
-        string message = callback as string;
+        string message = t.options["onComplete"] as string;
         if (message == null) return;
-        GameObject receiver = t.options[targetKey] as GameObject ?? t.target;
-        if (receiver == null) return;
-        if (param != null) receiver.SendMessage(message, param, SendMessageOptions.DontRequireReceiver);
-        else receiver.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+        GameObject receiver = t.options["onCompleteTarget"] as GameObject ?? t.target;
+        receiver.SendMessage(message, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -9,9 +9,9 @@ public class Loader : MonoBehaviour
     public static event Action<Loader> OnLoadAdditionalScenes;
 
     /// <summary>The level shown between the old and the new one, so the old one is freed first.</summary>
-    public string emptyScene = "empty";
+    private const string emptyScene = "empty";
     /// <summary>Length in seconds of the loader's own in and out animations.</summary>
-    public float animationTime = 0.25f;
+    private const float animationTime = 0.25f;
 
     protected static Loader instance;
     private readonly Queue<string> queue = new Queue<string>();

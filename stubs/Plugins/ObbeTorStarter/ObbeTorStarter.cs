@@ -7,7 +7,7 @@ public class ObbeTorStarter : MonoBehaviour
     public static Func<bool> animateOutStartPoll;
     public static event Action OnAnimationOutComplete;
 
-    public float animationOutTime = 0.5f;
+    private const float animationOutTime = 0.5f;
 
     private static ObbeTorStarter instance;
     private float outTime = -1f;

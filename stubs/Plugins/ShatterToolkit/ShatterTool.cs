@@ -1,35 +1,18 @@
-// Working replacement of the Shatter Toolkit plug-in's ShatterTool: Split cuts the object by planes into piece objects (copies with the same components), each the part of its box on one side of the plane.
+// Working replacement of the Shatter Toolkit plug-in's ShatterTool: Split cuts the object by a plane into two piece objects (copies with the same components), each the part of its box on one side of the plane.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class ShatterTool : MonoBehaviour
 {
     /// <summary>
-    /// Splits the object by each plane in turn. Sends PreSplit(Plane[]) to the object, then
-    /// PostSplit(GameObject[]) to every piece, and destroys the object. A plane that misses the
-    /// object's box leaves it whole; when no plane cuts, the object itself is returned.
+    /// Splits the object by the plane (the callers give one) into two pieces and destroys the
+    /// object: its local box is cut across the local axis nearest to the plane's normal. A plane
+    /// that misses the box leaves the object whole, and the object itself is returned.
     /// </summary>
     public List<GameObject> Split(Plane[] planes)
     {
-        gameObject.SendMessage("PreSplit", planes, SendMessageOptions.DontRequireReceiver);
-        List<GameObject> pieces = new List<GameObject> { gameObject };
-        foreach (Plane plane in planes)
-        {
-            List<GameObject> next = new List<GameObject>();
-            foreach (GameObject piece in pieces)
-                next.AddRange(SplitOne(piece, plane));
-            pieces = next;
-        }
-        if (pieces.Count == 1 && pieces[0] == gameObject) return pieces;
-        GameObject[] made = pieces.ToArray();
-        foreach (GameObject piece in made)
-            piece.SendMessage("PostSplit", made, SendMessageOptions.DontRequireReceiver);
-        return pieces;
-    }
-
-    /// <summary>Cuts one object's local box across the local axis nearest to the plane's normal.</summary>
-    private List<GameObject> SplitOne(GameObject source, Plane plane)
-    {
+        Plane plane = planes[0];
+        GameObject source = gameObject;
         Transform tr = source.transform;
         MeshFilter filter = source.GetComponent<MeshFilter>();
         Vector3 c = Vector3.zero, h = new Vector3(0.5f, 0.5f, 0.5f);
@@ -38,7 +21,8 @@ public class ShatterTool : MonoBehaviour
             c = filter.sharedMesh.bounds.center;
             h = filter.sharedMesh.bounds.extents;
         }
-        Vector3 n = tr.InverseTransformDirection(plane.normal);
+        // A normal goes into the object's scaled space by the rotation and then the scale.
+        Vector3 n = Vector3.Scale(tr.InverseTransformDirection(plane.normal), tr.lossyScale);
         Vector3 onPlane = tr.InverseTransformPoint(plane.normal * -plane.distance);
         int k = 0;
         for (int i = 1; i < 3; i++)
@@ -53,8 +37,7 @@ public class ShatterTool : MonoBehaviour
             Piece(source, k, c[k], h[k], lo, s),
             Piece(source, k, c[k], h[k], s, hi)
         };
-        if (source == gameObject) Destroy(source);
-        else DestroyImmediate(source);
+        Destroy(source);
         return result;
     }
 

@@ -1,11 +1,10 @@
-// Working replacement of the Vectrosity plug-in's VectorManager: keeps the lines tied to objects for visibility, by index.
+// Working replacement of the Vectrosity plug-in's VectorManager: keeps the lines tied to objects for visibility, by index (RefInt numbers kept right as entries go).
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class VectorManager
 {
     private static readonly List<VectorLine> lines = new List<VectorLine>();
-    private static readonly List<Transform> transforms = new List<Transform>();
     private static readonly List<RefInt> numbers = new List<RefInt>();
 
     /// <summary>Gives the object a renderer whose visibility stands for the line's bounds.</summary>
@@ -18,7 +17,6 @@ public static class VectorManager
     {
         objectNumber = new RefInt(lines.Count);
         lines.Add(line);
-        transforms.Add(transform);
         numbers.Add(objectNumber);
     }
 
@@ -26,13 +24,12 @@ public static class VectorManager
     {
         if (objectNumber < 0 || objectNumber >= lines.Count) return;
         lines.RemoveAt(objectNumber);
-        transforms.RemoveAt(objectNumber);
         numbers.RemoveAt(objectNumber);
         for (int i = objectNumber; i < numbers.Count; i++) numbers[i].i = i;
     }
 
     public static void DrawArrayLine2(int objectNumber)
     {
-        if (objectNumber >= 0 && objectNumber < lines.Count) Vector.DrawLine(lines[objectNumber], transforms[objectNumber]);
+        if (objectNumber >= 0 && objectNumber < lines.Count) Vector.DrawLine(lines[objectNumber]);
     }
 }

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>What a new run of the game starts from: an empty engine, a prefs file (a new temporary one unless given),
+/// and the static fields of the game and its plug-ins as a new process has them (taken before any test ran).</summary>
+static class NewRun
+{
+	static readonly Dictionary<FieldInfo, object> first = new Dictionary<FieldInfo, object>();
+
+	static NewRun()
+	{
+		foreach (Assembly assembly in new[] { typeof(SceneStepManager).Assembly, typeof(Loader).Assembly })
+			foreach (System.Type type in assembly.GetTypes())
+				if (!type.ContainsGenericParameters)
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!field.IsLiteral && !field.IsInitOnly) first[field] = field.GetValue(null);
+	}
+
+	public static void Start(string prefsFile = null)
+	{
+		Engine.Reset();
+		PlayerPrefs.FilePath = prefsFile ?? Path.GetTempFileName();
+		foreach (KeyValuePair<FieldInfo, object> field in first) field.Key.SetValue(null, field.Value);
+	}
+}
