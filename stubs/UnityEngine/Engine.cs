@@ -65,27 +65,27 @@ namespace UnityEngine
             while (Time.fixedTimeInternal + Time.fixedDeltaTime <= Time.time)
             {
                 Time.fixedTimeInternal += Time.fixedDeltaTime;
-                ForActive(mb => mb.started, "FixedUpdate");
+                ForStarted("FixedUpdate");
             }
             Physics.SendContactMessages();
-            ForActive(mb => mb.started, "Update");
+            ForStarted("Update");
             RunInvokes();
             RunCoroutines();
-            ForActive(mb => mb.started, "LateUpdate");
+            ForStarted("LateUpdate");
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray())
                         if (c is IFrameAdvance fa && !c.destroyed) fa.Advance(Time.deltaTime);
             inGUI = true;
-            try { ForActive(mb => mb.started, "OnGUI"); } finally { inGUI = false; }
+            try { ForStarted("OnGUI"); } finally { inGUI = false; }
             DestroyDue();
             LoadPendingLevel();
         }
 
-        static void ForActive(Func<MonoBehaviour, bool> filter, string message)
+        static void ForStarted(string message)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.isActiveAndEnabled && filter(mb)) mb.CallMessage(message, null, false);
+                if (mb.isActiveAndEnabled && mb.started) mb.CallMessage(message, null, false);
         }
 
         static void RunStarts()
