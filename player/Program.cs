@@ -77,14 +77,22 @@ public static class Game
                 }
                 break;
             case "drag":
-                if (w.Length > 2 && Point(w[1], out p) && Point(w[2], out q))
+                // drag NAME TARGET [SECONDS] or drag NAME by DX DY [SECONDS]: SECONDS held at the end before release.
+                bool by = w.Length > 4 && w[2] == "by";
+                float dx, dy, hold = 0f;
+                if (w.Length > (by ? 5 : 3)) float.TryParse(w[by ? 5 : 3], NumberStyles.Float, CultureInfo.InvariantCulture, out hold);
+                if (by && Point(w[1], out p) && Number(w[3], out dx) && Number(w[4], out dy)) Drag(p, p + new Vector3(dx, dy, 0f), hold);
+                else if (!by && w.Length > 2 && Point(w[1], out p) && Point(w[2], out q)) Drag(p, q, hold);
+                break;
+            case "click":
+                if (w.Length > 2 && Number(w[1], out dx) && Number(w[2], out dy))
                 {
-                    Input.SetMouse(p, true);
+                    Input.SetMouse(new Vector3(dx, dy, 0f), true);
                     Frame();
-                    for (int i = 1; i <= 30; i++) { Input.SetMouse(Vector3.Lerp(p, q, i / 30f), true); Frame(); }
-                    Input.SetMouse(q, false);
+                    Input.SetMouse(new Vector3(dx, dy, 0f), false);
                     Frame();
                 }
+                else Out.WriteLine("usage: click X Y");
                 break;
             case "key":
                 KeyCode k;
@@ -104,15 +112,40 @@ public static class Game
                 Out.WriteLine("level " + Application.loadedLevelName + ", scene " + SceneStepManager.GetCurrentSceneType());
                 break;
             default:
-                Out.WriteLine("commands: wait SECONDS, tap NAME, drag NAME TARGET, key KEYCODE, show NAME, scene, quit");
+                Out.WriteLine("commands: wait SECONDS, tap NAME, drag NAME TARGET [SECONDS], drag NAME by DX DY [SECONDS], click X Y, key KEYCODE, show NAME, scene, quit (NAME#K: the K-th object of that name)");
                 break;
         }
         return !Engine.QuitRequested;
     }
 
-    /// <summary>An object by name: active ones first, then inactive children of active ones.</summary>
+    static bool Number(string text, out float value)
+    {
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+    }
+
+    /// <summary>Pointer down at p, moved over half a second to q, held there, then released.</summary>
+    static void Drag(Vector3 p, Vector3 q, float hold)
+    {
+        Input.SetMouse(p, true);
+        Frame();
+        for (int i = 1; i <= 30; i++) { Input.SetMouse(Vector3.Lerp(p, q, i / 30f), true); Frame(); }
+        Frames(hold);
+        Input.SetMouse(q, false);
+        Frame();
+    }
+
+    /// <summary>An object by name: active ones first, then inactive children of active ones; NAME#K is the K-th active one of that name.</summary>
     static GameObject Find(string name)
     {
+        int hash = name.LastIndexOf('#'), k;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k))
+        {
+            string bare = name.Substring(0, hash);
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (t.name == bare && --k == 0) return t.gameObject;
+            Out.WriteLine("no object " + name);
+            return null;
+        }
         GameObject go = GameObject.Find(name);
         if (go != null) return go;
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
