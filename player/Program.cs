@@ -21,6 +21,7 @@ public static class Game
         // AsianKitchenLoader.LoadScene(SceneType.Start), the way home, names the intro "start".
         Engine.RegisterLevel("start", IntroLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
+        Engine.RegisterLevel("sushilevel", SushiLevel.Build);
         if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
         GameAssets.Add();
         shownScene = SceneStepManager.GetCurrentSceneType();

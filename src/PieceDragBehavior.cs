@@ -14,6 +14,12 @@ public class PieceDragBehavior : MonoBehaviour {
 
 	void Start () {
 		drag3d = GetComponent<Drag3d>();
+		// DragControll destroyed the piece's Drag3d when the piece was put on the plate: it gets a
+		// new one, dragged on the level plane through it as in the kitchen (Step4f).
+		if(drag3d == null) {
+			drag3d = gameObject.AddComponent<Drag3d>();
+			drag3d.normal = Vector3.up;
+		}
 		drag3d.OnDragStart += OnDragStart;
 		drag3d.OnDragEnd += OnDragEnd;
 	}
