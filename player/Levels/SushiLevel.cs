@@ -107,7 +107,7 @@ public static class SushiLevel
 
         Sushi sushi = Kit.Add<Sushi>(sushiObject, "sushiScene", scene, "DetectorCollider", sushiDetector, "conveyor", conveyor,
             "headFlag", Kit.Obj("HeadFlag", sushiObject.transform, 0f, 0.3f, 1f), "tailFlag", Kit.Obj("TailFlag", sushiObject.transform, 0f, 0.3f, -1f),
-            "step4", step4, "plate", plate, "PutIngredientDoneSound", Kit.Sound(sushiObject, "put_ingredient"), "PutSushiDoneSound", Kit.Sound(sushiObject, "put_sushi"));
+            "step4", step4, "plate", plate, "PutIngredientDoneSound", Kit.Sound(sushiObject, "put_ingredient"));
         foreach (IngredientForMaki filling in conveyorObject.GetComponentsInChildren<IngredientForMaki>(true)) Kit.Set(filling, "sushi", sushi);
         Step1 step1 = Kit.Add<Step1>(step1Object, "sushiScene", scene, "spreadRiceCamera", spread, "startCamera", start, "sushi", sushi,
             "RestSeaweeds", restSeaweeds, "RiceContainer", riceContainerObject, "SeaweedAniController", seaweedHint);
@@ -117,7 +117,7 @@ public static class SushiLevel
         Step3 step3 = Kit.Add<Step3>(step3Object, "sushiScene", scene, "rollSushiCamera", roll, "seaweed", seaweed, "rice", rice,
             "cuttingboardCollider", board);
         Kit.Add<BambooMat>(mat, "sushi", sushi, "seaweed", seaweed, "rice", rice, "step3Mananger", step3, "seaweedAndRice", seaweedAndRice,
-            "step1Manager", step1, "RiceOutSideTexture", new Texture2D(), "rollSound", Kit.Sound(mat, "roll"));
+            "step1Manager", step1, "rollSound", Kit.Sound(mat, "roll"));
         Kit.Set(step4, "sushi", sushi);
         Kit.Set(step4fObject.GetComponent<Step4f>(), "sushi", sushi);
 
@@ -162,7 +162,6 @@ public static class SushiLevel
         GameObject go = Kit.Obj(type.ToString(), conveyor, x, 0.3f, 4.5f);
         Kit.Box(go, 0.4f, 0.4f, 0.4f);
         go.AddComponent<MeshRenderer>();
-        go.AddComponent<MeshFilter>();
         go.AddComponent<UnityInputDetectorBehaviour>();
         go.AddComponent<Drag3d>().normal = Vector3.up;
         go.AddComponent<Rigidbody>().isKinematic = true;
@@ -196,7 +195,7 @@ public static class SushiLevel
         wasabi.AddComponent<BringFrontObject>();
         Kit.Sound(Kit.Obj("pickupsound", wasabi.transform, 209f, 0f, -0.5f), "pickup");
         Kit.Sound(Kit.Obj("dropsound", wasabi.transform, 209f, 0f, -0.5f), "drop");
-        Kit.Add<ObjectCondiment>(wasabi, "onFinalSceneColliders", new Collider[] { dishCollider }, "eatingReactionType", EatingReactionType.hot);
+        Kit.Add<ObjectCondiment>(wasabi, "onFinalSceneColliders", new Collider[] { dishCollider });
         wasabi.GetComponent<Drag3d>().overrideCamera = tableCamera;
 
         tableCamera.enabled = false;
