@@ -29,7 +29,7 @@ public static class SushiLevel
         Kit.Box(plateObject, 4f, 0.2f, 2f);
         plateObject.AddComponent<Drag3d>().enabled = false;
         Clip(plateObject, "TakeOutPlate");
-        for (int i = 0; i < 6; i++) Kit.Obj("Slot" + i, plateObject.transform, -1.5f + 0.6f * i, 0.2f, -4f).AddComponent<SlotOnPlate>();
+        for (int i = 0; i < 6; i++) Kit.Obj("Slot" + i, plateObject.transform, -2f + 0.8f * i, 0.3f, -4f).AddComponent<SlotOnPlate>();
         Kit.Obj("Wall", plateObject.transform, 0f, 0f, -4f);
         plateObject.AddComponent<SushiDish>();
         BoxCollider plateDetector = Kit.Box(Kit.Obj("PlateDetector", plateObject.transform, 0f, 0.1f, -4f), 4f, 0.5f, 2f);
@@ -124,6 +124,9 @@ public static class SushiLevel
         GameObject step5Object = Kit.Obj("Step5", root);
         CondimentTable(step5Object.transform, condimentView, addCondiment);
         Kit.Add<Step5>(step5Object, "sushiScene", scene, "AddCondimentCamera", addCondiment, "sushi", sushi);
+        // The kitchen stands away from the origin, where the guest the fillings call up comes from its prefab.
+        foreach (Component c in new Component[] { main.transform, root, start, spread, putIngredients, roll, cut, putPieces, addCondiment, condimentView })
+            c.transform.position += new Vector3(0f, 0f, 40f);
         Kit.Wake();
     }
 
