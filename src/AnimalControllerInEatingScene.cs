@@ -187,14 +187,16 @@ public class AnimalControllerInEatingScene : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks uniformly from every category except None and the current kitchen's; if only one real
-    /// category exists the list is empty and Range(0, 0) returns 0, which is out of range.
+    /// Picks uniformly from every category except None, Steamer (no steamer kitchen exists) and the
+    /// current kitchen's; if only one real category exists the list is empty and Range(0, 0)
+    /// returns 0, which is out of range.
     /// </summary>
     public void DecideWhatToEat()
     {
         animal.collider.enabled = true;
         List<CategoryType> categoryList = new List<CategoryType>((CategoryType[])System.Enum.GetValues(typeof(CategoryType)));
         categoryList.Remove(CategoryType.None);
+        categoryList.Remove(CategoryType.Steamer);
         categoryList.Remove(AsianKitchenManager.GetCategoryType());
         CategoryType chooseCategory = categoryList[UnityEngine.Random.Range(0, categoryList.Count)];
 

@@ -6,5 +6,7 @@ public enum CategoryType
 	None,
 	Soup,
 	Steamer,
-	Wok
+	Wok,
+	Sushi,
+	Salad
 }

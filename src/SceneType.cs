@@ -19,6 +19,7 @@ public enum SceneType
 	SteamerScene,
 	WokScene,
 	SushiScene,
+	SaladScene,
 	None,
 	Undefined
 }

@@ -9,6 +9,7 @@ public static class GameAssets
         foreach (string clip in new[] { "SplashAsianKitchen", "AsianKitchen1", "AsianKitchen2" })
             Engine.AddResource("music/" + clip, new AudioClip { name = clip, length = 60f });
         Engine.AddResource("prefab/Panda", Panda());
+        GuestAssets.Add();
     }
 
     static GameObject Panda()
@@ -25,6 +26,9 @@ public static class GameAssets
         foreach (string voice in new[] { PandaAnimations.hello, PandaAnimations.fireworksReaction })
             Kit.Sound(Kit.Obj(voice, panda.transform), voice);
         panda.AddComponent<Panda>();
+        // The eating scenes carry the dish in the panda's hands and fly the coins into its pocket.
+        Kit.Set(panda.GetComponent<Panda>(), "dishPosition", Kit.Obj("DishPosition", panda.transform, 0f, 1f, 0.8f).transform,
+            "pocketPosition", Kit.Obj("PocketPosition", panda.transform, 0f, 0.5f, 0.5f).transform);
         return panda;
     }
 }

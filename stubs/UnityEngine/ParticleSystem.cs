@@ -14,6 +14,7 @@ namespace UnityEngine
         }
 
         // Loops and plays on awake, as Unity's defaults.
+        public bool playOnAwake = true;
         public float emissionRate = 10f;
         public float startLifetime = 5f;
         public float startSpeed = 5f;
@@ -72,7 +73,7 @@ namespace UnityEngine
 
         void IFrameAdvance.Advance(float dt) { Step(dt); }
 
-        internal override void BecameActive() { playing = true; }
+        internal override void BecameActive() { if (playOnAwake) playing = true; }
 
         internal override void AfterClone(Component source) { particles = new List<Particle>(((ParticleSystem)source).particles); }
     }
