@@ -46,10 +46,10 @@ public static class EatingLevel
         EatingSceneDoor mainDoor = Door("MainDoor", -5f, 6f), slightlyOpen = Door("MainDoorSlightlyOpen", -5f, 6f);
         EatingSceneDoor inner = Door("KitchenInnerDoor", 6f, 1.5f), outer = Door("KitchenOuterDoor", 7f, 1.5f);
 
-        GameObject window = Kit.Obj("Window", null, 2f, 2f, 6.5f);
+        GameObject window = Kit.Obj("Window", null, -1.5f, 2f, 6.5f);
         Kit.Touchable(window, 2f, 1.5f);
-        Kit.Add<EatingSceneWindow>(window, "leftWindow", Kit.Obj("LeftWindow", window.transform, 1.5f, 2f, 6.5f),
-            "rightWindow", Kit.Obj("RightWindow", window.transform, 2.5f, 2f, 6.5f));
+        Kit.Add<EatingSceneWindow>(window, "leftWindow", Kit.Obj("LeftWindow", window.transform, -2f, 2f, 6.5f),
+            "rightWindow", Kit.Obj("RightWindow", window.transform, -1f, 2f, 6.5f));
 
         // The table: its top is the dish's drag plane; the borders keep the dish over it and short of the guest.
         GameObject top = Kit.Obj("TableTop", null, 0f, 1f, 2f);
