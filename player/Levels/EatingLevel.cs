@@ -51,7 +51,7 @@ public static class EatingLevel
         Kit.Add<EatingSceneWindow>(window, "leftWindow", Kit.Obj("LeftWindow", window.transform, -2f, 2f, 6.5f),
             "rightWindow", Kit.Obj("RightWindow", window.transform, -1f, 2f, 6.5f));
 
-        // The table: its top is the dish's drag plane; the borders keep the dish over it and short of the guest.
+        // The table: its top is the dish's drag plane; the borders stop a dragged dish at the guests' row.
         GameObject top = Kit.Obj("TableTop", null, 0f, 1f, 2f);
         Kit.Box(top, 4f, 0.1f, 1.6f);
         Kit.Add<DishDragLimit>(Kit.Obj("DishDragLimit"), "tableTop", top.transform,
