@@ -32,24 +32,22 @@ public static class SushiLevel
         for (int i = 0; i < 6; i++) Kit.Obj("Slot" + i, plateObject.transform, -2f + 0.8f * i, 0.3f, -4f).AddComponent<SlotOnPlate>();
         Kit.Obj("Wall", plateObject.transform, 0f, 0f, -4f);
         plateObject.AddComponent<SushiDish>();
-        BoxCollider plateDetector = Kit.Box(Kit.Obj("PlateDetector", plateObject.transform, 0f, 0.1f, -4f), 4f, 0.5f, 2f);
-        plateDetector.isTrigger = true;
+        BoxCollider plateDetector = Trigger(Kit.Obj("PlateDetector", plateObject.transform, 0f, 0.1f, -4f), 4f, 0.5f, 2f);
         PlateForSushi plate = Kit.Add<PlateForSushi>(plateObject, "detector", plateDetector,
             "takeOutTray", Kit.Obj("TakeOutTray", plateObject.transform, 0f, 0.2f, -4f), "putSushiSound", Kit.Sound(plateObject, "put_sushi"));
 
         // The roll: six slots for the fillings, the drop area over them, and the flags its length is measured by.
         GameObject sushiObject = Kit.Obj("Sushi", root, 0f, 0.3f, 0f);
         for (int i = 0; i < 6; i++) Kit.Obj("IngredientSlot" + i, sushiObject.transform, -2.5f + i, 0.3f, 0f).AddComponent<IngredientSlot>();
-        BoxCollider sushiDetector = Kit.Box(Kit.Obj("IngredientDetector", sushiObject.transform, 0f, 0.3f, 0f), 5f, 1f, 2.5f);
-        sushiDetector.isTrigger = true;
+        BoxCollider sushiDetector = Trigger(Kit.Obj("IngredientDetector", sushiObject.transform, 0f, 0.3f, 0f), 5f, 1f, 2.5f);
         // Between the conveyor and the roll: the guest looks at a liked filling carried through it.
         GameObject eyes = Kit.Obj("EyesFollowIngredients", root, 0f, 0.3f, 2.5f);
-        Kit.Box(eyes, 8f, 0.6f, 2f).isTrigger = true;
+        Trigger(eyes, 8f, 0.6f, 2f);
         eyes.AddComponent<EyesFollowIngredientsCollider>();
 
         // Step 1: rice from its container and seaweed from its pile, dragged onto the board.
         GameObject step1Object = Kit.Obj("Step1", root);
-        GameObject riceObject = Draggable("Rice", step1Object.transform, -5.5f, 1.5f, 2f, 1.5f);
+        GameObject riceObject = Draggable("Rice", step1Object.transform, -5.5f, 1.5f, 0.3f, 1.5f);
         Clip(riceObject, "spread");
         GameObject rollRice = Kit.Obj("RollRice", riceObject.transform, -5.5f, 0f, 0f);
         rollRice.SetActive(false);
@@ -137,6 +135,15 @@ public static class SushiLevel
         Camera camera = Kit.Cam(go, false);
         camera.enabled = false;
         return camera;
+    }
+
+    /// <summary>A trigger that only finds what overlaps it: on the Ignore Raycast layer, touches pass through it.</summary>
+    static BoxCollider Trigger(GameObject go, float w, float h, float d)
+    {
+        BoxCollider box = Kit.Box(go, w, h, d);
+        box.isTrigger = true;
+        go.layer = 2;
+        return box;
     }
 
     /// <summary>A placeholder clip that is also the default clip (what Animation.Play() and AnimationHelper play).</summary>
