@@ -1,0 +1,48 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The sushi job, through the player's own levels and commands: the order, the five steps, the plate served and eaten.</summary>
+[Collection("engine")]
+public class SushiKitchenTests
+{
+    static void Run(params string[] commands)
+    {
+        foreach (string command in commands) Game.Run(command);
+    }
+
+    [Fact]
+    public void AnOrderedSushiIsMadeStepByStepAndItsPiecesAreEatenInTheRestaurant()
+    {
+        NewRun.Start();
+        Game.Out = TextWriter.Null;
+        Game.Start();
+        // The first guest of a new run orders sushi.
+        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
+        Assert.Equal("sushilevel", Application.loadedLevelName);
+        Assert.Equal(SceneType.SushiScene, SceneStepManager.GetCurrentSceneType());
+
+        Run("drag Rice Board", "wait 1.5", "drag Rice by 300 0", "drag Rice by -300 0", "wait 2.5", "drag Seaweed Board", "wait 1.5",
+            "drag EggStick IngredientDetector", "drag FishStick IngredientDetector", "drag ShrimpStick IngredientDetector", "tap DoneButton", "wait 2",
+            "drag BambooMat by 0 300", "wait 0.5", "drag BambooMat by 0 -300", "wait 2");
+        for (int i = 1; i <= 5; i++) Run("drag SlashLine" + i + " by 0 -200");
+        Run("wait 2");
+        Assert.Equal(6, Object.FindObjectsOfType<DragControll>().Length);
+        Run("drag Sushi Slot0");
+        for (int i = 1; i <= 5; i++) Run("drag sushi#" + i + " Slot" + i);
+        Run("wait 2", "drag Wasabi DishArea", "wait 1", "tap DoneButton", "wait 12");
+
+        Assert.Equal(SceneType.EatingTableScene, SceneStepManager.GetCurrentSceneType());
+        DishBase dish = DishBase.GetInstance();
+        Assert.IsType<SushiDish>(dish);
+        Assert.True(dish.IsDishFinished());
+        Assert.Equal(3, dish.GetIngredientList().Count);
+        PieceDragBehavior[] pieces = dish.GetComponentsInChildren<PieceDragBehavior>();
+        Assert.Equal(6, pieces.Length);
+        foreach (PieceDragBehavior piece in pieces) Assert.True(piece.GetComponent<Drag3d>().enabled);
+
+        for (int i = 0; i < 6; i++) Run("drag sushi#1 Crunches", "wait 2");
+        Assert.Empty(dish.GetComponentsInChildren<PieceDragBehavior>());
+        Assert.True(dish.IsDirty());
+    }
+}
