@@ -11,8 +11,9 @@ public static class Game
     static SceneType shownScene;
     static bool hooked;
 
-    /// <summary>Registers the levels and starts as the first scene would: the persistent levels, then the intro through the loader.</summary>
-    public static void Start()
+    /// <summary>Registers the levels and starts as the first scene would: the persistent levels, then the intro through the loader.
+    /// Given a level name, starts that level alone, as a developer opens a scene and presses Play.</summary>
+    public static void Start(string level = null)
     {
         Engine.RegisterLevel(AsianKitchenSceneName.Loader, LoaderLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.AsianKitchenUI, UILevel.Build);
@@ -21,9 +22,11 @@ public static class Game
         // AsianKitchenLoader.LoadScene(SceneType.Start), the way home, names the intro "start".
         Engine.RegisterLevel("start", IntroLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
+        PreviewLevels.Register();
         if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
         GameAssets.Add();
         shownScene = SceneStepManager.GetCurrentSceneType();
+        if (level != null) { Application.LoadLevel(level); Frame(); return; }
 
         Application.LoadLevelAdditive(AsianKitchenSceneName.Loader);
         Frame();
@@ -184,9 +187,9 @@ public static class Game
             name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z, string.Join(" ", types)));
     }
 
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Start();
+        Start(args.Length > 0 ? args[0] : null);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             if (!Run(line)) break;

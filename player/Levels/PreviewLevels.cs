@@ -1,0 +1,75 @@
+// Stands in for the scene files of the developers' preview levels "leveltest", "minigametester", "animaltester", and of the loader's example menu "allexamples" with its "backbutton".
+using UnityEngine;
+
+public static class PreviewLevels
+{
+    /// <summary>The levels of the game, one example button each (named after the level it loads).</summary>
+    static readonly string[] gameLevels = { AsianKitchenSceneName.Intro, AsianKitchenSceneName.EatingLevel,
+        AsianKitchenSceneName.SoupLevel, AsianKitchenSceneName.WokLevel, "saladlevel", "sushilevel" };
+
+    public static void Register()
+    {
+        Engine.RegisterLevel("leveltest", LevelTestLevel);
+        Engine.RegisterLevel("minigametester", MiniGameTesterLevel);
+        Engine.RegisterLevel("allexamples", AllExamples);
+        Engine.RegisterLevel("backbutton", BackButton);
+    }
+
+    /// <summary>A lever turning about its pivot, its "Sphere" end held by the pointer.</summary>
+    static void LevelTestLevel()
+    {
+        Camera cam = Kit.Cam(Kit.Obj("Main Camera", null, 0f, 0f, -10f), true);
+        GameObject lever = Kit.Obj("Lever");
+        Kit.Touchable(lever, 0.5f, 3f).GetComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
+        Kit.Obj("Sphere", lever.transform, 0f, 3f, 0f);
+        Kit.Add<LevelTest>(lever, "RotateCamera", cam);
+        Kit.Wake();
+    }
+
+    /// <summary>A tester and three steps, made out of id order, each with its mid, front and behind cameras.</summary>
+    static void MiniGameTesterLevel()
+    {
+        Kit.Add<MiniGameTester>(Kit.Obj("MiniGameTester"));
+        foreach (int id in new[] { 2, 0, 1 })
+        {
+            GameObject step = Kit.Obj("Step" + id);
+            Kit.Add<GameStepInfo>(step, "id", id,
+                "camera", Kit.Cam(Kit.Obj("Camera", step.transform, 4f + 10f * id, 1f, -10f), false),
+                "frontCamera", Kit.Cam(Kit.Obj("FrontCamera", step.transform, 4f + 10f * id, 1f, -9f), false),
+                "behindCamera", Kit.Cam(Kit.Obj("BehindCamera", step.transform, 4f + 10f * id, 1f, -11f), false));
+            step.AddComponent<PreviewStep>();
+        }
+        Kit.Wake();
+    }
+
+    static void AllExamples()
+    {
+        Kit.Cam(Kit.Obj("Main Camera", null, 0f, 0f, -10f), true);
+        Kit.Add<ExampleLoader>(Kit.Obj("ExampleLoader"));
+        for (int i = 0; i < gameLevels.Length; i++)
+            ExampleButton(gameLevels[i], -5f + 2f * i);
+        Kit.Wake();
+    }
+
+    /// <summary>Added to the first level loaded from the menu: a button back to it, seen by a camera of its own.</summary>
+    static void BackButton()
+    {
+        Kit.Cam(Kit.Obj("BackButtonCamera", null, 100f, 0f, -10f), false, 10f);
+        ExampleButton("allexamples", 100f);
+        Kit.Wake();
+    }
+
+    static void ExampleButton(string scene, float x)
+    {
+        GameObject button = Kit.Obj(scene, null, x, 0f, 0f);
+        Kit.Touchable(button, 1.5f, 1f);
+        Kit.Add<ExampleButton>(button, "scene", scene);
+    }
+}
+
+/// <summary>Stands in for a step's own script in the tester's scene: hears the manager's messages.</summary>
+public class PreviewStep : MonoBehaviour
+{
+    void PrepareStep() { Debug.Log(name + ": PrepareStep"); }
+    void StartStep() { Debug.Log(name + ": StartStep"); }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The developers' preview levels and the loader's example menu, each started alone by its name as the player does.</summary>
+[Collection("engine")]
+public class PreviewTests
+{
+    static void Open(string level)
+    {
+        NewRun.Start();
+        Game.Out = TextWriter.Null;
+        Game.Start(level);
+        Assert.Equal(level, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void DraggingTheLeverTurnsIt()
+    {
+        Open("leveltest");
+        Game.Run("drag Lever by 150 0");
+        Vector3 sphere = GameObject.Find("Sphere").transform.position;
+        Assert.True(sphere.x > 2f && sphere.y < 2f);
+    }
+
+    [Fact]
+    public void TesterMakesOneManagerThatRunsTheLowestIdStepAndMovesTheCamerasThere()
+    {
+        TextWriter console = Console.Out, log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Open("minigametester");
+            Game.Run("wait 1.5");
+        }
+        finally { Console.SetOut(console); }
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GameStepManager>());
+        Assert.Equal(new Vector3(4f, 1f, -10f), Camera.main.transform.position);
+        string text = log.ToString();
+        Assert.True(text.IndexOf("Step0: PrepareStep") < text.IndexOf("Step0: StartStep"));
+        Assert.DoesNotContain("Step1", text);
+        Assert.DoesNotContain("Step2", text);
+    }
+
+    [Fact]
+    public void MenuButtonLoadsItsLevelAndTheAddedBackButtonReturns()
+    {
+        Open("allexamples");
+        Game.Run("tap eatinglevel");
+        Game.Run("wait 2");
+        Assert.Equal(AsianKitchenSceneName.EatingLevel, Application.loadedLevelName);
+        Game.Run("tap allexamples");
+        Game.Run("wait 2");
+        Assert.Equal("allexamples", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("eatinglevel"));
+    }
+}
