@@ -28,6 +28,7 @@ public class AnimalTester : MonoBehaviour
 
         foreach (RestaurantAnimal animal in animals)
         {
+            animal.Initialize();
             animal.transform.LookAt(testCamera.transform);
             // Tilts the model 20 degrees about X after LookAt so it faces the camera at a slight
             // angle.

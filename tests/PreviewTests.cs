@@ -16,6 +16,28 @@ public class PreviewTests
     }
 
     [Fact]
+    public void ClipButtonsPlayOnTheGuestsAndThePandaHeadsFollowTheHeldPointerAndThePandaGoesToAndFro()
+    {
+        Open("animaltester");
+        Transform eye = GameObject.Find("LeftEye").transform;
+        Vector3 before = eye.position;
+        Game.Run("drag TouchPanel by -300 -150 1");
+        Assert.True(Vector3.Distance(before, eye.position) > 0.2f);
+
+        // The first button of each set (columns of eight from the top left; the panda's from x = 700).
+        Game.Run("click 50 739");
+        Game.Run("click 740 739");
+        foreach (string guest in new[] { "Cat(Clone)", "Dog(Clone)" })
+            Assert.True(GameObject.Find(guest).transform.Find("3dmodel").animation.IsPlaying(AnimalAnimations.bad));
+        Transform panda = GameObject.Find("Panda(Clone)").transform;
+        Assert.True(panda.Find("3dmodel").animation.IsPlaying(PandaAnimations.cookingIdle));
+
+        float least = 0f, most = -3f;
+        for (int i = 0; i < 180; i++) { Game.Frame(); least = Mathf.Min(least, panda.position.x); most = Mathf.Max(most, panda.position.x); }
+        Assert.True(least < -2.9f && most > -0.5f);
+    }
+
+    [Fact]
     public void DraggingTheLeverTurnsIt()
     {
         Open("leveltest");

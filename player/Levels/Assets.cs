@@ -19,9 +19,11 @@ public static class GameAssets
         Kit.Box(panda, 2f, 3f);
         panda.AddComponent<UnityInputDetectorBehaviour>();
         Kit.Add<PandaEyeFollow>(panda, "eyes", new Transform[0]);
-        Animation clips = Kit.Clips(panda, 1.5f);
+        // The clips are on the model, "3dmodel" (AnimalTester plays them there).
+        GameObject model = Kit.Obj("3dmodel", panda.transform);
+        Animation clips = Kit.Clips(model, 1.5f);
         foreach (FieldInfo f in typeof(PandaAnimations).GetFields())
-            if (f.IsLiteral) Kit.Clips(panda, 1.5f, (string)f.GetValue(null));
+            if (f.IsLiteral) Kit.Clips(model, 1.5f, (string)f.GetValue(null));
         // Panda.PlaySound picks the source whose object is named like the clip.
         foreach (string voice in new[] { PandaAnimations.hello, PandaAnimations.fireworksReaction })
             Kit.Sound(Kit.Obj(voice, panda.transform), voice);

@@ -20,8 +20,10 @@ public static class GuestAssets
         box.isTrigger = true;
         Kit.Add<Rigidbody>(guest, "isKinematic", true, "useGravity", false);
         guest.AddComponent<UnityInputDetectorBehaviour>();
+        // The clips are on the model, "3dmodel" (AnimalTester reads them there).
+        GameObject model = Kit.Obj("3dmodel", guest.transform);
         foreach (FieldInfo f in typeof(AnimalAnimations).GetFields())
-            if (f.IsLiteral) Kit.Clips(guest, 1f, (string)f.GetValue(null));
+            if (f.IsLiteral) Kit.Clips(model, 1f, (string)f.GetValue(null));
 
         Transform head = Kit.Obj("Head", guest.transform, 0f, 1.7f, 0f).transform;
         Kit.Add<HeadLookAtMouse>(guest, "headBone", head, "leftEyeBone", Kit.Obj("LeftEye", head, -0.15f, 1.8f, 0.3f).transform,

@@ -1,4 +1,5 @@
-// Stands in for the scene files of the developers' preview levels "leveltest", "minigametester", "animaltester", and of the loader's example menu "allexamples" with its "backbutton".
+// Stands in for the scene files of the developers' preview levels "animaltester", "leveltest", "minigametester", and of the loader's example menu "allexamples" with its "backbutton".
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class PreviewLevels
@@ -9,10 +10,34 @@ public static class PreviewLevels
 
     public static void Register()
     {
+        Engine.RegisterLevel("animaltester", AnimalTesterLevel);
         Engine.RegisterLevel("leveltest", LevelTestLevel);
         Engine.RegisterLevel("minigametester", MiniGameTesterLevel);
         Engine.RegisterLevel("allexamples", AllExamples);
         Engine.RegisterLevel("backbutton", BackButton);
+    }
+
+    /// <summary>The two guests and the panda from their prefabs before the test camera, a touch panel behind them, both button sets shown.</summary>
+    static void AnimalTesterLevel()
+    {
+        Camera cam = Kit.Cam(Kit.Obj("Main Camera", null, 0f, 1f, -8f), true);
+        GameObject panel = Kit.Obj("TouchPanel", null, 0f, 1f, 4f);
+        Kit.Box(panel, 30f, 20f, 0.1f);
+        RestaurantAnimal[] animals = { Guest("Cat", -2.5f), Guest("Dog", 2.5f) };
+        // A panda placed in a scene removes itself (Panda.Start): the one kept is the game's own, from its prefab.
+        Panda panda = Panda.GetInstance();
+        panda.transform.position = new Vector3(0f, 0f, 1.5f);
+        Kit.Add<AnimalTester>(Kit.Obj("AnimalTester"), "testObject", Kit.Obj("TestObject", null, 0f, 3f, 2f),
+            "animals", new List<RestaurantAnimal>(animals), "drPanda", panda, "testCamera", cam, "touchPanel", panel.GetComponent<Collider>(),
+            "showAnimalButton", true, "showPandaButton", true);
+        Kit.Wake();
+    }
+
+    static RestaurantAnimal Guest(string prefab, float x)
+    {
+        GameObject guest = (GameObject)Object.Instantiate(Resources.Load<GameObject>("prefab/" + prefab));
+        guest.transform.position = new Vector3(x, 0f, 0f);
+        return guest.GetComponent<RestaurantAnimal>();
     }
 
     /// <summary>A lever turning about its pivot, its "Sphere" end held by the pointer.</summary>
