@@ -21,7 +21,6 @@ public static class SushiLevel
         Transform root = Kit.Obj("SushiScene").transform;
         SushiScene scene = Kit.Add<SushiScene>(root.gameObject, "sceneType", SceneType.SushiScene, "startCamera", start);
         Kit.Add<SushiSceneObjectHelper>(Kit.Obj("SushiSceneObjectHelper", root));
-        Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton", root));
         BoxCollider board = Kit.Box(Kit.Obj("Board", root), 5f, 0.2f, 3f);
 
         // The plate, where the cut pieces go and on which the dish is served.
@@ -71,7 +70,7 @@ public static class SushiLevel
         Conveyor conveyor = Kit.Add<Conveyor>(conveyorObject, "rotatingSound", Kit.Sound(conveyorObject, "rotating"),
             "SlideInSound", Kit.Sound(conveyorObject, "slide_in"), "SlideOutSound", Kit.Sound(conveyorObject, "slide_out"),
             "conveyorRotate", Kit.Clips(Kit.Obj("Belt", conveyorObject.transform, 0f, 0f, 4.5f), 2f, "RotateAnimation"));
-        for (int i = 0; i < fillings.Length; i++) Filling(fillings[i], conveyorObject.transform, -3.5f + i, sushiDetector, scene);
+        for (int i = 0; i < fillings.Length; i++) Filling(fillings[i], conveyorObject.transform, -3.5f + i, sushiDetector);
         Kit.Obj("DragLimit", step2Object.transform).AddComponent<BoundsLimitsForDrag3d>();
 
         // Step 3: the bamboo mat in front of the roll; the rolled seaweed and rice wait hidden.
@@ -160,26 +159,24 @@ public static class SushiLevel
         GameObject go = Kit.Obj(name, parent, x);
         Kit.Box(go, w, h, d);
         go.AddComponent<MeshRenderer>();
-        go.AddComponent<UnityInputDetectorBehaviour>();
         Drag3d drag = go.AddComponent<Drag3d>();
         drag.normal = Vector3.up;
         drag.enabled = false;
         return go;
     }
 
-    static void Filling(IngredientType type, Transform conveyor, float x, Collider detector, SushiScene scene)
+    static void Filling(IngredientType type, Transform conveyor, float x, Collider detector)
     {
         GameObject go = Kit.Obj(type.ToString(), conveyor, x, 0.3f, 4.5f);
         Kit.Box(go, 0.4f, 0.4f, 0.4f);
         go.AddComponent<MeshRenderer>();
-        go.AddComponent<UnityInputDetectorBehaviour>();
         go.AddComponent<Drag3d>().normal = Vector3.up;
         go.AddComponent<Rigidbody>().isKinematic = true;
         // The shaking model, with the second renderer that is hidden once the sushi is rolled.
         GameObject shake = Kit.Obj("Model", go.transform, x, 0.3f, 4.5f);
         Clip(shake, "shake");
         shake.AddComponent<MeshRenderer>();
-        Kit.Add<IngredientForMaki>(go, "ingredientType", type, "detectorCollider", detector, "scene", scene);
+        Kit.Add<IngredientForMaki>(go, "ingredientType", type, "detectorCollider", detector);
     }
 
     /// <summary>Step five's condiments table, seen by its own camera far from the kitchen; a drop on the dish area puts the condiment on the plate.</summary>
@@ -208,7 +205,6 @@ public static class SushiLevel
         Kit.Add<ObjectCondiment>(wasabi, "onFinalSceneColliders", new Collider[] { dishCollider });
         wasabi.GetComponent<Drag3d>().overrideCamera = tableCamera;
 
-        tableCamera.enabled = false;
         Kit.Add<Condiments>(condimentsObject, "condimentCamera", condimentView, "finalUtensilCamera", back);
     }
 }
