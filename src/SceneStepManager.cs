@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Moves the game from scene to scene. A scene of a loaded level is entered at once: initialized,
 /// the main camera brought to its start camera, then started (after the camera arrives, for a
-/// gradual transition). A scene whose level is not loaded is loaded through AsianKitchenLoader;
-/// the loader animation goes to it again once the level is in.
+/// gradual transition). A scene whose level is not loaded is loaded through AsianKitchenLoader
+/// (unless a load runs); the loader animation goes to it again once the level is in.
 /// </summary>
 public class SceneStepManager
 {
@@ -67,7 +67,12 @@ public class SceneStepManager
 		AsianKitchenScene scene = GetSceneByType(sceneType);
 		if (scene == null)
 		{
-			AsianKitchenLoader.LoadScene(sceneType);
+			// While a load runs the loader enters the scene it loaded; a level without it (a page
+			// of the cross-promotion kit) is kept, not loaded over.
+			if (CustomLoader.IsAllLoadingDone())
+			{
+				AsianKitchenLoader.LoadScene(sceneType);
+			}
 			return;
 		}
 
