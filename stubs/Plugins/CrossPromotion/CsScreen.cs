@@ -40,9 +40,9 @@ public abstract class CsScreen : MonoBehaviour
     protected virtual void Update()
     {
         if (view == null || !Input.GetMouseButtonUp(0)) return;
-        RaycastHit hit;
-        if (Physics.Raycast(view.ScreenPointToRay(Input.mousePosition), out hit) && hit.transform.parent == panel)
-            OnButton(hit.transform.name);
+        // The kit's screen lies over the game's objects (the panda is kept across levels): its own buttons take the click.
+        foreach (RaycastHit hit in Physics.RaycastAll(view.ScreenPointToRay(Input.mousePosition)))
+            if (hit.transform.parent == panel) { OnButton(hit.transform.name); return; }
     }
 
     protected abstract void OnButton(string button);
