@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Persistent object that turns a scene type into a scene name and passes loader events to the
-/// progress display.
+/// Persistent object that turns a scene type into a scene name, passes loader events to the
+/// progress display and starts the music of each loaded level.
 /// </summary>
 public class AsianKitchenLoader : MonoBehaviour
 {
@@ -44,6 +44,7 @@ public class AsianKitchenLoader : MonoBehaviour
 
     void OnLoadSequenceComplete(CustomLoader loader)
     {
+        AsianKitchenMusicManager.StartMusicFor(Application.loadedLevelName);
         progressBar.LoadingCompleted();
     }
 
