@@ -182,6 +182,9 @@ public static class Game
         Vector3 p = go.transform.position;
         Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}, at ({2:0.##}, {3:0.##}, {4:0.##}), {5}",
             name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z, string.Join(" ", types)));
+        foreach (AudioSource a in go.GetComponents<AudioSource>())
+            Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "  audio {0}, volume {1:0.##}, {2}",
+                a.clip != null ? a.clip.name : "none", a.volume, a.isPlaying ? "playing" : "stopped"));
     }
 
     public static void Main()
