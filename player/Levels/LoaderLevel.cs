@@ -29,6 +29,7 @@ public static class LoaderLevel
             "currentProgress", marker, "loaderObjects", new[] { marker.AddComponent<tk2dSprite>() });
 
         Kit.Add<AsianKitchenLoader>(root, "progressBar", progress);
+        Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton", root.transform));
         Kit.Wake();
     }
 }

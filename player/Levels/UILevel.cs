@@ -18,6 +18,7 @@ public static class UILevel
         }
         Kit.Add<AsianKitchenUI>(root);
         Kit.Add<AsianKitchenMusic>(Kit.Obj("AsianKitchenMusic", root.transform));
+        Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton", root.transform));
         Kit.Wake();
     }
 }
