@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Moves the game from scene to scene. A scene of a loaded level is entered at once: initialized,
 /// the main camera brought to its start camera, then started (after the camera arrives, for a
-/// gradual transition). A scene whose level is not loaded is loaded through AsianKitchenLoader
-/// (unless a load runs); the loader animation goes to it again once the level is in.
+/// gradual transition). A scene whose level is not loaded is loaded through AsianKitchenLoader;
+/// the loader animation goes to it again once the level is in (and finding it not there, as on a
+/// page of the cross-promotion kit, leaves the game in no scene).
 /// </summary>
 public class SceneStepManager
 {
@@ -68,10 +69,15 @@ public class SceneStepManager
 		if (scene == null)
 		{
 			// While a load runs the loader enters the scene it loaded; a level without it (a page
-			// of the cross-promotion kit) is kept, not loaded over.
+			// of the cross-promotion kit) is kept, not loaded over, and holds no scene of the game.
 			if (CustomLoader.IsAllLoadingDone())
 			{
 				AsianKitchenLoader.LoadScene(sceneType);
+			}
+			else
+			{
+				previousSceneType = currentSceneType;
+				currentSceneType = SceneType.None;
 			}
 			return;
 		}

@@ -71,7 +71,7 @@ public static class IntroLevel
             "whitePlaneEaseType", LeanTweenType.linear, "firecrackers", controller, "leftLanttern", left, "rightLanttern", right,
             "startButton", start, "openingSound", Kit.Sound(gate, "gate_open", 2f));
 
-        Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton"));
+        // No AndroidBackButton of its own: the loader's and the UI's, kept across loads, read Escape here.
         Kit.Wake();
     }
 
