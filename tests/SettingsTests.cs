@@ -80,4 +80,17 @@ public class SettingsTests
         AudioSource[] playing = Array.FindAll(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.name == "music");
         Assert.Equal("AsianKitchen1", Assert.Single(playing).clip.name);
     }
+
+    [Fact]
+    public void EscapeInTheRestaurantSwitchesTheGuestOnceAndGoesHomeOnce()
+    {
+        Boot();
+        // The second visit: a level change has come between.
+        Run("tap StartButton", "wait 10", "key Escape", "wait 4", "tap StartButton", "wait 10");
+        string guest = AnimalManager.GetAnimal().name;
+        Assert.Equal(new[] { "empty", "start" }, Loads("key Escape", "wait 4"));
+        Assert.Equal(SceneType.Start, SceneStepManager.GetCurrentSceneType());
+        Run("tap StartButton", "wait 10");
+        Assert.NotEqual(guest, AnimalManager.GetAnimal().name);
+    }
 }
