@@ -47,7 +47,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingLevel = null; pendingOp = null; loadedLevelName = "";
             QuitRequested = false;
-            Time.Reset(); Input.Reset(); Physics.Reset();
+            Time.Reset(); Input.Reset(); Physics.Reset(); Random.Reset();
         }
 
         public static void Run(float seconds)

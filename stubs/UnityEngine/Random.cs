@@ -6,7 +6,10 @@ namespace UnityEngine
 	public static class Random
 	{
 		// One fixed seed, so every run draws the same numbers.
-		static readonly System.Random s_Rng = new System.Random(0);
+		static System.Random s_Rng = new System.Random(0);
+
+		// A new run draws the same numbers again.
+		internal static void Reset() { s_Rng = new System.Random(0); }
 
 		// 0..1, both ends included.
 		public static float value { get { return (float)(s_Rng.Next(0, 16777217) / 16777216.0); } }
