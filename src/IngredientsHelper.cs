@@ -19,6 +19,8 @@ public class IngredientsHelper
 
 	public static void AddIngredient(IngredientBase ingredient)
 	{
+		// Ingredients of a kitchen left before they reached the dish went with its level.
+		ingredients.RemoveAll(item => item == null);
 		if (!ingredients.Contains(ingredient))
 		{
 			ingredients.Add(ingredient);

@@ -67,9 +67,14 @@ public class iTween : MonoBehaviour
         Hashtable args = new Hashtable();
         foreach (DictionaryEntry e in raw)
             args[e.Key.ToString().ToLowerInvariant()] = e.Value;
-        // As iTween does, a new move, rotate or scale replaces the one of the same kind on the object.
+        // As iTween does, a new move, rotate or scale replaces the one of the same kind on the object,
+        // unless it is the very same tween again (a call repeated every frame): then the running one goes on.
         if (method != "valueto")
+        {
+            foreach (iTween t in target.GetComponents<iTween>())
+                if (!t.stopped && t.method == method && Same(t.args, args)) return;
             StopWhere(target.GetComponents<iTween>(), t => t.method.Substring(0, 4) == method.Substring(0, 4));
+        }
 
         iTween tw = target.AddComponent<iTween>();
         tw.method = method;
@@ -109,6 +114,14 @@ public class iTween : MonoBehaviour
         stopped = true;
         Destroy(this);
         Send("oncomplete");
+    }
+
+    private static bool Same(Hashtable a, Hashtable b)
+    {
+        if (a.Count != b.Count) return false;
+        foreach (DictionaryEntry e in b)
+            if (!a.ContainsKey(e.Key) || !Equals(a[e.Key], e.Value)) return false;
+        return true;
     }
 
     /// <summary>Reads the start values when the tween really starts (after its delay), as iTween does.</summary>
