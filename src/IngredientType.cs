@@ -22,5 +22,10 @@ public enum IngredientType
 	Sausage,
 	ShrimpStick,
 	Tomato,
-	TomatoStick
+	TomatoStick,
+	// The fridge's fruit and vegetables that have a class of their own but no place in the animals' lists.
+	Kiwi,
+	Orange,
+	Strawberry,
+	Zuchinni
 }

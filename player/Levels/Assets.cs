@@ -9,6 +9,7 @@ public static class GameAssets
         foreach (string clip in new[] { "SplashAsianKitchen", "AsianKitchen1", "AsianKitchen2" })
             Engine.AddResource("music/" + clip, new AudioClip { name = clip, length = 60f });
         Engine.AddResource("prefab/Panda", Panda());
+        Ingredients.Add();
     }
 
     static GameObject Panda()
@@ -24,7 +25,11 @@ public static class GameAssets
         // Panda.PlaySound picks the source whose object is named like the clip.
         foreach (string voice in new[] { PandaAnimations.hello, PandaAnimations.fireworksReaction })
             Kit.Sound(Kit.Obj(voice, panda.transform), voice);
-        panda.AddComponent<Panda>();
+        // The kitchen's: the hands that carry the basket, the basket's place between them, the model's own collider.
+        Kit.Set(panda.AddComponent<Panda>(), "leftHand", Kit.Obj("LeftHand", panda.transform, -0.6f, 0.5f, -0.3f).transform,
+            "rightHand", Kit.Obj("RightHand", panda.transform, 0.6f, 0.5f, -0.3f).transform,
+            "containerPosition", Kit.Obj("ContainerPosition", panda.transform, 0f, 0.5f, -0.5f).transform);
+        Kit.Box(Kit.Obj("3dmodel", panda.transform), 1.8f, 2.8f);
         return panda;
     }
 }

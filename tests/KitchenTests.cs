@@ -1,0 +1,178 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The kitchen's shared scenes through the shared builder (KitchenLevel), in a kitchen level registered here alone: it
+/// opens at the fridge, a plain utensil stands on the mixer's spot, and its final utensil is a plate that takes what it gets.</summary>
+[Collection("engine")]
+public class KitchenTests
+{
+	class Plate : FinalUtensil
+	{
+		bool full;
+		public override void FinalSceneStart() { }
+		public override void FinalScenePaused() { }
+		public override void FinalUtensilDone() { }
+		public override Transform GetCameraPoint() { return transform; }
+		public override bool HasIngredientIn() { return full; }
+		public override void AddIngredient(IngredientBase anIngredient) { full = true; anIngredient.transform.parent = transform; }
+		public override void ActivateCollider() { collider.enabled = true; }
+		public override void DesactivateCollider() { collider.enabled = false; }
+		public override Vector3 GetIngredientLabelPosition() { return transform.position; }
+	}
+
+	// Until the guests' prefabs come: a guest as the fridge needs it.
+	static GameObject Guest(Type type)
+	{
+		GameObject go = new GameObject(type.Name);
+		Engine.MakePrefab(go);
+		Kit.Box(go, 1f, 1f);
+		go.AddComponent<UnityInputDetectorBehaviour>();
+		Kit.Clips(go, 1f, "Default while sitting", "It is ok", "It is ok_tiny", "It is not ok");
+		Kit.Add<HeadLookAtMouse>(go, "headBone", go.transform, "leftEyeBone", go.transform, "rightEyeBone", go.transform);
+		Kit.Set(go.AddComponent(type), "soundcontainer", go);
+		return go;
+	}
+
+	static void Level()
+	{
+		KitchenLevel.Build(CategoryType.Soup, () => { }, (utensil, dish) =>
+		{
+			utensil.AddComponent<Plate>();
+			dish.AddComponent<DishBase>();
+		});
+		GameObject scene = Kit.Obj("MixerScene");
+		Kit.Add<UtensilScene>(scene, "sceneType", SceneType.MixerScene);
+		Vector3 spot = GameObject.Find("MixerSpot").transform.position;
+		GameObject mixer = Kit.Obj("Mixer", scene.transform, spot.x, spot.y, spot.z);
+		mixer.layer = LayerMask.NameToLayer("unityinputreceiver");
+		Kit.Box(mixer, 1.5f, 1.5f);
+		mixer.AddComponent<Utensil>();
+		Kit.Wake();
+	}
+
+	/// <summary>From the start screen to the open fridge, as a kitchen's opening scene goes on to it.</summary>
+	static void Enter()
+	{
+		NewRun.Start();
+		Game.Out = TextWriter.Null;
+		Game.Start();
+		Engine.AddResource("prefab/Cat", Guest(typeof(AsianKitchenCat)));
+		Engine.AddResource("prefab/Dog", Guest(typeof(AsianKitchenDog)));
+		Engine.RegisterLevel("fridgelevel", Level);
+		SceneStepManager.GoToScene(SceneType.FridgeScene);
+		Game.Run("wait 4.7");
+		Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
+	}
+
+	/// <summary>The given ingredients into the basket, Done, and on to the kitchen table.</summary>
+	static void ToTable(params string[] ingredients)
+	{
+		Enter();
+		foreach (string ingredient in ingredients) Game.Run("drag " + ingredient + "(Clone) Basket");
+		Game.Run("tap LeftDoneButton");
+		Game.Run("wait 6");
+		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
+	}
+
+	static Transform Parent(string name)
+	{
+		return GameObject.Find(name + "(Clone)").transform.parent;
+	}
+
+	[Fact]
+	public void FridgeOpensIngredientsGoInTheBasketOrBackTheLeverTurnsThePageDoneTakesThemToTheKitchen()
+	{
+		Enter();
+		Assert.Equal(270f, GameObject.Find("FridgeDoorHinge").transform.localRotation.eulerAngles.y, 1);
+		Assert.False(AsianKitchenUI.GetUIButtonByType(UIButtonType.LeftDone).IsVisible());
+		PagedSwipeContainer shelf = FridgeSceneObjectHelper.GetInstance().pagedeSwipeContainer;
+		Assert.Equal(0, shelf.GetCurrentPage());
+
+		Game.Run("drag Carrot(Clone) Basket");
+		Assert.NotNull(Parent("Carrot").GetComponent<SlotInContainer>());
+		Assert.Equal("Carrot(Clone)", Assert.Single(IngredientsHelper.GetIngredients()).name);
+		Assert.True(AsianKitchenUI.GetUIButtonByType(UIButtonType.LeftDone).IsVisible());
+		Game.Run("drag Tomato(Clone) by 0 200");
+		Game.Run("wait 0.5");
+		Assert.NotNull(Parent("Tomato").GetComponent<NewSlotInFridge>());
+		Assert.Single(IngredientsHelper.GetIngredients());
+
+		Game.Run("drag Lever by 0 -60");
+		Game.Run("wait 0.6");
+		Assert.Equal(1, shelf.GetCurrentPage());
+
+		Game.Run("tap LeftDoneButton");
+		Game.Run("wait 1");
+		Assert.Equal(Panda.GetInstance().containerPosition, GameObject.Find("Basket").transform.parent);
+		Game.Run("wait 5");
+		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
+		Assert.Equal("TableSpot0", Parent("Carrot").name);
+	}
+
+	[Fact]
+	public void KitchenIngredientsGoBackToTheTableIntoTheDishOrToAUtensilsSceneATappedDishShowsTheFinalScene()
+	{
+		ToTable("Carrot", "Tomato");
+		Assert.Equal("TableSpot1", Parent("Tomato").name);
+		Game.Run("drag Tomato(Clone) by 0 150");
+		Game.Run("wait 0.6");
+		Assert.Equal(GameObject.Find("TableSpot1").transform.position, GameObject.Find("Tomato(Clone)").transform.position);
+
+		Game.Run("drag Carrot(Clone) FinalUtensil");
+		Assert.Equal("FinalUtensil", Parent("Carrot").name);
+		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
+		Game.Run("tap FinalUtensil");
+		Game.Run("wait 1.2");
+		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
+		Game.Run("tap BackButton");
+		Game.Run("wait 1.2");
+		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
+
+		Game.Run("drag Tomato(Clone) Mixer");
+		Assert.Equal(SceneType.MixerScene, SceneStepManager.GetCurrentSceneType());
+		Assert.False(GameObject.Find("Mixer").GetComponent<Utensil>().IsFree());
+	}
+
+	[Fact]
+	public void FinalFrameCondimentsPouredShakenOrDroppedSeasonTheDishDoneServesIt()
+	{
+		ToTable("Carrot");
+		Game.Run("drag Carrot(Clone) FinalUtensil");
+		Game.Run("wait 1.8");
+		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
+		DishBase dish = DishBase.GetInstance();
+
+		Game.Run("tap CondimentsTable");
+		Game.Run("wait 1");
+		Game.Run("drag condimentChilli DishArea 1.2");
+		Assert.Equal(0.6f, dish.GetDishCondimentsValue(), 3);
+		// Each burst of shaking over the dish pours once.
+		Game.Run("drag condimentPepper DishArea");
+		float seasoned = dish.GetDishCondimentsValue();
+		Assert.True(seasoned > 0.6f);
+		Game.Run("drag condimentGarlic DishArea");
+		Assert.Equal(seasoned + 0.3f, dish.GetDishCondimentsValue(), 3);
+		Game.Run("drag condimentSoySauce by 0 300");
+		Assert.Equal(seasoned + 0.3f, dish.GetDishCondimentsValue(), 3);
+
+		Game.Run("tap DoneButton");
+		Game.Run("wait 4");
+		Assert.Equal(AsianKitchenSceneName.EatingLevel, Application.loadedLevelName);
+		Assert.Same(dish, DishBase.GetInstance());
+		Assert.True(dish.IsDishFinished());
+	}
+
+	[Fact]
+	public void AnIngredientOfAKitchenLeftBeforeTheDishIsDroppedWhenTheNextKitchenTakesOne()
+	{
+		NewRun.Start();
+		IngredientBase left = new GameObject("Carrot").AddComponent<Carrot>();
+		IngredientsHelper.AddIngredient(left);
+		UnityEngine.Object.DestroyImmediate(left.gameObject);
+		IngredientBase next = new GameObject("Tomato").AddComponent<Tomato>();
+		IngredientsHelper.AddIngredient(next);
+		Assert.Same(next, Assert.Single(IngredientsHelper.GetIngredients()));
+	}
+}
