@@ -297,7 +297,6 @@ public static class KitchenLevel
         Kit.Box(go, 0.6f, 1f, 0.2f);
         go.AddComponent<BringFrontObject>();
         Kit.Sound(go, name);
-        Kit.Obj("Bottle", go.transform, x, -2.2f, 0f).AddComponent<tk2dSprite>();
         T condiment = Kit.Add<T>(go);
         Kit.Set(go.GetComponent<Drag3d>(), "overrideCamera", camera);
         if (condiment is BottleCondiment)
