@@ -22,19 +22,6 @@ public class KitchenTests
 		public override Vector3 GetIngredientLabelPosition() { return transform.position; }
 	}
 
-	// Until the guests' prefabs come: a guest as the fridge needs it.
-	static GameObject Guest(Type type)
-	{
-		GameObject go = new GameObject(type.Name);
-		Engine.MakePrefab(go);
-		Kit.Box(go, 1f, 1f);
-		go.AddComponent<UnityInputDetectorBehaviour>();
-		Kit.Clips(go, 1f, "Default while sitting", "It is ok", "It is ok_tiny", "It is not ok");
-		Kit.Add<HeadLookAtMouse>(go, "headBone", go.transform, "leftEyeBone", go.transform, "rightEyeBone", go.transform);
-		Kit.Set(go.AddComponent(type), "soundcontainer", go);
-		return go;
-	}
-
 	static void Level()
 	{
 		KitchenLevel.Build(CategoryType.Soup, () => { }, (utensil, dish) =>
@@ -58,8 +45,6 @@ public class KitchenTests
 		NewRun.Start();
 		Game.Out = TextWriter.Null;
 		Game.Start();
-		Engine.AddResource("prefab/Cat", Guest(typeof(AsianKitchenCat)));
-		Engine.AddResource("prefab/Dog", Guest(typeof(AsianKitchenDog)));
 		Engine.RegisterLevel("fridgelevel", Level);
 		SceneStepManager.GoToScene(SceneType.FridgeScene);
 		Game.Run("wait 4.7");

@@ -9,6 +9,7 @@ public static class GameAssets
         foreach (string clip in new[] { "SplashAsianKitchen", "AsianKitchen1", "AsianKitchen2" })
             Engine.AddResource("music/" + clip, new AudioClip { name = clip, length = 60f });
         Engine.AddResource("prefab/Panda", Panda());
+        GuestAssets.Add();
         Ingredients.Add();
     }
 
@@ -19,17 +20,23 @@ public static class GameAssets
         Kit.Box(panda, 2f, 3f);
         panda.AddComponent<UnityInputDetectorBehaviour>();
         Kit.Add<PandaEyeFollow>(panda, "eyes", new Transform[0]);
-        Animation clips = Kit.Clips(panda, 1.5f);
+        // The clips are on the model, "3dmodel" (AnimalTester plays them there).
+        GameObject model = Kit.Obj("3dmodel", panda.transform);
+        Animation clips = Kit.Clips(model, 1.5f);
         foreach (FieldInfo f in typeof(PandaAnimations).GetFields())
-            if (f.IsLiteral) Kit.Clips(panda, 1.5f, (string)f.GetValue(null));
+            if (f.IsLiteral) Kit.Clips(model, 1.5f, (string)f.GetValue(null));
         // Panda.PlaySound picks the source whose object is named like the clip.
         foreach (string voice in new[] { PandaAnimations.hello, PandaAnimations.fireworksReaction })
             Kit.Sound(Kit.Obj(voice, panda.transform), voice);
-        // The kitchen's: the hands that carry the basket, the basket's place between them, the model's own collider.
-        Kit.Set(panda.AddComponent<Panda>(), "leftHand", Kit.Obj("LeftHand", panda.transform, -0.6f, 0.5f, -0.3f).transform,
+        panda.AddComponent<Panda>();
+        // The eating scenes carry the dish in the panda's hands and fly the coins into its pocket.
+        Kit.Set(panda.GetComponent<Panda>(), "dishPosition", Kit.Obj("DishPosition", panda.transform, 0f, 1f, 0.8f).transform,
+            "pocketPosition", Kit.Obj("PocketPosition", panda.transform, 0f, 0.5f, 0.5f).transform);
+        // The kitchen's: the hands that carry the basket, the basket's place between them, the model's collider.
+        Kit.Set(panda.GetComponent<Panda>(), "leftHand", Kit.Obj("LeftHand", panda.transform, -0.6f, 0.5f, -0.3f).transform,
             "rightHand", Kit.Obj("RightHand", panda.transform, 0.6f, 0.5f, -0.3f).transform,
             "containerPosition", Kit.Obj("ContainerPosition", panda.transform, 0f, 0.5f, -0.5f).transform);
-        Kit.Box(Kit.Obj("3dmodel", panda.transform), 1.8f, 2.8f);
+        Kit.Box(model, 1.8f, 2.8f);
         return panda;
     }
 }
