@@ -24,11 +24,11 @@ public class KitchenTests
 
 	static void Level()
 	{
-		KitchenLevel.Build(CategoryType.Soup, () => { }, (utensil, dish) =>
+		KitchenLevel.Build(CategoryType.Soup, (utensil, dish) =>
 		{
 			utensil.AddComponent<Plate>();
 			dish.AddComponent<DishBase>();
-		});
+		}, plate => { });
 		GameObject scene = Kit.Obj("MixerScene");
 		Kit.Add<UtensilScene>(scene, "sceneType", SceneType.MixerScene);
 		Vector3 spot = GameObject.Find("MixerSpot").transform.position;

@@ -7,22 +7,24 @@ public static class KitchenLevel
     const int SlotsPerPage = 4;
 
     /// <summary>
-    /// Builds a kitchen level. opening builds the level's first scene (it goes on to the fridge); finalUtensil gets FinalScene's
-    /// utensil object (touch collider and detector, the condiments under it) and its dish object (collider, drag, ingredient
-    /// position), and adds the kitchen's FinalUtensil with its parts to the first and its DishBase to the second.
+    /// Builds a kitchen level, as its builder calls it:
+    ///     KitchenLevel.Build(CategoryType.Soup, (utensil, dish) => { ...SoupFinalUtensil and its parts on utensil, SoupDish on dish... },
+    ///         finalUtensil => Kit.Add&lt;SoupScene&gt;(Kit.Obj("SoupScene"), "sceneType", SceneType.SoupScene, "soupFinalScene", finalUtensil, ...));
+    /// finalUtensil gets FinalScene's utensil object (touch collider on the layer drops are looked for on, detector, the
+    /// condiments table under it; Condiment adds a kitchen's own) and its dish object (collider, drag, ingredient position),
+    /// and adds the kitchen's FinalUtensil with its parts to the first and its DishBase to the second. opening then builds the
+    /// level's first scene (the level's scene type; it goes on to the fridge), given the kitchen's FinalUtensil.
     /// </summary>
-    public static void Build(CategoryType category, Action opening, Action<GameObject, GameObject> finalUtensil)
+    public static void Build(CategoryType category, Action<GameObject, GameObject> finalUtensil, Action<FinalUtensil> opening)
     {
         Kit.Cam(Kit.Obj("Main Camera", null, 0f, 0f, -10f), true).gameObject.AddComponent<AudioListener>();
-        opening();
-
         GameObject fridgeRoot = Kit.Obj("FridgeScene");
         IngredientContainer basket = Basket(fridgeRoot.transform);
         // Before the final scene, so that it still finds the dish when the level is unloaded.
         PandaControllerInKitchenScene panda = PandaController(basket);
         FridgeScene fridge = Fridge(fridgeRoot, basket, panda);
         Kitchen(panda);
-        Final(category, finalUtensil);
+        opening(Final(category, finalUtensil));
         Kit.Set(basket, "fridgeScene", fridge);
         Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton"));
         Kit.Wake();
@@ -173,11 +175,6 @@ public static class KitchenLevel
         }
         GameObject steam = Kit.Obj("IngredientSteam", r);
         Kit.Obj("Steam", steam.transform).AddComponent<ParticleSystem>();
-        // The utensil scenes (the utensils issue) go here: each UtensilScene with its utensil standing on its spot, where a
-        // dragged ingredient is let go over it.
-        string[] utensils = { "CuttingBoard", "FryingPan", "Oven", "Mixer", "BoilingPot" };
-        for (int i = 0; i < utensils.Length; i++) Kit.Obj(utensils[i] + "Spot", r, 44f + 3f * i, 3.5f, 3f);
-
         GameObject labels = Kit.Obj("IngredientLabelManager", r, 3000f, 0f, 0f);
         Camera labelCamera = Kit.Cam(Kit.Obj("LabelCamera", labels.transform, 3000f, 0f, -10f), false, 2f);
         labelCamera.orthographic = true;
@@ -192,6 +189,12 @@ public static class KitchenLevel
         Kit.Add<CookingSceneObjectHelper>(Kit.Obj("CookingSceneObjectHelper", r),
             "ingredientListener", Kit.Add<IngredientListenerInCookingScene>(listener, "cookingScene", scene), "ingredientLabelManager", labelManager,
             "ingredientDraggingPlaneInKitchen", plane.AddComponent<IngredientDraggingPlaneInKitchen>(), "pandaController", panda);
+
+        // The utensil scenes (the utensils issue) go here: each UtensilScene with its utensil on its spot on the stove, in the
+        // overview camera's view (a dragged ingredient let go over a utensil's collider on the "unityinputreceiver" layer goes
+        // to it), and CookingSceneObjectHelper's fields for them.
+        string[] utensils = { "CuttingBoard", "FryingPan", "Oven", "Mixer", "BoilingPot" };
+        for (int i = 0; i < utensils.Length; i++) Kit.Obj(utensils[i] + "Spot", r, 44f + 3f * i, 3.5f, 3f);
     }
 
     static Collider TouchPanel(string name, Transform parent, float x)
@@ -216,7 +219,7 @@ public static class KitchenLevel
     }
 
     /// <summary>FinalScene's frame: its viewpoints, the final utensil's object with the dish and the condiments table.</summary>
-    static void Final(CategoryType category, Action<GameObject, GameObject> finalUtensil)
+    static FinalUtensil Final(CategoryType category, Action<GameObject, GameObject> finalUtensil)
     {
         GameObject root = Kit.Obj("FinalScene", null, 55f, 0f, 0f);
         Transform r = root.transform;
@@ -239,46 +242,44 @@ public static class KitchenLevel
             Vector3 p = position.position + at[i] * 0.4f;
             Kit.Obj(bounds[i], position, p.x, p.y, p.z);
         }
-        Condiments(utensil.transform, finalCamera, Viewpoint("CondimentViewCamera", r, 55f, 2f, -6f));
+        Condiments(utensil, finalCamera, Viewpoint("CondimentViewCamera", r, 55f, 2f, -6f));
         finalUtensil(utensil, dish);
+        return utensil.GetComponent<FinalUtensil>();
     }
 
     /// <summary>
     /// The condiments table, seen by its own camera over the final scene: bottles poured while held over the dish, a shaker
     /// shaken over it, pieces dropped on it. Their rays meet the dish area, the dish as that camera shows it.
     /// </summary>
-    static void Condiments(Transform utensil, Camera finalCamera, Camera viewCamera)
+    static void Condiments(GameObject utensil, Camera finalCamera, Camera viewCamera)
     {
-        GameObject root = Kit.Obj("Condiments", utensil, 2000f, 0f, 0f);
+        GameObject root = Kit.Obj("Condiments", utensil.transform, 2000f, 0f, 0f);
         Camera camera = Kit.Cam(Kit.Obj("CondimentCamera", root.transform, 2000f, 0f, -10f), false, 3f);
         camera.orthographic = true;
         Kit.Obj("CondimentMaskPoint", root.transform, 2000f, 0f, -1f).AddComponent<CondimentMaskPoint>();
         Kit.Obj("CondimentFrontPoint", root.transform, 2000f, 0f, -2f).AddComponent<CondimentFrontPoint>();
-        GameObject area = Kit.Obj("DishArea", root.transform, 2000f, -1f, 0f);
+        GameObject area = Kit.Obj("DishArea", root.transform, 2000f, -0.5f, 1f);
         area.layer = LayerMask.NameToLayer("FinalSceneCollider");
-        Collider[] dish = { Kit.Box(area, 4f, 2f, 1f) };
+        Kit.Box(area, 4f, 2f, 1f);
 
         // Off screen to the right; it peeks in when the final scene starts.
         GameObject table = Kit.Obj("CondimentsTable", root.transform, 2015f, -3f, 0.5f);
-        Kit.Box(table, 6f, 2.4f, 0.2f).center = new Vector3(-2.5f, 0f, 0f);
+        Kit.Box(table, 8f, 2.4f, 0.2f).center = new Vector3(-3.5f, 0f, 0f);
         table.AddComponent<UnityInputDetectorBehaviour>();
         Animation hint = Kit.Clips(table, 1f, "hint");
         hint.clip = hint["hint"].clip;
         Kit.Sound(Kit.Obj("SlideSound", table.transform), "slide");
         Kit.Add<CondimentsTable>(table, "tableCamera", camera);
 
-        Condiment<BottleCondimentDrop>("condimentChilli", table, 1, camera, dish, EatingReactionType.hot);
-        GameObject soy = Condiment<BottleCondimentFlow>("condimentSoySauce", table, 2, camera, dish, EatingReactionType.none);
-        GameObject flow = Kit.Obj("Flow", soy.transform, 2012f, -1.6f, 0f);
-        flow.AddComponent<MeshRenderer>();
-        tk2dAnimatedSprite fluid = flow.AddComponent<tk2dAnimatedSprite>();
+        Condiment<BottleCondimentDrop>(utensil, "condimentChilli", EatingReactionType.hot);
+        Transform soy = Condiment<BottleCondimentFlow>(utensil, "condimentSoySauce", EatingReactionType.none).transform;
+        tk2dAnimatedSprite fluid = Kit.Obj("Flow", soy, soy.position.x, -1.6f, 0f).AddComponent<tk2dAnimatedSprite>();
+        fluid.gameObject.AddComponent<MeshRenderer>();
         fluid.clips = new[] { FlowClip("flowstart", false), FlowClip("flowrunning", true), FlowClip("flowend", false) };
-        GameObject pepper = Condiment<PowderCondiment>("condimentPepper", table, 3, camera, dish, EatingReactionType.sneeze);
-        Kit.Set(pepper.GetComponent<PowderCondiment>(), "particleMinimumY", Kit.Obj("ParticleMinimumY", pepper.transform, 2012f, -3f, 0f).transform);
-        Kit.Set(Condiment<ObjectCondiment>("condimentGarlic", table, 4, camera, dish, EatingReactionType.none).GetComponent<ICondiment>(),
-            "condimentType", CondimentType.Garlic);
-        Kit.Set(Condiment<AccessoryCondiment>("condimentChilliPiece", table, 5, camera, dish, EatingReactionType.hot).GetComponent<ICondiment>(),
-            "condimentType", CondimentType.ChilliPiece);
+        PowderCondiment pepper = Condiment<PowderCondiment>(utensil, "condimentPepper", EatingReactionType.sneeze);
+        Kit.Set(pepper, "particleMinimumY", Kit.Obj("ParticleMinimumY", pepper.transform, pepper.transform.position.x, -3f, 0f).transform);
+        Condiment<ObjectCondiment>(utensil, "condimentGarlic", EatingReactionType.none).condimentType = CondimentType.Garlic;
+        Condiment<AccessoryCondiment>(utensil, "condimentChilliPiece", EatingReactionType.hot).condimentType = CondimentType.ChilliPiece;
 
         Kit.Add<Counter>(root, "timeDuration", 4f);
         Kit.Add<Condiments>(root, "condimentCamera", viewCamera, "finalUtensilCamera", finalCamera);
@@ -289,10 +290,15 @@ public static class KitchenLevel
         return new tk2dAnimatedSprite.Clip { name = name, frames = 6, fps = 12f, loop = loop };
     }
 
-    /// <summary>The k-th condiment on the table, from the right: dragged on the condiments camera's plane; a bottle tilts at its spout.</summary>
-    static GameObject Condiment<T>(string name, GameObject table, int k, Camera camera, Collider[] dish, EatingReactionType reaction) where T : ICondiment
+    /// <summary>
+    /// A condiment on the condiments table under the final utensil's object, left of those before it: dragged on the table
+    /// camera's plane, it seasons the dish where that camera shows the dish; a bottle tilts at its spout.
+    /// </summary>
+    public static T Condiment<T>(GameObject utensil, string name, EatingReactionType reaction) where T : ICondiment
     {
-        float x = 2015f - k;
+        CondimentsTable table = utensil.GetComponentsInChildren<CondimentsTable>(true)[0];
+        Camera camera = table.tableCamera;
+        float x = table.transform.position.x - 1f - table.GetComponentsInChildren<ICondiment>(true).Length;
         GameObject go = Kit.Obj(name, table.transform, x, -2.2f, 0f);
         Kit.Box(go, 0.6f, 1f, 0.2f);
         go.AddComponent<BringFrontObject>();
@@ -301,9 +307,10 @@ public static class KitchenLevel
         Kit.Set(go.GetComponent<Drag3d>(), "overrideCamera", camera);
         if (condiment is BottleCondiment)
             Kit.Set(condiment, "pourPosition", Kit.Obj("Spout", go.transform, x, -1.7f, 0f).transform, "reverseAngle", new Vector3(0f, 0f, 120f));
-        if (typeof(T) == typeof(ObjectCondiment) || typeof(T) == typeof(AccessoryCondiment))
+        if (condiment is ObjectCondiment || condiment is AccessoryCondiment)
             foreach (string sound in new[] { "pickupsound", "dropsound" }) Kit.Sound(Kit.Obj(sound, go.transform), sound);
-        else Kit.Obj("Particles", go.transform, x, -2.7f, 0f).AddComponent<ParticleSystem>();
-        return Kit.Set(condiment, "onFinalSceneColliders", dish, "eatingReactionType", reaction).gameObject;
+        if (condiment is BottleCondimentDrop || condiment is PowderCondiment) Kit.Obj("Particles", go.transform, x, -2.7f, 0f).AddComponent<ParticleSystem>();
+        Collider[] dish = { table.transform.parent.Find("DishArea").GetComponent<Collider>() };
+        return Kit.Set(condiment, "onFinalSceneColliders", dish, "eatingReactionType", reaction);
     }
 }
