@@ -78,6 +78,8 @@ public static class KitchenLevel
             "ingredientContainer", basket, "spoon", spoon.AddComponent<KitchenSpoon>());
     }
 
+    /// <summary>The fridge step: the fridge with its door, fan, shelf of ingredients, lever and order picture, the walls a dragged
+    /// ingredient keeps within, the guest's place and where it looks.</summary>
     static FridgeScene Fridge(GameObject root, IngredientContainer basket, PandaControllerInKitchenScene panda)
     {
         Transform r = root.transform;
@@ -89,11 +91,12 @@ public static class KitchenLevel
         Kit.Sound(Kit.Obj("FridgeDoorHinge", fridge.transform, -4f, 0f, 2.5f), "fridgedoor");
         GameObject fan = Kit.Obj("Fan", fridge.transform, -2f, 2.5f, 3f);
         Kit.Obj("FanLeaves", fan.transform, -2f, 2.5f, 3f);
-        Kit.Sound(fan, "fan", 2f).loop = true;
+        Kit.Sound(fan, "fan", 2f);
         Kit.Add<FanControl>(fan, "angle", 10f);
 
         // The shelf shows one page of four slots; the lever rolls it a page on, and from the last page, a copy of the first,
-        // it jumps back to the first.
+        // it jumps back to the first. A slot of the first page and its copy share an ID, so that one hides while the other
+        // is in the basket.
         GameObject shelf = Kit.Obj("Shelf", fridge.transform, -2f, 0f, 3f);
         Kit.Box(shelf, 4f, 2f, 0.1f);
         foreach (string sound in new[] { "SlideFallSoundContainer", "SelectItemSoundContainer" }) Kit.Sound(Kit.Obj(sound, shelf.transform), sound);
