@@ -5,7 +5,8 @@ using UnityEngine;
 /// Moves the game from scene to scene. A scene of a loaded level is entered at once: initialized,
 /// the main camera brought to its start camera, then started (after the camera arrives, for a
 /// gradual transition). A scene whose level is not loaded is loaded through AsianKitchenLoader;
-/// the loader animation goes to it again once the level is in.
+/// the loader animation goes to it again once the level is in (and finding it not there, as on a
+/// page of the cross-promotion kit, leaves the game in no scene).
 /// </summary>
 public class SceneStepManager
 {
@@ -67,7 +68,17 @@ public class SceneStepManager
 		AsianKitchenScene scene = GetSceneByType(sceneType);
 		if (scene == null)
 		{
-			AsianKitchenLoader.LoadScene(sceneType);
+			// While a load runs the loader enters the scene it loaded; a level without it (a page
+			// of the cross-promotion kit) is kept, not loaded over, and holds no scene of the game.
+			if (CustomLoader.IsAllLoadingDone())
+			{
+				AsianKitchenLoader.LoadScene(sceneType);
+			}
+			else
+			{
+				previousSceneType = currentSceneType;
+				currentSceneType = SceneType.None;
+			}
 			return;
 		}
 
