@@ -46,6 +46,7 @@ public class KitchenTests
 		Game.Out = TextWriter.Null;
 		Game.Start();
 		Engine.RegisterLevel("fridgelevel", Level);
+		Game.Run("wait 0.5");
 		SceneStepManager.GoToScene(SceneType.FridgeScene);
 		Game.Run("wait 4.7");
 		Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());

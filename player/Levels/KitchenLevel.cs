@@ -26,7 +26,7 @@ public static class KitchenLevel
         Kitchen(panda);
         opening(Final(category, finalUtensil));
         Kit.Set(basket, "fridgeScene", fridge);
-        Kit.Add<AndroidBackButton>(Kit.Obj("AndroidBackButton"));
+        // No AndroidBackButton of its own: the loader's and the UI's, kept across loads, read Escape here.
         Kit.Wake();
     }
 
