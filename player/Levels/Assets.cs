@@ -10,6 +10,7 @@ public static class GameAssets
             Engine.AddResource("music/" + clip, new AudioClip { name = clip, length = 60f });
         Engine.AddResource("prefab/Panda", Panda());
         GuestAssets.Add();
+        Ingredients.Add();
     }
 
     static GameObject Panda()
@@ -31,6 +32,11 @@ public static class GameAssets
         // The eating scenes carry the dish in the panda's hands and fly the coins into its pocket.
         Kit.Set(panda.GetComponent<Panda>(), "dishPosition", Kit.Obj("DishPosition", panda.transform, 0f, 1f, 0.8f).transform,
             "pocketPosition", Kit.Obj("PocketPosition", panda.transform, 0f, 0.5f, 0.5f).transform);
+        // The kitchen's: the hands that carry the basket, the basket's place between them, the model's collider.
+        Kit.Set(panda.GetComponent<Panda>(), "leftHand", Kit.Obj("LeftHand", panda.transform, -0.6f, 0.5f, -0.3f).transform,
+            "rightHand", Kit.Obj("RightHand", panda.transform, 0.6f, 0.5f, -0.3f).transform,
+            "containerPosition", Kit.Obj("ContainerPosition", panda.transform, 0f, 0.5f, -0.5f).transform);
+        Kit.Box(model, 1.8f, 2.8f);
         return panda;
     }
 }
