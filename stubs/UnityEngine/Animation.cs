@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animation and AnimationState (clips by name, time moved on by frames).
+// Stand-in for the Unity engine: Animation and AnimationState (clips by name, time moved on by frames, the clips' events sent as it passes them).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -22,13 +22,24 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             if (!enabled) return;
+            float from = time;
             time += dt * speed;
             float len = length;
             if (owner.wrapMode == WrapMode.Loop)
             {
-                if (len > 0f && (time >= len || time < 0f)) time = ((time % len) + len) % len;
+                if (len > 0f && (time >= len || time < 0f)) { Send(from, len); from = 0f; time = ((time % len) + len) % len; }
+                Send(from, time);
             }
-            else if ((speed >= 0f && time >= len) || (speed < 0f && time <= 0f)) { enabled = false; time = 0f; }
+            else if ((speed >= 0f && time >= len) || (speed < 0f && time <= 0f)) { Send(from, float.MaxValue); enabled = false; time = 0f; }
+            else Send(from, time);
+        }
+
+        // As Unity does, each event passed in this frame calls its method on the animated object's scripts.
+        void Send(float from, float to)
+        {
+            if (clip == null) return;
+            foreach (AnimationEvent e in clip.events.ToArray())
+                if (e.time >= from && e.time < to) owner.gameObject.SendMessage(e.functionName);
         }
     }
 
@@ -87,7 +98,8 @@ namespace UnityEngine
         }
 
         // Plays automatically, as Unity's default.
-        internal override void BecameActive() { if (enabled && clip != null) Play(); }
+        public bool playAutomatically = true;
+        internal override void BecameActive() { if (enabled && playAutomatically && clip != null) Play(); }
 
         internal override void AfterClone(Component source)
         {

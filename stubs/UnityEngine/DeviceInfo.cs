@@ -11,10 +11,11 @@ namespace UnityEngine
 		public static string deviceModel { get { return "PC"; } }
 	}
 
-	// The device lies flat and still: gravity along -z.
+	// A desk PC has no accelerometer: it reads still (zero) but while the player shakes the device.
 	public static class iPhoneInput
 	{
-		public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
+		public static Vector3 acceleration { get; private set; }
+		public static void SetAcceleration(Vector3 value) { acceleration = value; }
 	}
 
 	public class Gyroscope { }
