@@ -23,6 +23,7 @@ public static class Game
         Engine.RegisterLevel("start", IntroLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
         Engine.RegisterLevel("sushilevel", SushiLevel.Build);
+        Engine.RegisterLevel("woklevel", WokLevel.Build);
         PreviewLevels.Register();
         if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
         GameAssets.Add();
@@ -109,6 +110,18 @@ public static class Game
                 }
                 else Out.WriteLine("unknown key: " + (w.Length > 1 ? w[1] : ""));
                 break;
+            case "shake":
+                // shake [SECONDS]: the device shaken to and fro (half a second if not given), then still again.
+                float shaken = 0.5f;
+                if (w.Length > 1) Number(w[1], out shaken);
+                for (int i = 0; i < Math.Round(shaken * 60f) && !Engine.QuitRequested; i++)
+                {
+                    iPhoneInput.SetAcceleration(new Vector3(i / 6 % 2 == 0 ? 1f : -1f, 0f, 0f));
+                    Frame();
+                }
+                iPhoneInput.SetAcceleration(Vector3.zero);
+                Frame();
+                break;
             case "show":
                 if (w.Length > 1) Show(name);
                 break;
@@ -116,7 +129,7 @@ public static class Game
                 Out.WriteLine("level " + Application.loadedLevelName + ", scene " + SceneStepManager.GetCurrentSceneType());
                 break;
             default:
-                Out.WriteLine("commands: wait SECONDS, tap NAME, drag NAME TARGET [SECONDS], drag NAME by DX DY [SECONDS], click X Y, key KEYCODE, show NAME, scene, quit (NAME#K: the K-th object of that name)");
+                Out.WriteLine("commands: wait SECONDS, tap NAME, drag NAME TARGET [SECONDS], drag NAME by DX DY [SECONDS], click X Y, key KEYCODE, shake [SECONDS], show NAME, scene, quit (NAME#K: the K-th object of that name)");
                 break;
         }
         return !Engine.QuitRequested;
