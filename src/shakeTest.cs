@@ -74,7 +74,7 @@ public class shakeTest : MonoBehaviour
 
     public void EnableSimulateCook()
     {
-        List<IngredientBase> ingredients = IngredientsHelper.GetIngredients();
+        List<IngredientBase> ingredients = wokFinalScene.GetIngredientInUse();
         foreach (IngredientBase ingredient in ingredients)
         {
             PiecesInWokControl[] pieceControllers = ingredient.GetComponentsInChildren<PiecesInWokControl>();
@@ -87,7 +87,7 @@ public class shakeTest : MonoBehaviour
 
     public void SimulateCook()
     {
-        List<IngredientBase> ingredients = IngredientsHelper.GetIngredients();
+        List<IngredientBase> ingredients = wokFinalScene.GetIngredientInUse();
         foreach (IngredientBase ingredient in ingredients)
         {
             PiecesInWokControl[] pieceControllers = ingredient.GetComponentsInChildren<PiecesInWokControl>();
