@@ -14,6 +14,7 @@ public enum SceneType
 	FryingPanScene,
 	MixerScene,
 	OvenScene,
+	CookingPotScene,
 	FinalScene,
 	SoupScene,
 	SteamerScene,

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The kitchen's shared scenes through the shared builder (KitchenLevel), in a kitchen level registered here alone: it
-/// opens at the fridge, a plain utensil stands on the mixer's spot, and its final utensil is a plate that takes what it gets.</summary>
+/// opens at the fridge, and its final utensil is a plate that takes what it gets.</summary>
 [Collection("engine")]
 public class KitchenTests
 {
@@ -29,14 +29,6 @@ public class KitchenTests
 			utensil.AddComponent<Plate>();
 			dish.AddComponent<DishBase>();
 		}, plate => { });
-		GameObject scene = Kit.Obj("MixerScene");
-		Kit.Add<UtensilScene>(scene, "sceneType", SceneType.MixerScene);
-		Vector3 spot = GameObject.Find("MixerSpot").transform.position;
-		GameObject mixer = Kit.Obj("Mixer", scene.transform, spot.x, spot.y, spot.z);
-		mixer.layer = LayerMask.NameToLayer("unityinputreceiver");
-		Kit.Box(mixer, 1.5f, 1.5f);
-		mixer.AddComponent<Utensil>();
-		Kit.Wake();
 	}
 
 	/// <summary>From the start screen to the open fridge, as a kitchen's opening scene goes on to it.</summary>

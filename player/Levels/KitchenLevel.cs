@@ -189,15 +189,15 @@ public static class KitchenLevel
             "startCamera", Viewpoint("KitchenCamera", r, 50f, 2f, -10f), "kitchenStove", stove.AddComponent<KitchenStove>(),
             "overViewTouchPanel", TouchPanel("OverviewTouchPanel", r, 50f), "pandaEyesFollowPanel", TouchPanel("FinalTouchPanel", r, 55f),
             "steamController", steam.AddComponent<IngredientSteamController>());
-        Kit.Add<CookingSceneObjectHelper>(Kit.Obj("CookingSceneObjectHelper", r),
+        CookingSceneObjectHelper helper = Kit.Add<CookingSceneObjectHelper>(Kit.Obj("CookingSceneObjectHelper", r),
             "ingredientListener", Kit.Add<IngredientListenerInCookingScene>(listener, "cookingScene", scene), "ingredientLabelManager", labelManager,
             "ingredientDraggingPlaneInKitchen", plane.AddComponent<IngredientDraggingPlaneInKitchen>(), "pandaController", panda);
 
-        // The utensil scenes (the utensils issue) go here: each UtensilScene with its utensil on its spot on the stove, in the
-        // overview camera's view (a dragged ingredient let go over a utensil's collider on the "unityinputreceiver" layer goes
-        // to it), and CookingSceneObjectHelper's fields for them.
+        // The utensil scenes: each UtensilScene with its utensil on its spot on the stove, in the overview camera's view (a
+        // dragged ingredient let go over a utensil's collider on the "unityinputreceiver" layer goes to it).
         string[] utensils = { "CuttingBoard", "FryingPan", "Oven", "Mixer", "BoilingPot" };
         for (int i = 0; i < utensils.Length; i++) Kit.Obj(utensils[i] + "Spot", r, 44f + 3f * i, 3.5f, 3f);
+        UtensilScenes.Build(r, helper, scene);
     }
 
     static Collider TouchPanel(string name, Transform parent, float x)
