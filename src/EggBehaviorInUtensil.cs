@@ -16,7 +16,8 @@ public class EggBehaviorInUtensil
 	}
 
 	/// <summary>
-	/// Kept in 0..1 on the egg; the model decides how the level shows.
+	/// Kept in 0..1 on the egg; the model decides how the level shows. Whisked egg heated through
+	/// (in the pan, the oven or the wok) sets into an omelette.
 	/// </summary>
 	public static void SetCookedLevel(Egg egg, float friedLevel)
 	{
@@ -25,6 +26,10 @@ public class EggBehaviorInUtensil
 		if (model != null)
 		{
 			model.SetCookedLevel(egg.cookedLevel);
+		}
+		if (egg.cookedLevel >= 1f && egg.GetEggState() == EggState.OmeletteJuice && egg.eggStateModel is EggOmeletteJuice)
+		{
+			egg.SwitchToScramble();
 		}
 	}
 

@@ -6,10 +6,12 @@ using UnityEngine;
 /// <summary>
 /// Turns touches into events. A finger that presses this object's collider (nearest hit of a ray
 /// from the camera that sees the object) raises OnTouch, and OnTouchRelease when that finger
-/// leaves the screen, wherever it is then. Every press and release also raises the static
-/// OnTouchAnywhere and OnTouchReleaseAnywhere. Components of the object that did not subscribe
-/// get the same calls by name (OnTouch, OnTouchRelease, OnTouchAnywhere, OnTouchReleaseAnywhere),
-/// as SendMessage would give them, so each hears a touch once. Disabled detectors hear nothing.
+/// leaves the screen, wherever it is then. While the collider is off and a Drag3d beside it is on,
+/// its children's colliders that have no detector of their own take its touches. Every press and
+/// release also raises the static OnTouchAnywhere and OnTouchReleaseAnywhere. Components of the
+/// object that did not subscribe get the same calls by name (OnTouch, OnTouchRelease,
+/// OnTouchAnywhere, OnTouchReleaseAnywhere), as SendMessage would give them, so each hears a touch
+/// once. Disabled detectors hear nothing.
 /// </summary>
 public class UnityInputDetectorBehaviour : MonoBehaviour
 {
@@ -98,10 +100,34 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 	private bool IsHitAt(Vector2 screenPosition)
 	{
 		Collider touchCollider = collider;
-		if (touchCollider == null || !touchCollider.enabled)
+		if (touchCollider == null)
 		{
 			return false;
 		}
+		if (touchCollider.enabled)
+		{
+			return IsNearestHitAt(touchCollider, screenPosition);
+		}
+		// An ingredient whose pieces took over its physics (a mixture or a grated ingredient on its
+		// plate) has its own collider off: while it can be dragged, a touch on a piece that has no
+		// detector of its own is a touch on it.
+		Drag3d drag = GetComponent<Drag3d>();
+		if (drag == null || !drag.enabled)
+		{
+			return false;
+		}
+		foreach (Collider piece in GetComponentsInChildren<Collider>())
+		{
+			if (piece.enabled && piece.GetComponent<UnityInputDetectorBehaviour>() == null && IsNearestHitAt(piece, screenPosition))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private static bool IsNearestHitAt(Collider touchCollider, Vector2 screenPosition)
+	{
 		Camera camera = FindCameraSeeing(touchCollider.bounds.center);
 		RaycastHit hit;
 		return camera != null

@@ -45,7 +45,7 @@ public class KitchenTests
 	}
 
 	/// <summary>The given ingredients into the basket, Done, and on to the kitchen table.</summary>
-	static void ToTable(params string[] ingredients)
+	internal static void ToTable(params string[] ingredients)
 	{
 		Enter();
 		foreach (string ingredient in ingredients) Game.Run("drag " + ingredient + "(Clone) Basket");

@@ -15,9 +15,9 @@ public static class Ingredients
         new object[] { "3dmodelraw", typeof(EggRaw) },
         new object[] { "3dmodelboiledwithoutshell", typeof(EggBoiledWithoutShell) },
         new object[] { "3dmodelomelettejuice", typeof(EggOmeletteJuice), typeof(EggOmeletteJuiceRenderer), typeof(SkinnedMeshRenderer), typeof(UnityInputDetectorBehaviour) },
-        new object[] { "3dmodelomelette", typeof(EggOmelette), typeof(UnDetachedEgg), typeof(EggOmelettePiece) },
-        // No state model of the first commit is the settled sunny egg; it keeps the animated one's behaviour.
-        new object[] { "3dmodelsunny", typeof(EggSunnyAnimated), typeof(EggSunnyWhite), typeof(EggSunnyYellow) },
+        new object[] { "3dmodelomelette", typeof(EggOmelette), typeof(UnDetachedEgg), typeof(EggOmelettePiece), typeof(Rigidbody) },
+        // No state model of the first commit is the settled sunny egg; it keeps the animated one's behaviour and renderer.
+        new object[] { "3dmodelsunny", typeof(EggSunnyAnimated), typeof(EggSunnyAnimatedRenderer), typeof(EggSunnyWhite), typeof(EggSunnyYellow) },
         new object[] { "3dmodelsunnyanimated", typeof(EggSunnyAnimated), typeof(EggSunnyAnimatedRenderer), typeof(EggSunnyAnimatedShell), typeof(SkinnedMeshRenderer), typeof(UnityInputDetectorBehaviour) },
         new object[] { "3dmodelcookedmixture", typeof(EggCookedMixture) },
         new object[] { "3dmodelblenderanimated", typeof(EggBlendAnimated), typeof(EggBlendAnimatedRenderer), typeof(SkinnedMeshRenderer) },
@@ -45,6 +45,8 @@ public static class Ingredients
         ingredient.ingredientType = (IngredientType)Enum.Parse(typeof(IngredientType), name, true);
         ingredient.color = new Color(0.5f, 0.5f, 0.5f);
         ingredient.colorStrenght = 1f;
+        // The most cuts the cutting board makes of it.
+        ingredient.maximumSliceNumber = 4;
         Kit.Obj("OnContainerPoint", go.transform, 0f, 0.1f, 0f);
         Kit.Obj("inPlatePoint", go.transform);
         Kit.Obj("GratterPoint", go.transform, 0f, 0.3f, 0f).AddComponent<GratterPoint>();
@@ -61,6 +63,9 @@ public static class Ingredients
             model.AddComponent((Type)m[1]);
             GameObject piece = Piece(model, Array.IndexOf(m, typeof(SkinnedMeshRenderer)) < 0);
             for (int i = 2; i < m.Length; i++) piece.AddComponent((Type)m[i]);
+            if (piece.GetComponent<EggOmelettePiece>() != null) piece.GetComponent<EggOmelettePiece>().eggOmelette = model.GetComponent<EggOmelette>();
+            // The model and its piece play their placeholder clip in the utensils.
+            foreach (GameObject animated in new[] { model, piece }) Kit.Clips(animated, 1f, "play").clip = animated.animation["play"].clip;
             model.SetActive(k == 0);
         }
         go.transform.FindChild("3dmodelraw").gameObject.AddComponent<IngredientInThePlate>();

@@ -128,7 +128,8 @@ public static class UtensilScenes
             "pieceOutPoint", Part("PieceOutPoint", gratterPlace.transform, at + new Vector3(0.6f, -0.2f, 0f)).transform, "grattedPiecePrefab", piece);
         GameObject grated = Prefab("GrattedIngredient");
         Kit.Box(grated, 0.6f, 0.6f, 0.6f).isTrigger = true;
-        grated.AddComponent<Drag3d>();
+        // Dragged on the kitchen's plane, as the table's ingredients are.
+        Kit.Add<Drag3d>(grated, "normal", Vector3.forward);
         Kit.Add<GrattedIngredient>(grated, "sizeAfterProcessedOnTable", Vector3.one);
 
         // The knife's close-up: the trail follows the finger, the tutorial shows the swipe until the first cut.
@@ -162,7 +163,7 @@ public static class UtensilScenes
     }
 
     /// <summary>
-    /// The frying pan: the pan (its body holds the pieces, its handle shakes it, it follows the finger while frying), the
+    /// The frying pan: the pan (its body holds the pieces, a tap on its handle tosses it, it follows the finger while frying), the
     /// knob that turns the heat off and on, the oil, smoke and sounds; its burner light is the kitchen's switch 1.
     /// </summary>
     static void FryingPan(Transform kitchen, CookingSceneObjectHelper helper)
@@ -178,15 +179,18 @@ public static class UtensilScenes
         Space(u, at, 0.8f);
 
         GameObject panParent = Part("PanParent", u, at);
+        // The pan's own collider is its handle, on only while it fries: a tap there tosses it, and the toss throws the
+        // frying pieces up as it lifts the pan.
         GameObject pan = Part("pan", panParent.transform, at);
-        Clip(pan, "toss");
+        Animation toss = Clip(pan, "toss");
+        toss.playAutomatically = false;
+        toss.clip.AddEvent(new AnimationEvent { functionName = "SimulateCook", time = 0.2f });
+        Kit.Touchable(pan, 0.8f, 0.3f).GetComponent<BoxCollider>().center = new Vector3(1.2f, 0f, -0.5f);
         GameObject body = Part("3Dpan", pan.transform, at);
         Kit.Box(body, 1.6f, 0.1f, 1.6f);
         Part("oil", body.transform, at).AddComponent<MeshRenderer>();
-        PanControl panControl = pan.AddComponent<PanControl>();
-        GameObject handle = Touchable("Handle", panParent.transform, at + new Vector3(1.2f, 0f, -0.5f), 0.8f, 0.3f);
-        Kit.Sound(Part("touchhandle", handle.transform, handle.transform.position), "touchhandle");
-        Kit.Add<HandleControl>(handle, "panControl", panControl);
+        Kit.Sound(Part("touchhandle", pan.transform, at), "touchhandle");
+        HandleControl handle = Kit.Add<HandleControl>(pan, "panControl", pan.AddComponent<PanControl>());
         // Dragged on a plane facing the camera; its collider and the cover's are solid only while it is dragged.
         Kit.Box(panParent, 1.6f, 0.3f, 1.6f).enabled = false;
         panParent.AddComponent<Rigidbody>().useGravity = false;
@@ -205,10 +209,10 @@ public static class UtensilScenes
         oil.AddComponent<oilAnimation>();
         Particles("OilParticleSystem", u, at);
 
-        FryingPanUtensil fryingPan = Kit.Add<FryingPanUtensil>(utensil, "duration", 10f, "oilColor", new Color(1f, 0.9f, 0.4f, 0.3f),
+        FryingPanUtensil fryingPan = Kit.Add<FryingPanUtensil>(utensil, "duration", 12f, "oilColor", new Color(1f, 0.9f, 0.4f, 0.3f),
             "stoveSwitch", kitchen.Find("StoveSwitch1").GetComponent<StoveSwitch>());
         Kit.Add<Switch>(knob, "fryingPan", fryingPan);
-        Kit.Set(handle.GetComponent<HandleControl>(), "fryingPanScene", fryingPan);
+        Kit.Set(handle, "fryingPanScene", fryingPan);
         Kit.Set(helper, "fryingPanScene", fryingPan);
     }
 
@@ -320,14 +324,15 @@ public static class UtensilScenes
     {
         GameObject go = Prefab("Mixture");
         Kit.Box(go, 0.6f, 0.6f, 0.6f).isTrigger = true;
-        go.AddComponent<Drag3d>();
+        Kit.Add<Drag3d>(go, "normal", Vector3.forward);
         string[] models = { "mixtureBall", "mixtureBlender", "mixtureFlat", "mixtureFlatAnimated", "mixturePot", "mixtureWok" };
         System.Type[] types = { typeof(MixtureBall), typeof(MixtureBlender), typeof(MixtureFlat), typeof(MixtureFlatAnimated), typeof(MixturePot), typeof(MixtureWok) };
         System.Type[] renderers = { null, typeof(MixtureBlenderRenderer), null, typeof(MixtureFlatAnimatedRenderer), typeof(MixturePotRenderer), typeof(MixtureWokRenderer) };
         for (int i = 0; i < models.Length; i++)
         {
             GameObject model = Kit.Obj(models[i], go.transform);
-            model.AddComponent(types[i]);
+            Component form = model.AddComponent(types[i]);
+            if (form is MixtureFlatAnimated) Kit.Set(form, "sizeAfterProcessedOnTable", Vector3.one);
             GameObject piece = Kit.Obj(i == 2 ? "3D_ingredients_after_mixing" : "piece", model.transform);
             piece.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             piece.AddComponent(renderers[i] == typeof(MixtureFlatAnimatedRenderer) ? typeof(SkinnedMeshRenderer) : typeof(MeshRenderer));
