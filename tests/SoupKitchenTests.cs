@@ -1,0 +1,83 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The soup job, through the player's own levels and commands: the order, the cubes, the fridge, the kitchen, the final scene, the
+/// soup served in the restaurant.</summary>
+[Collection("engine")]
+public class SoupKitchenTests
+{
+    static void Run(params string[] commands)
+    {
+        foreach (string command in commands) Game.Run(command);
+    }
+
+    /// <summary>A new run to the soup kitchen: the second guest of a new run, a dog, orders soup.</summary>
+    static Pot ToTheSoup()
+    {
+        NewRun.Start();
+        Game.Out = TextWriter.Null;
+        Game.Start();
+        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap HomeButton", "wait 8", "tap StartButton", "wait 12",
+            "tap MainDoor", "wait 6", "tap Dog(Clone)", "wait 5");
+        Assert.Equal("souplevel", Application.loadedLevelName);
+        Assert.Equal(SceneType.SoupScene, SceneStepManager.GetCurrentSceneType());
+        Run("wait 3");
+        return FinalScene.GetFinalScene().GetComponentInChildren<Pot>();
+    }
+
+    static bool DoneShown()
+    {
+        return AsianKitchenUI.GetUIButtonByType(UIButtonType.Done).IsVisible();
+    }
+
+    [Fact]
+    public void AnOrderedSoupTakesACubeAndAnIngredientIsStirredAndMilkedAndIsServedWithItsColour()
+    {
+        Pot pot = ToTheSoup();
+        Assert.Equal(Pot.CookingState.Cooking, pot.cookingState);
+        Assert.False(DoneShown());
+        Run("drag Cube1 PotTop", "wait 1");
+        Assert.True(DoneShown());
+        Run("tap DoneButton", "wait 8");
+        Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
+        Assert.NotEqual(Pot.CookingState.Cooking, pot.cookingState);
+
+        Run("drag Carrot(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) FinalUtensil", "wait 2");
+        Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
+        Assert.Equal(pot.transform, GameObject.Find("Carrot(Clone)").transform.parent);
+        Rigidbody soup = GameObject.Find("Soup").rigidbody;
+        Run("drag SpoonRotatingCollider by 0 120");
+        Assert.True(soup.angularVelocity.magnitude > 0f);
+        Run("tap CondimentsTable", "wait 1", "drag condimentMilk DishArea 1.2");
+        SoupFinalUtensil utensil = (SoupFinalUtensil)FinalScene.GetFinalScene().GetFinalUtensil();
+        Assert.Equal(utensil.MilkColor, pot.GetToMixColor());
+        Run("tap StoveButton");
+        Assert.Equal(Pot.CookingState.Cooling, pot.cookingState);
+
+        Material soupColour = soup.renderer.material;
+        Run("wait 2", "tap DoneButton", "wait 6");
+        Assert.Equal(SceneType.EatingTableScene, SceneStepManager.GetCurrentSceneType());
+        SoupDish dish = Assert.IsType<SoupDish>(DishBase.GetInstance());
+        Assert.True(dish.IsDishFinished());
+        Assert.Equal("Carrot(Clone)", Assert.Single(dish.GetIngredientList()).name);
+        Color liquid = dish.GetComponentInChildren<SoupDishLiquid>().renderer.material.GetColor("_AddColor"), pan = soupColour.GetColor("_AddColor");
+        Assert.Equal(new Color(pan.r, pan.g, pan.b, 0.6f), liquid);
+        Run("drag Dish Dog(Clone)", "wait 9");
+        Assert.True(dish.IsDirty());
+    }
+
+    [Fact]
+    public void ACubeLetGoOffThePotGoesBackAndTheThirdCubeEndsTheStepWithoutDone()
+    {
+        ToTheSoup();
+        Vector3 start = GameObject.Find("Cube1").transform.localPosition;
+        Run("drag Cube1 by 0 200", "wait 1.5");
+        Assert.Equal(start, GameObject.Find("Cube1").transform.localPosition);
+        Assert.False(DoneShown());
+        Run("drag Cube1 PotTop", "drag Cube2 PotTop", "drag Cube3 PotTop");
+        Assert.False(DoneShown());
+        Run("wait 4");
+        Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
+    }
+}
