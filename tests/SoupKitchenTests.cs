@@ -32,7 +32,7 @@ public class SoupKitchenTests
     }
 
     [Fact]
-    public void AnOrderedSoupTakesACubeAndAnIngredientIsStirredAndMilkedAndIsServedWithItsColour()
+    public void AnOrderedSoupTakesACubeAndIngredientsIsStirredAndMilkedAndIsServedWithItsColour()
     {
         Pot pot = ToTheSoup();
         Assert.Equal(Pot.CookingState.Cooking, pot.cookingState);
@@ -43,9 +43,12 @@ public class SoupKitchenTests
         Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
         Assert.NotEqual(Pot.CookingState.Cooking, pot.cookingState);
 
-        Run("drag Carrot(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) FinalUtensil", "wait 2");
-        Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
+        Run("drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) FinalUtensil");
         Assert.Equal(pot.transform, GameObject.Find("Carrot(Clone)").transform.parent);
+        Run("drag Tomato(Clone) BoilingPot", "wait 4", "tap DoneButton", "wait 3");
+        Assert.NotNull(GameObject.Find("Tomato(Clone)").transform.parent.GetComponent<PlateOnTable>());
+        Run("drag Tomato(Clone) FinalUtensil", "wait 2");
+        Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
         Rigidbody soup = GameObject.Find("Soup").rigidbody;
         Run("drag SpoonRotatingCollider by 0 120");
         Assert.True(soup.angularVelocity.magnitude > 0f);
@@ -60,7 +63,7 @@ public class SoupKitchenTests
         Assert.Equal(SceneType.EatingTableScene, SceneStepManager.GetCurrentSceneType());
         SoupDish dish = Assert.IsType<SoupDish>(DishBase.GetInstance());
         Assert.True(dish.IsDishFinished());
-        Assert.Equal("Carrot(Clone)", Assert.Single(dish.GetIngredientList()).name);
+        Assert.Equal(new[] { "Carrot(Clone)", "Tomato(Clone)" }, dish.GetIngredientList().ConvertAll(i => i.name));
         Color liquid = dish.GetComponentInChildren<SoupDishLiquid>().renderer.material.GetColor("_AddColor"), pan = soupColour.GetColor("_AddColor");
         Assert.Equal(new Color(pan.r, pan.g, pan.b, 0.6f), liquid);
         Run("drag Dish Dog(Clone)", "wait 9");
