@@ -23,6 +23,7 @@ public static class Game
         Engine.RegisterLevel("start", IntroLevel.Build);
         Engine.RegisterLevel(AsianKitchenSceneName.EatingLevel, EatingLevel.Build);
         Engine.RegisterLevel("sushilevel", SushiLevel.Build);
+        Engine.RegisterLevel("saladlevel", SaladLevel.Build);
         PreviewLevels.Register();
         if (!hooked) { Engine.LevelLoaded += name => Out.WriteLine(Stamp() + "level loaded: " + name); hooked = true; }
         GameAssets.Add();
