@@ -54,7 +54,7 @@ public static class SaladLevel
         Animation slide = Kit.Clips(lettuce, 1f, "SlideOut");
         slide.clip = slide["SlideOut"].clip;
         LeavesControl control = Kit.Add<LeavesControl>(lettuce, "peelLeafSound", Kit.Sound(lettuce, "peelleaf"), "saladFinalUtensil", bowl);
-        GameObject sparks = Kit.Obj("Sparks", lettuce.transform, at.x, at.y, at.z - 3f);
+        GameObject sparks = Kit.Obj("Sparks", lettuce.transform, at.x, at.y, at.z);
         Kit.Cam(sparks, false, 3f);
         Kit.Sound(sparks, "sparks");
         sparks.AddComponent<ParticleSystem>();
