@@ -53,6 +53,7 @@ public static class SaladLevel
         GameObject lettuce = Kit.Obj("Lettuce", root.transform, at.x, at.y, at.z);
         Animation slide = Kit.Clips(lettuce, 1f, "SlideOut");
         slide.clip = slide["SlideOut"].clip;
+        slide.playAutomatically = false;
         LeavesControl control = Kit.Add<LeavesControl>(lettuce, "peelLeafSound", Kit.Sound(lettuce, "peelleaf"), "saladFinalUtensil", bowl);
         GameObject sparks = Kit.Obj("Sparks", lettuce.transform, at.x, at.y, at.z);
         Kit.Cam(sparks, false, 3f);
