@@ -24,4 +24,10 @@ static class NewRun
 		PlayerPrefs.FilePath = prefsFile ?? Path.GetTempFileName();
 		foreach (KeyValuePair<FieldInfo, object> field in first) field.Key.SetValue(null, field.Value);
 	}
+
+	/// <summary>Typed commands, one after another, as the player reads them.</summary>
+	public static void Run(params string[] commands)
+	{
+		foreach (string command in commands) Game.Run(command);
+	}
 }

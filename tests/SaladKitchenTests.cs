@@ -1,16 +1,12 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static NewRun;
 
 /// <summary>The salad job, through the player's own levels and commands: the order, the leaves, the bowl, the dressing, the salad served and eaten.</summary>
 [Collection("engine")]
 public class SaladKitchenTests
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands) Game.Run(command);
-	}
-
 	[Fact]
 	public void AnOrderedSaladGetsItsLeavesItsIngredientsAndItsVinegarAndIsEatenInTheRestaurant()
 	{

@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static NewRun;
 
 /// <summary>The parents and promo pages, sound and music settings, each level's track and the back key, typed from the start.</summary>
 [Collection("engine")]
 public class SettingsTests
 {
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines) Game.Run(line);
-    }
-
     static void Boot(string prefs = null)
     {
         NewRun.Start(prefs);

@@ -1,17 +1,13 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static NewRun;
 
 /// <summary>The soup job, through the player's own levels and commands: the order, the cubes, the fridge, the kitchen, the final scene, the
 /// soup served in the restaurant.</summary>
 [Collection("engine")]
 public class SoupKitchenTests
 {
-    static void Run(params string[] commands)
-    {
-        foreach (string command in commands) Game.Run(command);
-    }
-
     /// <summary>A new run to the soup kitchen: the second guest of a new run, a dog, orders soup.</summary>
     static Pot ToTheSoup()
     {

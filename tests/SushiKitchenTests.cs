@@ -1,16 +1,12 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static NewRun;
 
 /// <summary>The sushi job, through the player's own levels and commands: the order, the five steps, the plate served and eaten.</summary>
 [Collection("engine")]
 public class SushiKitchenTests
 {
-    static void Run(params string[] commands)
-    {
-        foreach (string command in commands) Game.Run(command);
-    }
-
     [Fact]
     public void AnOrderedSushiIsMadeStepByStepAndItsPiecesAreEatenInTheRestaurant()
     {

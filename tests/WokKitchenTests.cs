@@ -1,16 +1,12 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static NewRun;
 
 /// <summary>The wok job, through the player's own levels and commands: the order, the fridge, the wok, its final scene, the dish served.</summary>
 [Collection("engine")]
 public class WokKitchenTests
 {
-    static void Run(params string[] commands)
-    {
-        foreach (string command in commands) Game.Run(command);
-    }
-
     /// <summary>A new run's second guest orders wok; carrot and tomato go from the fridge straight into the wok.</summary>
     static WokFinalUtensil ToWok()
     {
