@@ -30,4 +30,14 @@ static class NewRun
 	{
 		foreach (string command in commands) Game.Run(command);
 	}
+
+	/// <summary>What the game logs (Debug.Log lines) while the steps run.</summary>
+	public static string Logged(System.Action steps)
+	{
+		TextWriter console = System.Console.Out, log = new StringWriter();
+		System.Console.SetOut(log);
+		try { steps(); }
+		finally { System.Console.SetOut(console); }
+		return log.ToString();
+	}
 }

@@ -49,32 +49,31 @@ public class PreviewTests
     [Fact]
     public void TesterMakesOneManagerThatRunsTheLowestIdStepAndMovesTheCamerasThere()
     {
-        TextWriter console = Console.Out, log = new StringWriter();
-        Console.SetOut(log);
-        try
+        string text = NewRun.Logged(() =>
         {
             Open("minigametester");
             Game.Run("wait 1.5");
-        }
-        finally { Console.SetOut(console); }
+        });
         Assert.Single(UnityEngine.Object.FindObjectsOfType<GameStepManager>());
         Assert.Equal(new Vector3(4f, 1f, -10f), Camera.main.transform.position);
-        string text = log.ToString();
         Assert.True(text.IndexOf("Step0: PrepareStep") < text.IndexOf("Step0: StartStep"));
         Assert.DoesNotContain("Step1", text);
         Assert.DoesNotContain("Step2", text);
     }
 
     [Fact]
-    public void MenuButtonLoadsItsLevelAndTheAddedBackButtonReturns()
+    public void MenuButtonLoadsItsPreviewThatRunsThereAndTheAddedBackButtonReturns()
     {
         Open("allexamples");
-        Game.Run("tap eatinglevel");
-        Game.Run("wait 2");
-        Assert.Equal(AsianKitchenSceneName.EatingLevel, Application.loadedLevelName);
-        Game.Run("tap allexamples");
-        Game.Run("wait 2");
+        string log = NewRun.Logged(() =>
+        {
+            NewRun.Run("tap leveltest", "wait 2", "drag Lever by 150 0");
+            Assert.Equal("leveltest", Application.loadedLevelName);
+            Assert.True(GameObject.Find("Sphere").transform.position.x > 2f);
+            NewRun.Run("tap allexamples", "wait 2");
+        });
         Assert.Equal("allexamples", Application.loadedLevelName);
-        Assert.NotNull(GameObject.Find("eatinglevel"));
+        Assert.NotNull(GameObject.Find("leveltest"));
+        Assert.DoesNotContain("Error", log);
     }
 }

@@ -48,8 +48,12 @@ public class SettingsTests
     public void PromoPageStaysUntilItsCloseButtonReturnsHomeOnce()
     {
         Boot();
-        Assert.Equal(new[] { "empty", CsPromoPage.LevelName }, Loads("tap CsPromoButton", "wait 3"));
-        Assert.Equal(new[] { "empty", "start" }, Loads("tap CsCloseButton", "wait 3"));
+        // Leaving the start screen, every script of the level still finds the others in OnDestroy: no error.
+        Assert.DoesNotContain("Error", Logged(() =>
+        {
+            Assert.Equal(new[] { "empty", CsPromoPage.LevelName }, Loads("tap CsPromoButton", "wait 3"));
+            Assert.Equal(new[] { "empty", "start" }, Loads("tap CsCloseButton", "wait 3"));
+        }));
         Assert.Equal(SceneType.Start, SceneStepManager.GetCurrentSceneType());
     }
 

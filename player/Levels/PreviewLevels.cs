@@ -4,9 +4,9 @@ using UnityEngine;
 
 public static class PreviewLevels
 {
-    /// <summary>The levels of the game, one example button each (named after the level it loads).</summary>
-    static readonly string[] gameLevels = { AsianKitchenSceneName.Intro, AsianKitchenSceneName.EatingLevel,
-        AsianKitchenSceneName.SoupLevel, AsianKitchenSceneName.WokLevel, "saladlevel", "sushilevel" };
+    /// <summary>The levels that run alone, one example button each (named after the level it loads); the game's own
+    /// levels need the loader and UI levels that only the game's start loads.</summary>
+    static readonly string[] exampleLevels = { "animaltester", "leveltest", "minigametester" };
 
     public static void Register()
     {
@@ -71,22 +71,23 @@ public static class PreviewLevels
     {
         Kit.Cam(Kit.Obj("Main Camera", null, 0f, 0f, -10f), true);
         Kit.Add<ExampleLoader>(Kit.Obj("ExampleLoader"));
-        for (int i = 0; i < gameLevels.Length; i++)
-            ExampleButton(gameLevels[i], -5f + 2f * i);
+        for (int i = 0; i < exampleLevels.Length; i++)
+            ExampleButton(exampleLevels[i], -2f + 2f * i);
         Kit.Wake();
     }
 
-    /// <summary>Added to the first level loaded from the menu: a button back to it, seen by a camera of its own.</summary>
+    /// <summary>Added to the first level loaded from the menu: a button back to it in the top left corner, seen by a
+    /// camera of its own, clear of what the preview's own camera shows at the centre.</summary>
     static void BackButton()
     {
         Kit.Cam(Kit.Obj("BackButtonCamera", null, 100f, 0f, -10f), false, 10f);
-        ExampleButton("allexamples", 100f);
+        ExampleButton("allexamples", 94f, 4.5f);
         Kit.Wake();
     }
 
-    static void ExampleButton(string scene, float x)
+    static void ExampleButton(string scene, float x, float y = 0f)
     {
-        GameObject button = Kit.Obj(scene, null, x, 0f, 0f);
+        GameObject button = Kit.Obj(scene, null, x, y, 0f);
         Kit.Touchable(button, 1.5f, 1f);
         Kit.Add<ExampleButton>(button, "scene", scene);
     }

@@ -174,14 +174,7 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
-            if (obj is GameObject go)
-            {
-                if (go.activeInHierarchy) go.Deactivate();
-                DestroyTree(go);
-                Transform t = go.transform;
-                t.parentField?.children.Remove(t);
-                t.parentField = null;
-            }
+            if (obj is GameObject go) DestroyTrees(go);
             else if (obj is Component c)
             {
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
@@ -192,12 +185,21 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
-        static void DestroyTree(GameObject go)
+        static void DestroyTrees(params GameObject[] roots)
         {
-            // Every script of the tree hears OnDestroy before any of them is gone, so they still find each other.
-            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
-                if (mb.awoken && !mb.destroyed) mb.CallMessage("OnDestroy", null, false);
-            RemoveTree(go);
+            foreach (GameObject go in roots) if (go.activeInHierarchy) go.Deactivate();
+            // Every script of the trees (an object's, or a whole level's) hears OnDestroy before any of them is gone,
+            // so they still find each other.
+            foreach (GameObject go in roots)
+                foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+                    if (mb.awoken && !mb.destroyed) mb.CallMessage("OnDestroy", null, false);
+            foreach (GameObject go in roots)
+            {
+                RemoveTree(go);
+                Transform t = go.transform;
+                t.parentField?.children.Remove(t);
+                t.parentField = null;
+            }
         }
 
         static void RemoveTree(GameObject go)
@@ -240,8 +242,7 @@ namespace UnityEngine
             }
             if (!additive)
             {
-                foreach (GameObject go in objects.ToArray())
-                    if (!go.destroyed && go.transform.parentField == null && !go.keep) DestroyNow(go);
+                DestroyTrees(objects.FindAll(go => !go.destroyed && go.transform.parentField == null && !go.keep).ToArray());
                 loadedLevelName = name;
             }
             build();
