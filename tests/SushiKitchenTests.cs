@@ -17,6 +17,9 @@ public class SushiKitchenTests
         Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
         Assert.Equal("sushilevel", Application.loadedLevelName);
         Assert.Equal(SceneType.SushiScene, SceneStepManager.GetCurrentSceneType());
+        // The fillings are out of reach until step two brings the conveyor in.
+        Run("drag EggStick IngredientDetector");
+        Assert.Equal(IngredientForMaki.State.InTheBowl, GameObject.Find("EggStick").GetComponent<IngredientForMaki>().state);
 
         Run("drag Rice Board", "wait 1.5", "drag Rice by 300 0", "drag Rice by -300 0", "wait 2.5", "drag Seaweed Board", "wait 1.5",
             "drag EggStick IngredientDetector", "drag FishStick IngredientDetector", "drag ShrimpStick IngredientDetector", "tap DoneButton", "wait 2",

@@ -63,13 +63,13 @@ public static class SushiLevel
         GameObject restSeaweeds = Kit.Obj("RestSeaweeds", step1Object.transform, 5.5f, 0f, 2f);
         Clip(restSeaweeds, "SeaweedsAway");
 
-        // Step 2: the conveyor brings one stick of each filling.
+        // Step 2: the conveyor brings one stick of each filling; it stands beyond the start camera's view, in the PutIngredientsCamera's.
         GameObject step2Object = Kit.Obj("Step2", root);
-        GameObject conveyorObject = Kit.Obj("Conveyor", step2Object.transform, 0f, 0f, 4.5f);
+        GameObject conveyorObject = Kit.Obj("Conveyor", step2Object.transform, 0f, 0f, 6.3f);
         Kit.Clips(conveyorObject, 0.5f, "ConveyorSlideIn");
         Conveyor conveyor = Kit.Add<Conveyor>(conveyorObject, "rotatingSound", Kit.Sound(conveyorObject, "rotating"),
             "SlideInSound", Kit.Sound(conveyorObject, "slide_in"), "SlideOutSound", Kit.Sound(conveyorObject, "slide_out"),
-            "conveyorRotate", Kit.Clips(Kit.Obj("Belt", conveyorObject.transform, 0f, 0f, 4.5f), 2f, "RotateAnimation"));
+            "conveyorRotate", Kit.Clips(Kit.Obj("Belt", conveyorObject.transform, 0f, 0f, 6.3f), 2f, "RotateAnimation"));
         for (int i = 0; i < fillings.Length; i++) Filling(fillings[i], conveyorObject.transform, -3.5f + i, sushiDetector);
         Kit.Obj("DragLimit", step2Object.transform).AddComponent<BoundsLimitsForDrag3d>();
 
@@ -167,13 +167,13 @@ public static class SushiLevel
 
     static void Filling(IngredientType type, Transform conveyor, float x, Collider detector)
     {
-        GameObject go = Kit.Obj(type.ToString(), conveyor, x, 0.3f, 4.5f);
+        GameObject go = Kit.Obj(type.ToString(), conveyor, x, 0.3f, 6.3f);
         Kit.Box(go, 0.4f, 0.4f, 0.4f);
         go.AddComponent<MeshRenderer>();
         go.AddComponent<Drag3d>().normal = Vector3.up;
         go.AddComponent<Rigidbody>().isKinematic = true;
         // The shaking model, with the second renderer that is hidden once the sushi is rolled.
-        GameObject shake = Kit.Obj("Model", go.transform, x, 0.3f, 4.5f);
+        GameObject shake = Kit.Obj("Model", go.transform, x, 0.3f, 6.3f);
         Clip(shake, "shake");
         shake.AddComponent<MeshRenderer>();
         Kit.Add<IngredientForMaki>(go, "ingredientType", type, "detectorCollider", detector);
