@@ -35,9 +35,9 @@ public static class SushiLevel
         PlateForSushi plate = Kit.Add<PlateForSushi>(plateObject, "detector", plateDetector,
             "takeOutTray", Kit.Obj("TakeOutTray", plateObject.transform, 0f, 0.2f, -4f), "putSushiSound", Kit.Sound(plateObject, "put_sushi"));
 
-        // The roll: six slots for the fillings, the drop area over them, and the flags its length is measured by.
+        // The roll: six slots for the fillings, side by side across it between its flags, the drop area over them.
         GameObject sushiObject = Kit.Obj("Sushi", root, 0f, 0.3f, 0f);
-        for (int i = 0; i < 6; i++) Kit.Obj("IngredientSlot" + i, sushiObject.transform, -2.5f + i, 0.3f, 0f).AddComponent<IngredientSlot>();
+        for (int i = 0; i < 6; i++) Kit.Obj("IngredientSlot" + i, sushiObject.transform, 0f, 0.3f, -0.75f + 0.3f * i).AddComponent<IngredientSlot>();
         BoxCollider sushiDetector = Trigger(Kit.Obj("IngredientDetector", sushiObject.transform, 0f, 0.3f, 0f), 5f, 1f, 2.5f);
         // Between the conveyor and the roll: the guest looks at a liked filling carried through it.
         GameObject eyes = Kit.Obj("EyesFollowIngredients", root, 0f, 0.3f, 2.5f);
@@ -176,7 +176,10 @@ public static class SushiLevel
         GameObject shake = Kit.Obj("Model", go.transform, x, 0.3f, 6.3f);
         Clip(shake, "shake");
         shake.AddComponent<MeshRenderer>();
-        Kit.Add<IngredientForMaki>(go, "ingredientType", type, "detectorCollider", detector);
+        // In the roll a filling runs its whole length: 6 along the stick's long axis, z, which Start turns along x.
+        go.AddComponent<MeshFilter>();
+        Kit.Add<IngredientForMaki>(go, "ingredientType", type, "detectorCollider", detector,
+            "swapMesh", new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 0.2f, 6f)) });
     }
 
     /// <summary>Step five's condiments table, seen by its own camera far from the kitchen; a drop on the dish area puts the condiment on the plate.</summary>
