@@ -10,10 +10,12 @@ public class SushiSceneObjectHelper : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
+		CustomLoader.OnLoadAnimationInComplete += OnLoadAnimationIn;
 	}
 
 	private void OnDestroy()
 	{
+		CustomLoader.OnLoadAnimationInComplete -= OnLoadAnimationIn;
 		if (instance == this)
 		{
 			instance = null;
@@ -26,11 +28,20 @@ public class SushiSceneObjectHelper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the dish finished and keeps it across the load, so the eating scene serves it.
+	/// Marks the dish finished, so the eating scene serves it.
 	/// </summary>
 	public void AddAPreparedDish(DishBase dish)
 	{
 		dish.FinishDish();
+	}
+
+	/// <summary>
+	/// Keeps the dish, finished or not, across any load out of the kitchen, as FinalScene does: an
+	/// unfinished one lets the guest choose again.
+	/// </summary>
+	private void OnLoadAnimationIn(CustomLoader loader)
+	{
+		DishBase dish = DishBase.GetInstance();
 		dish.transform.parent = null;
 		DontDestroyOnLoad(dish.gameObject);
 	}

@@ -3,18 +3,23 @@ using UnityEngine;
 using Xunit;
 using static NewRun;
 
-/// <summary>The sushi job, through the player's own levels and commands: the order, the five steps, the plate served and eaten.</summary>
+/// <summary>The sushi job, through the player's own levels and commands: the order, the five steps, the plate served and eaten; the back key out of the kitchen.</summary>
 [Collection("engine")]
 public class SushiKitchenTests
 {
-    [Fact]
-    public void AnOrderedSushiIsMadeStepByStepAndItsPiecesAreEatenInTheRestaurant()
+    /// <summary>A new run to the sushi kitchen: its first guest orders sushi.</summary>
+    static void ToTheSushiKitchen()
     {
         NewRun.Start();
         Game.Out = TextWriter.Null;
         Game.Start();
-        // The first guest of a new run orders sushi.
         Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
+    }
+
+    [Fact]
+    public void AnOrderedSushiIsMadeStepByStepAndItsPiecesAreEatenInTheRestaurant()
+    {
+        ToTheSushiKitchen();
         Assert.Equal("sushilevel", Application.loadedLevelName);
         Assert.Equal(SceneType.SushiScene, SceneStepManager.GetCurrentSceneType());
         // The fillings are out of reach until step two brings the conveyor in.
@@ -43,5 +48,18 @@ public class SushiKitchenTests
         for (int i = 0; i < 6; i++) Run("drag sushi#1 Crunches", "wait 2");
         Assert.Empty(dish.GetComponentsInChildren<PieceDragBehavior>());
         Assert.True(dish.IsDirty());
+    }
+
+    [Fact]
+    public void TheBackKeyInTheKitchenSeatsTheGuestWhichOrdersAgain()
+    {
+        ToTheSushiKitchen();
+        Run("key Escape", "wait 8");
+        Transform order = null;
+        foreach (Transform picture in EatingSceneObjectHelper.GetInstance().animalController.thinkingBubble.transform)
+            if (picture.gameObject.activeInHierarchy) order = picture;
+        Assert.NotNull(order);
+        Run("tap Cat(Clone)", "wait 8");
+        Assert.Equal(order.name.ToLower() + "level", Application.loadedLevelName);
     }
 }
