@@ -41,6 +41,10 @@ public class HandleControl : MonoBehaviour
 	void SimulateCook ()
 	{
 		IngredientBase ingredient = fryingPanScene.GetIngredientInUse ();
+		// Nothing to toss while the pan is empty (the toss clip also plays as a hint).
+		if (ingredient == null) {
+			return;
+		}
 		PiecesBehaviourInFryingPan[] pieceBehaviours = 
 			ingredient.GetComponentsInChildren<PiecesBehaviourInFryingPan> ();
 		foreach (PiecesBehaviourInFryingPan p in pieceBehaviours) {

@@ -30,4 +30,14 @@ static class NewRun
 	{
 		foreach (string command in commands) Game.Run(command);
 	}
+
+	/// <summary>Typed commands, as Run, and what the game logged meanwhile.</summary>
+	public static string Logged(params string[] commands)
+	{
+		TextWriter console = System.Console.Out, log = new StringWriter();
+		System.Console.SetOut(log);
+		try { Run(commands); }
+		finally { System.Console.SetOut(console); }
+		return log.ToString();
+	}
 }

@@ -85,6 +85,9 @@ public class UtensilTests
 	public void FryingPanFriesTheEggSunnySideUpWhileTheSwitchIsOnItsHandleTossesItOffThenDone()
 	{
 		KitchenTests.ToTable("Egg");
+		// Before a utensil is used, a drag plays a utensil's hint: the pan's toss, with nothing in the pan to toss.
+		GameObject.Find("FryingPan").GetComponent<Utensil>().PlayHintAnimation();
+		Assert.DoesNotContain("Error:", NewRun.Logged("wait 0.5"));
 		Drop("Egg", "FryingPan", SceneType.FryingPanScene);
 		Game.Run("wait 1.5");
 		Assert.True(LightOn(1));
