@@ -29,6 +29,8 @@ public class SliceableBehavior : MonoBehaviour {
 		CuttingBoardUtensil board = CookingSceneObjectHelper.GetInstance().GetCuttingBoardScene();
 		IngredientBase ingredient = board.CurrentIngredient;
 		if(ReachedMaximum(ingredient)) {
+			// Cut to its maximum before: nothing more to cut, but Done lets the player leave the board.
+			board.DisplayDoneButton();
 			return false;
 		}
 		Camera cam = Camera.main;

@@ -63,6 +63,14 @@ public class UtensilTests
 		Assert.Equal(0f, finger.color.a, 3);
 		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
 		Assert.True(InPlate<IngredientBase>("Carrot(Clone)").IsCut());
+		// Cut to its maximum, it cuts no more, but a swipe shows Done, which takes it back.
+		Drop("Carrot", "CuttingBoard", SceneType.CuttingBoardScene);
+		Game.Run("tap Knife");
+		Game.Run("wait 1");
+		Game.Run("drag Carrot(Clone) by 0 -150");
+		Assert.Equal(carrot.maximumSliceNumber, carrot.GetNumberOfSlice());
+		Done();
+		InPlate<IngredientBase>("Carrot(Clone)");
 	}
 
 	[Fact]
