@@ -85,6 +85,9 @@ public class UtensilTests
 		Done();
 		Assert.Null(GameObject.Find("Tomato(Clone)"));
 		Assert.True(InPlate<GrattedIngredient>("GrattedIngredient(Clone)").IsGratted());
+		// Refused by the board, it goes back to its plate; its label shows, with no error line.
+		Assert.DoesNotContain("Error:", NewRun.Logged("drag GrattedPiece(Clone) CuttingBoard", "wait 1"));
+		InPlate<GrattedIngredient>("GrattedIngredient(Clone)");
 		Game.Run("drag GrattedPiece(Clone) FinalUtensil");
 		Assert.Equal("FinalUtensil", GameObject.Find("GrattedIngredient(Clone)").transform.parent.name);
 	}

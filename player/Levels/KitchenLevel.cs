@@ -218,6 +218,10 @@ public static class KitchenLevel
             sprite.AddComponent<MeshRenderer>();
             sprite.AddComponent<tk2dSprite>();
         }
+        // The label's sprite holds, for each ingredient of the fridge, its label whole and in pieces, named as IngredientLabel asks.
+        string[] names = new string[2 * Ingredients.Names.Length];
+        for (int i = 0; i < names.Length; i++) names[i] = Ingredients.Names[i / 2].ToLower() + (i % 2 == 0 ? "label" : "piecelabel");
+        label.transform.Find("LabelSprite").GetComponent<tk2dSprite>().spriteNames = names;
         return label.AddComponent<IngredientLabel>();
     }
 
