@@ -41,6 +41,8 @@ public class SoupKitchenTests
 
         Run("drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) FinalUtensil");
         Assert.Equal(pot.transform, GameObject.Find("Carrot(Clone)").transform.parent);
+        // The heat turned off in the final scene, then back to the kitchen: the final scene lights the button with the heat again.
+        Run("tap FinalUtensil", "wait 1.2", "tap StoveButton", "tap BackButton", "wait 1.2");
         Run("drag Tomato(Clone) BoilingPot", "wait 4", "tap DoneButton", "wait 3");
         Assert.NotNull(GameObject.Find("Tomato(Clone)").transform.parent.GetComponent<PlateOnTable>());
         Run("drag Tomato(Clone) FinalUtensil", "wait 2");

@@ -102,6 +102,7 @@ public class UtensilTests
 		Drop("Egg", "FryingPan", SceneType.FryingPanScene);
 		Game.Run("wait 1.5");
 		Assert.True(LightOn(1));
+		Assert.False(GameObject.Find("StoveSwitch1").animation.isPlaying);
 		Egg egg = GameObject.Find("Egg(Clone)").GetComponent<Egg>();
 		Assert.Equal(EggState.SunnyAnimated, egg.GetEggState());
 		Game.Run("tap pan");

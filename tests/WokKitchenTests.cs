@@ -38,9 +38,9 @@ public class WokKitchenTests
         Run("tap WokSwitch");
         Assert.False(Playing("BigSmokeLoop") || Playing("OilSplash") || frying.isPlaying);
         Assert.True(Playing("OilCalm"));
-        Assert.False(GameObject.Find("StoveSwitch4").GetComponent<StoveSwitch>().IsOn());
+        Assert.False(GameObject.Find("WokSwitchLight").GetComponent<StoveSwitch>().IsOn());
         Run("tap WokSwitch");
-        Assert.True(frying.isPlaying && GameObject.Find("StoveSwitch4").GetComponent<StoveSwitch>().IsOn());
+        Assert.True(frying.isPlaying && GameObject.Find("WokSwitchLight").GetComponent<StoveSwitch>().IsOn());
 
         Material oil = GameObject.Find("Oil").renderer.sharedMaterial;
         Color before = oil.GetColor("_AddColor");

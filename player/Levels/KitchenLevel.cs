@@ -165,17 +165,16 @@ public static class KitchenLevel
         GameObject plane = Kit.Obj("IngredientDraggingPlane", r, 50f, 0f, 0f);
         GameObject stove = Kit.Obj("Stove", r, 50f, 1.8f, 4f);
         Kit.Box(stove, 14f, 0.4f, 1f);
-        // The burner lights: 1 under the frying pan, 3 under the soup pot, 4 under the wok.
-        foreach (int id in new[] { 1, 3, 4 })
-        {
-            GameObject light = Kit.Obj("StoveSwitch" + id, r, 44f + 3f * id, 1.2f, 3.5f);
-            light.AddComponent<MeshRenderer>();
-            Animation blink = Kit.Clips(light, 1f, "blink");
-            blink.clip = blink["blink"].clip;
-            blink.wrapMode = WrapMode.Loop;
-            Kit.Add<StoveSwitch>(light, "switchID", id, "switchOnTexture", new Texture2D { name = "switchon" },
-                "switchOffTexture", new Texture2D { name = "switchoff" });
-        }
+        // The frying pan's burner light, switch 1 (the soup's and the wok's, 3 and 4, are their final utensils' own); it blinks
+        // only when the game starts its blinking.
+        GameObject light = Kit.Obj("StoveSwitch1", r, 47f, 1.2f, 3.5f);
+        light.AddComponent<MeshRenderer>();
+        Animation blink = Kit.Clips(light, 1f, "blink");
+        blink.clip = blink["blink"].clip;
+        blink.wrapMode = WrapMode.Loop;
+        blink.playAutomatically = false;
+        Kit.Add<StoveSwitch>(light, "switchID", 1, "switchOnTexture", new Texture2D { name = "switchon" },
+            "switchOffTexture", new Texture2D { name = "switchoff" });
         GameObject steam = Kit.Obj("IngredientSteam", r);
         Kit.Obj("Steam", steam.transform).AddComponent<ParticleSystem>();
         GameObject labels = Kit.Obj("IngredientLabelManager", r, 3000f, 0f, 0f);

@@ -65,14 +65,15 @@ public static class SoupLevel
             "potRipple", ripple.AddComponent<PotRipple>(), "topLimitForIngredients", Kit.Obj("TopLimit", pot, at.x, at.y + 0.5f, at.z).transform,
             "ingredientMaxSpeed", 1f);
 
-        // The stove button turns the heat under the pot on or off; its light blinks as a hint.
+        // The stove button turns the heat under the pot on or off; its light is the pot's burner light (switch 3) and blinks as a hint.
         GameObject button = Kit.Obj("StoveButton", utensil.transform, at.x + 1.6f, at.y - 0.3f, at.z - 0.6f);
         Kit.Touchable(button, 0.4f, 0.4f);
         GameObject light = Kit.Obj("ButtonLight", button.transform, at.x + 1.6f, at.y - 0.3f, at.z - 0.6f);
         light.AddComponent<MeshRenderer>();
         Animation blink = Clip(light, "blink");
         blink.wrapMode = WrapMode.Loop;
-        Kit.Add<StoveSwitch>(light, "switchOnTexture", new Texture2D { name = "switchon" }, "switchOffTexture", new Texture2D { name = "switchoff" });
+        blink.playAutomatically = false;
+        Kit.Add<StoveSwitch>(light, "switchID", 3, "switchOnTexture", new Texture2D { name = "switchon" }, "switchOffTexture", new Texture2D { name = "switchoff" });
         SoupFinalUtensil soupUtensil = Kit.Add<SoupFinalUtensil>(utensil, "MilkColor", new Color(1f, 0.98f, 0.92f));
         Kit.Add<ButtonOnOff>(button, "blinkingAnimation", blink, "pot", cookingPot, "soupFinalScene", soupUtensil);
         Kit.Obj("labelPosition", utensil.transform, at.x, at.y + 1.2f, at.z);

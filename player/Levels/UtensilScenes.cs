@@ -360,7 +360,7 @@ public static class UtensilScenes
         Space(u, at, 0.6f);
         GameObject light = Part("StoveSwitch2", u, at + new Vector3(0f, -2.3f, 0.5f));
         light.AddComponent<MeshRenderer>();
-        Clip(light, "blink", 1f);
+        Clip(light, "blink", 1f).playAutomatically = false;
         Kit.Add<StoveSwitch>(light, "switchID", 2, "switchOnTexture", new Texture2D { name = "switchon" }, "switchOffTexture", new Texture2D { name = "switchoff" });
 
         GameObject potObject = Part("Pot", u, at);
