@@ -65,10 +65,11 @@ public static class SoupLevel
             "potRipple", ripple.AddComponent<PotRipple>(), "topLimitForIngredients", Kit.Obj("TopLimit", pot, at.x, at.y + 0.5f, at.z).transform,
             "ingredientMaxSpeed", 1f);
 
-        // The stove button turns the heat under the pot on or off; its light is the pot's burner light (switch 3) and blinks as a hint.
-        GameObject button = Kit.Obj("StoveButton", utensil.transform, at.x + 1.6f, at.y - 0.3f, at.z - 0.6f);
+        // The stove button turns the heat under the pot on or off, right of the pot, above the condiments table and clear of the
+        // shared UI buttons in the corners; its light is the pot's burner light (switch 3) and blinks as a hint.
+        GameObject button = Kit.Obj("StoveButton", utensil.transform, at.x + 1.6f, at.y + 1.2f, at.z - 0.6f);
         Kit.Touchable(button, 0.4f, 0.4f);
-        GameObject light = Kit.Obj("ButtonLight", button.transform, at.x + 1.6f, at.y - 0.3f, at.z - 0.6f);
+        GameObject light = Kit.Obj("ButtonLight", button.transform, at.x + 1.6f, at.y + 1.2f, at.z - 0.6f);
         light.AddComponent<MeshRenderer>();
         Animation blink = Clip(light, "blink");
         blink.wrapMode = WrapMode.Loop;
