@@ -40,4 +40,10 @@ static class NewRun
 		finally { System.Console.SetOut(console); }
 		return log.ToString();
 	}
+
+	/// <summary>Typed commands, as Run, and what the game logged meanwhile.</summary>
+	public static string Logged(params string[] commands)
+	{
+		return Logged(() => Run(commands));
+	}
 }

@@ -63,6 +63,14 @@ public class UtensilTests
 		Assert.Equal(0f, finger.color.a, 3);
 		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
 		Assert.True(InPlate<IngredientBase>("Carrot(Clone)").IsCut());
+		// Cut to its maximum, it cuts no more, but a swipe shows Done, which takes it back.
+		Drop("Carrot", "CuttingBoard", SceneType.CuttingBoardScene);
+		Game.Run("tap Knife");
+		Game.Run("wait 1");
+		Game.Run("drag Carrot(Clone) by 0 -150");
+		Assert.Equal(carrot.maximumSliceNumber, carrot.GetNumberOfSlice());
+		Done();
+		InPlate<IngredientBase>("Carrot(Clone)");
 	}
 
 	[Fact]
@@ -77,6 +85,9 @@ public class UtensilTests
 		Done();
 		Assert.Null(GameObject.Find("Tomato(Clone)"));
 		Assert.True(InPlate<GrattedIngredient>("GrattedIngredient(Clone)").IsGratted());
+		// Refused by the board, it goes back to its plate; its label shows, with no error line.
+		Assert.DoesNotContain("Error:", NewRun.Logged("drag GrattedPiece(Clone) CuttingBoard", "wait 1"));
+		InPlate<GrattedIngredient>("GrattedIngredient(Clone)");
 		Game.Run("drag GrattedPiece(Clone) FinalUtensil");
 		Assert.Equal("FinalUtensil", GameObject.Find("GrattedIngredient(Clone)").transform.parent.name);
 	}
@@ -85,9 +96,13 @@ public class UtensilTests
 	public void FryingPanFriesTheEggSunnySideUpWhileTheSwitchIsOnItsHandleTossesItOffThenDone()
 	{
 		KitchenTests.ToTable("Egg");
+		// Before a utensil is used, a drag plays a utensil's hint: the pan's toss, with nothing in the pan to toss.
+		GameObject.Find("FryingPan").GetComponent<Utensil>().PlayHintAnimation();
+		Assert.DoesNotContain("Error:", NewRun.Logged("wait 0.5"));
 		Drop("Egg", "FryingPan", SceneType.FryingPanScene);
 		Game.Run("wait 1.5");
 		Assert.True(LightOn(1));
+		Assert.False(GameObject.Find("StoveSwitch1").animation.isPlaying);
 		Egg egg = GameObject.Find("Egg(Clone)").GetComponent<Egg>();
 		Assert.Equal(EggState.SunnyAnimated, egg.GetEggState());
 		Game.Run("tap pan");
