@@ -42,8 +42,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.transform.parentField == null) DestroyNow(go);
+            DestroyTrees(objects.FindAll(go => !go.destroyed && go.transform.parentField == null).ToArray());
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingLevel = null; pendingOp = null; loadedLevelName = "";
             QuitRequested = false;
