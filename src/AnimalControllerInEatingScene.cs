@@ -21,14 +21,16 @@ public class AnimalControllerInEatingScene : MonoBehaviour {
     bool touched;
 
     /// <summary>
-    /// Called again from OnAnimalLeave for each new guest, so every subscription made here must be
-    /// undone in OnDestroy or handlers pile up.
+    /// Called again from OnAnimalLeave for each new guest: the static touch events are left first,
+    /// so they hold one handler each, which OnDestroy undoes.
     /// </summary>
     public void Initialize()
     {
         animal = AnimalManager.GetAnimal();
         animal.OnAnimalWalkFinish += OnAnimalWalkFinish;
         animal.TryLookAtSomething += TryLookAtSomething;
+        UnityInputDetectorBehaviour.OnTouchAnywhere -= OnTouchAnywhere;
+        UnityInputDetectorBehaviour.OnTouchReleaseAnywhere -= OnTouchReleaseAnywhere;
         UnityInputDetectorBehaviour.OnTouchAnywhere += OnTouchAnywhere;
         UnityInputDetectorBehaviour.OnTouchReleaseAnywhere += OnTouchReleaseAnywhere;
         // The collider stays off until DecideWhatToEat so the guest can't be tapped while walking

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -116,6 +117,10 @@ public class RestaurantTests
         Game.Run("wait 6");
         Assert.NotEqual(first, Guest());
         Assert.NotEqual(order, Ordered());
+        // Once the restaurant is left, its guest controller hears no more touches.
+        OrderAndGoToTheKitchen();
+        var touches = (System.Delegate)typeof(UnityInputDetectorBehaviour).GetField("OnTouchAnywhere", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.DoesNotContain(touches?.GetInvocationList() ?? new System.Delegate[0], h => h.Target is AnimalControllerInEatingScene);
     }
 
     [Fact]
