@@ -542,7 +542,7 @@ public class RestaurantAnimal : MonoBehaviour
     public void OnDishDragStart()
     {
         // Recomputed on each drag, since the dish may have changed since SeeDish.
-        float dishValue = CalculateDishValue(this.dish);
+        this.dishValue = CalculateDishValue(this.dish);
         if (dishValue > -1)
         {
             this.ShowHungry();
@@ -715,10 +715,10 @@ public class RestaurantAnimal : MonoBehaviour
 
     public bool IsIdle()
     {
-        if (modelAnimation.name == "Default while sitting" ||
-            modelAnimation.name == "Sit_random01" ||
-            modelAnimation.name == "Sit_random02" ||
-            modelAnimation.name == "Standidle")
+        if (modelAnimation.IsPlaying("Default while sitting") ||
+            modelAnimation.IsPlaying("Sit_random01") ||
+            modelAnimation.IsPlaying("Sit_random02") ||
+            modelAnimation.IsPlaying("Standidle"))
         {
             return true;
         }
@@ -776,7 +776,7 @@ public class RestaurantAnimal : MonoBehaviour
         var ingredients = this.dish.GetIngredientList();
 
         // Always three crunch materials; with fewer ingredients the last one is repeated, e.g. one
-        // ingredient fills all three slots. An empty list throws.
+        // ingredient fills all three slots. An empty list leaves them empty.
         var crunches = new Material[3];
 
         for (int i = 0; i < 3; i++)
@@ -785,7 +785,7 @@ public class RestaurantAnimal : MonoBehaviour
             {
                 crunches[i] = ingredients[i].crunchMaterial;
             }
-            else
+            else if (i > 0)
             {
                 crunches[i] = crunches[i - 1];
             }
