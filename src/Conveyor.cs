@@ -21,6 +21,7 @@ public class Conveyor : MonoBehaviour
 	public void SlideIn()
 	{
 		SlideInSound.Play();
+		animation["ConveyorSlideIn"].speed = Mathf.Abs(animation["ConveyorSlideIn"].speed);
 		animation.Play("ConveyorSlideIn");
 	}
 
