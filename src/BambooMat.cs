@@ -104,9 +104,9 @@ public class BambooMat : MonoBehaviour
 			// Pixels per second scaled down by 500: a 10 pixel move at 60 fps gives 10/(1/60)/500
 			// = 1.2.
 			dragSpeed = (currentMousePoint.y-lastTouchPoint.y)/Time.deltaTime/500;
-			// Speeds above 15 are set to zero, so a jump in pointer position makes the animation
-			// hold rather than race.
-			if(dragSpeed > 15f)
+			// Speeds beyond 15 either way are set to zero, so a jump in pointer position makes the
+			// animation hold rather than race.
+			if(Mathf.Abs(dragSpeed) > 15f)
 			{
 				dragSpeed = 0;
 			}

@@ -42,9 +42,10 @@ public class Coins : MonoBehaviour {
 	private void OnTouch(UnityInputDetectorTouch touch)
 	{
 		// The collider goes off first so a second tap cannot start another flight;
-		// LeanTween.cancel stops the pulse tweens.
+		// LeanTween.cancel stops the pulse tweens, CancelInvoke a pulse not yet started.
 		collider.enabled = false;
 		LeanTween.cancel(gameObject);
+		CancelInvoke("ResizeToSmall");
 		audioSource.Play();
 		FlyToPanda();
 	}

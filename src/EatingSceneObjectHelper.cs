@@ -57,10 +57,11 @@ public class EatingSceneObjectHelper : MonoBehaviour
 		{
 			instance = null;
 		}
-		// A Home button still showing loses this handler and disappears along with the scene.
+		// A Home button still showing loses these handlers and disappears along with the scene.
 		AsianKitchenButton backButton = AsianKitchenUI.GetUIButtonByType(UIButtonType.Home);
 		if(backButton.IsVisible()) 
 		{
+			AndroidBackButton.OnBackButtonTouch -= HideBackButton;
 			backButton.OnUIButtonTouch -= OnBackButtonTouch;
 			backButton.ButtonDisappear();
 		}

@@ -15,7 +15,7 @@ public class EatingSceneWindow : MonoBehaviour {
 	
 	/// <summary>
 	/// Static, so every window shares one state and it outlives scene reloads; InitializeWindow
-	/// restores the open pose.
+	/// restores the open pose, and a move cut off by a reload starts closed.
 	/// </summary>
 	private static State state = State.Close;
 	#endregion
@@ -43,6 +43,10 @@ public class EatingSceneWindow : MonoBehaviour {
 			// rotateLocal targets.
 			leftWindow.transform.Rotate(0, -120, 0);
 			rightWindow.transform.Rotate(0, 120, 0);
+		}
+		else if(state == State.Moving)
+		{
+			state = State.Close;
 		}
 	}
 	

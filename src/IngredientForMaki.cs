@@ -78,7 +78,7 @@ public class IngredientForMaki : IngredientBase
 	{
 		// Unparenting first means the drag moves it in world space rather than with the conveyor.
 		transform.parent = null;
-		transform.rotation = startRotation;
+		transform.rotation = startParent.rotation * startRotation;
 		shakeAnimation.Play();
 		
 	}
@@ -103,6 +103,7 @@ public class IngredientForMaki : IngredientBase
 				rigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
 				Vector3 position = transform.position;
 				position.y += Random.Range(-collider.bounds.extents.y,collider.bounds.extents.y);
+				transform.position = position;
 
 				shakeAnimation.Stop();
 				shakeAnimation.wrapMode = WrapMode.Once;
