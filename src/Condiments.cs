@@ -20,21 +20,21 @@ public class Condiments : MonoBehaviour
 
 	
 	/// <summary>
-	/// Singleton slot: the first instance keeps the static field; a later Awake destroys the object
-	/// that already holds it.
+	/// Singleton slot: a later Awake destroys the object that already holds the static field and
+	/// takes its place.
 	/// </summary>
 	void Awake()
 	{
-		if(condiments == null)
-			condiments = this;
-		else
+		if(condiments != null)
 			Destroy (condiments.gameObject);
+		condiments = this;
 	}
 	
 	void OnDestroy()
 	{
 		// Clears the static field so the next scene's instance can register itself.
-		condiments = null;
+		if(condiments == this)
+			condiments = null;
 	}
 
 	//返回所有的condiment 调味品
