@@ -213,6 +213,9 @@ public class SaladFinalUtensil : FinalUtensil
 	}
 
 	private void InitializeCondiments(){
+		// Wired once: the final scene starts again after Back.
+		if(GetComponentInChildren<VinegarBehaviour>() != null)
+			return;
 		ICondiment[] allCondiments = GetComponentsInChildren<ICondiment>();
 		GetComponentInChildren<CondimentsControlInSalad>().ListenToCondiments(allCondiments);
 

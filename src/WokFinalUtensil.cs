@@ -270,6 +270,9 @@ public class WokFinalUtensil : FinalUtensil {
 	//场景中的调料容器
 	private void InitializeCondiments(){
 		CondimentsTable table = GetComponentInChildren<CondimentsTable>();
+		// Wired once: the final scene starts again after Back.
+		if(table.GetComponent<ItemSelected>() != null)
+			return;
 		table.gameObject.AddComponent<ItemSelected>();
 
 		ICondiment[] condiments = GetComponentsInChildren<ICondiment>();

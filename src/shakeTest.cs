@@ -34,6 +34,8 @@ public class shakeTest : MonoBehaviour
         // With a 1/60 s sample interval and a 1 s kernel, the factor is about 0.0167, so the
         // filtered value follows slow tilt and the difference isolates sudden shakes.
         LowPassFilterFactor = AccelerometerUpadateInterval / LowPassKernelWidthInSeconds;
+        // The filter starts from the present reading, so gravity on a still device is no shake.
+        lowPassValue = iPhoneInput.acceleration;
         GetComponent<UnityInputDetectorBehaviour>().OnTouch += OnTouch;
     }
 

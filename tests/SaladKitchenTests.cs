@@ -29,8 +29,9 @@ public class SaladKitchenTests
 		Run("wait 4");
 		Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
 
-		Run("wait 5", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6",
-			"drag Carrot(Clone) FinalUtensil", "wait 1", "drag Tomato(Clone) FinalUtensil", "wait 2");
+		// The final scene is seen with the carrot alone and left, then the tomato completes the salad.
+		Run("wait 5", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) FinalUtensil",
+			"tap FinalUtensil", "wait 1.2", "tap BackButton", "wait 2.5", "drag Tomato(Clone) FinalUtensil", "wait 2");
 		Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
 		SaladFinalUtensil bowl = UnityObjectHelper.FindObjectByType<SaladFinalUtensil>();
 		Assert.Equal(2, bowl.GetIngredientsInSaladBowl().Count);

@@ -7,8 +7,9 @@ using static NewRun;
 [Collection("engine")]
 public class WokKitchenTests
 {
-    /// <summary>A new run's second guest orders wok; carrot and tomato go from the fridge straight into the wok.</summary>
-    static WokFinalUtensil ToWok()
+    /// <summary>A new run's second guest orders wok; carrot and tomato go from the fridge straight into the wok (the given commands
+    /// between them).</summary>
+    static WokFinalUtensil ToWok(params string[] between)
     {
         NewRun.Start();
         Game.Out = TextWriter.Null;
@@ -18,7 +19,9 @@ public class WokKitchenTests
         Assert.Equal("woklevel", Application.loadedLevelName);
         Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
         Run("wait 5", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6",
-            "drag Carrot(Clone) WokFinalUtensil", "wait 1", "drag Tomato(Clone) WokFinalUtensil", "wait 3");
+            "drag Carrot(Clone) WokFinalUtensil", "wait 1");
+        Run(between);
+        Run("drag Tomato(Clone) WokFinalUtensil", "wait 3");
         Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
         return (WokFinalUtensil)FinalScene.GetFinalScene().GetFinalUtensil();
     }
@@ -81,5 +84,26 @@ public class WokKitchenTests
         Assert.Equal(tossed, piece.velocity.y);
         Run("tap shakeController", "wait 1");
         Assert.Equal(2 * tossed, piece.velocity.y, 3);
+    }
+
+    [Fact]
+    public void TheFinalSceneLeftAndEnteredAgainSoursTheFoodATenthAShake()
+    {
+        WokFinalUtensil wok = ToWok("tap WokFinalUtensil", "wait 1.2", "tap BackButton", "wait 2.5");
+        Run("tap CondimentsTable", "wait 1", "drag condimentVinegar DishArea");
+        Assert.Equal(0.1f, wok.GetIngredientInUse()[0].GetVinegarLevel(), 3);
+    }
+
+    /// <summary>A device lying still reads gravity alone: no shake, no toss.</summary>
+    [Fact]
+    public void ADeviceLyingStillTossesNothing()
+    {
+        iPhoneInput.SetAcceleration(new Vector3(0f, 0f, -1f));
+        try
+        {
+            ToWok();
+            Assert.Equal(0f, GameObject.Find("Carrot(Clone)").GetComponentInChildren<Rigidbody>().velocity.y);
+        }
+        finally { iPhoneInput.SetAcceleration(Vector3.zero); }
     }
 }
