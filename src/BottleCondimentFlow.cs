@@ -19,6 +19,8 @@ public class BottleCondimentFlow : BottleCondiment
 	
 	protected void StartFluid()
 	{
+		// A new pour before the last end clip is over keeps its flow: that pour's cleanup is dropped.
+		CancelInvoke("StopFluidAnimationAndReverseBottle");
 		// Fetched again in case StartFluid runs before Start has assigned it.
 		if (fluidAnimation == null)
 			fluidAnimation = GetComponentInChildren<tk2dAnimatedSprite>();	

@@ -134,6 +134,10 @@ public class KitchenTests
 		Assert.Equal(seasoned + 0.3f, dish.GetDishCondimentsValue(), 3);
 		Game.Run("drag condimentSoySauce by 0 300");
 		Assert.Equal(seasoned + 0.3f, dish.GetDishCondimentsValue(), 3);
+		// Poured again while its last flow still ends, the bottle shows its flow all through the pour, and as it ends.
+		Game.Run("drag condimentSoySauce DishArea 1");
+		Game.Run("drag condimentSoySauce DishArea 1");
+		Assert.True(GameObject.Find("Flow").renderer.enabled);
 
 		Game.Run("tap DoneButton");
 		Game.Run("wait 4");
