@@ -156,9 +156,8 @@ public class BuyongCube : MonoBehaviour {
 	}
 
 	Color ComputeNewColor(Color c1,Color c2){
-		// Operator precedence gives c1 plus half of c2; three cubes keep adding, so channels can
-		// rise past 1.
-		return c1+c2/2.0f;
+		// The average of the pot colour and the cube colour.
+		return (c1+c2)/2.0f;
 	}
 
 	void HasMelted() {

@@ -19,9 +19,9 @@ public class IngredientInWokControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Remaining time is duration minus time already spent, so resuming continues at the same
-		// rate rather than restarting; once spentTime reaches duration nothing changes.
-		if(changeStripesAlpha && Time.time - startTime < duration - spentTime){
-			float alpha = startStripeAlhpa + (1.0f - startStripeAlhpa)*(Time.time - startTime)/(duration - spentTime);
+		// rate rather than restarting; the first frame past it sets 1, then nothing changes.
+		if(changeStripesAlpha && Time.time - Time.deltaTime - startTime < duration - spentTime){
+			float alpha = startStripeAlhpa + (1.0f - startStripeAlhpa)*Mathf.Min(1f, (Time.time - startTime)/(duration - spentTime));
 			(GetComponent<IngredientBase>()).SetCookedLevel(alpha);
 		}
 	}

@@ -85,8 +85,9 @@ public class SaladFinalUtensil : FinalUtensil
 			
 		AddComponentsForIngredientAndPieces (anIngredient);
 
-		// The falling correction stops one second after the drop whether or not the ingredient has
-		// landed.
+		// The falling correction stops one second after the latest drop whether or not the
+		// ingredient has landed.
+		CancelInvoke("DisableFallingIn");
 		Invoke("DisableFallingIn",1);
 
 	}

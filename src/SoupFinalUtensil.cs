@@ -259,8 +259,7 @@ public class SoupFinalUtensil : FinalUtensil {
 	}
 
 	/// <summary>
-	/// Re-enabling is delayed two seconds, so a pending Invoke can still enable the collider after
-	/// DesactivateCollider runs.
+	/// Re-enabling is delayed two seconds; DesactivateCollider cancels a pending one.
 	/// </summary>
 	public override void ActivateCollider(){
 		Invoke("EnableCollider", 2.0f);
@@ -269,6 +268,7 @@ public class SoupFinalUtensil : FinalUtensil {
 		this.GetComponent<Collider>().enabled = true;
 	}
 	public override void DesactivateCollider(){
+		CancelInvoke("EnableCollider");
 		this.GetComponent<Collider>().enabled = false;
 	}
 	public override Vector3 GetIngredientLabelPosition(){

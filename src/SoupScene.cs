@@ -48,6 +48,10 @@ public class SoupScene : AsianKitchenScene {
 		HideUIButton();
 		// Cancels pending invokes on this scene only, not on the cubes.
 		CancelInvoke();
+		// The step is over: cubes that still fall in do not end it again.
+		foreach (BuyongCube cube in GetComponentsInChildren<BuyongCube>()) {
+			cube.OnCubeFallInSoup -= OnCubeFallInSoup;
+		}
 		BuyongSceneDone();
 	}
 	

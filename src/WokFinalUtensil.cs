@@ -122,6 +122,7 @@ public class WokFinalUtensil : FinalUtensil {
 	}
 	public override void DesactivateCollider(){
 		// Ingredient colliders are disabled too so they cannot be picked during the scene.
+		CancelInvoke("EnableCollider");
 		collider.enabled = false;
 		foreach(IngredientBase ingredient in ingredientInUse){
 			ingredient.collider.enabled = false;
@@ -141,8 +142,9 @@ public class WokFinalUtensil : FinalUtensil {
 		ingredient.transform.position = transform.FindChild("IngredientFallPosition").position;
 		ingredient.ConcentratePiecesInOnePoint();
 
-		// Falling correction runs for one second per addition; a new addition within that time
-		// resets the target to the newest ingredient.
+		// Falling correction runs for one second after the latest addition; a new addition within
+		// that time resets the target to the newest ingredient.
+		CancelInvoke("DisableFallingIn");
 		Invoke("DisableFallingIn", 1f);
 	}
 	private void DisableFallingIn(){

@@ -103,8 +103,10 @@ public class wokCustomDrag3d : MonoBehaviour
                     Vector3 newViewportPosition = cam.ViewportToWorldPoint(viewportPosition);
 
                     // The clamped viewport point is cast back onto the plane; if that misses,
-                    // newPosition becomes zero.
-                    GetScreenProjectionOnPlane(newViewportPosition, out newPosition);
+                    // newPosition stays unclamped.
+                    Vector3 clampedPosition;
+                    if (GetScreenProjectionOnPlane(newViewportPosition, out clampedPosition))
+                        newPosition = clampedPosition;
                 }
 
                 transform.position = newPosition;
