@@ -180,6 +180,7 @@ public class EggOmeletteJuice : IEggStateModel
 		{
 			size.z = 0.03f / eggRenderer.transform.localScale.z;
 		}
+		box.size = size;
 		
 		PhysicDrag3d drag = eggRenderer.gameObject.AddComponent<PhysicDrag3d>();
 		PiecesInWokControl wok = eggRenderer.gameObject.AddComponent<PiecesInWokControl>();

@@ -255,6 +255,7 @@ public class EggSunnyAnimated : IEggStateModel {
 		{
 			colliderSize.z = 0.03f / eggRenderer.transform.localScale.z;
 		}
+		renderCollider.size = colliderSize;
 
 		// created egg cooked bubbles
 		CreateBubble cookedEggBubbles = eggRenderer.gameObject.AddComponent<CreateBubble>();

@@ -346,7 +346,6 @@ public class IMixtureStateModel : MonoBehaviour {
 
             // Each collider axis is kept at least 0.03 world units so thin pieces do not pass
             // through the wok. Example: size 0.01 at scale 2 gives 0.02, so size becomes 0.015.
-            // The adjusted size stays in a local copy and is never written back to boxCollider.
             if(boxColliderSize.x * i.transform.localScale.x < 0.03f){
                 boxColliderSize.x = 0.03f / i.transform.localScale.x;
             }
@@ -358,6 +357,7 @@ public class IMixtureStateModel : MonoBehaviour {
             if(boxColliderSize.z * i.transform.localScale.z < 0.03f){
                 boxColliderSize.z = 0.03f / i.transform.localScale.z;
             }
+            boxCollider.size = boxColliderSize;
 
             PhysicDrag3d physicDragInWok = i.gameObject.AddComponent<PhysicDrag3d>();
             PiecesInWokControl wokPiecesControl = i.gameObject.AddComponent<PiecesInWokControl>();

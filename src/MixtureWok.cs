@@ -62,6 +62,7 @@ public class MixtureWok : IMixtureStateModel {
 		{
 			size.z = (0.03f/mixtureRenderer.transform.localScale.z);
 		}
+		boxCollider.size = size;
 
 
 		PhysicDrag3d physicDrag3d = mixtureRenderer.gameObject.AddComponent("PhysicDrag3d") as PhysicDrag3d;

@@ -7,8 +7,8 @@ using static NewRun;
 [Collection("engine")]
 public class WokKitchenTests
 {
-    /// <summary>A new run's second guest orders wok; carrot and tomato go from the fridge straight into the wok.</summary>
-    static WokFinalUtensil ToWok()
+    /// <summary>A new run's second guest orders wok; carrot and tomato go from the fridge to the kitchen table.</summary>
+    static void ToKitchen()
     {
         NewRun.Start();
         Game.Out = TextWriter.Null;
@@ -17,8 +17,14 @@ public class WokKitchenTests
             "tap MainDoor", "wait 6", "tap Dog(Clone)", "wait 5");
         Assert.Equal("woklevel", Application.loadedLevelName);
         Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
-        Run("wait 5", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6",
-            "drag Carrot(Clone) WokFinalUtensil", "wait 1", "drag Tomato(Clone) WokFinalUtensil", "wait 3");
+        Run("wait 5", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket", "tap LeftDoneButton", "wait 6");
+    }
+
+    /// <summary>Carrot and tomato from the table straight into the wok.</summary>
+    static WokFinalUtensil ToWok()
+    {
+        ToKitchen();
+        Run("drag Carrot(Clone) WokFinalUtensil", "wait 1", "drag Tomato(Clone) WokFinalUtensil", "wait 3");
         Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
         return (WokFinalUtensil)FinalScene.GetFinalScene().GetFinalUtensil();
     }
@@ -81,5 +87,21 @@ public class WokKitchenTests
         Assert.Equal(tossed, piece.velocity.y);
         Run("tap shakeController", "wait 1");
         Assert.Equal(2 * tossed, piece.velocity.y, 3);
+    }
+
+    [Fact]
+    public void AMixtureCutThinOnTheBoardHasPiecesAtLeastThreeHundredthsThickInTheWok()
+    {
+        ToKitchen();
+        Run("drag Carrot(Clone) Mixer", "wait 2", "tap MixerButton", "wait 3.5", "tap DoneButton", "wait 3", "drag Mixture(Clone) CuttingBoard",
+            "tap Knife", "wait 4.5", "drag 3D_ingredients_after_mixing by 0 -150", "wait 0.5", "drag 3D_ingredients_after_mixing by 0 -150",
+            "wait 0.5", "tap DoneButton", "wait 3", "drag 3D_ingredients_after_mixing WokFinalUtensil");
+        PiecesInWokControl[] pieces = GameObject.Find("Mixture(Clone)").GetComponentsInChildren<PiecesInWokControl>();
+        Assert.True(pieces.Length > 4);
+        foreach (PiecesInWokControl piece in pieces)
+        {
+            Vector3 size = Vector3.Scale(piece.GetComponent<BoxCollider>().size, piece.transform.localScale);
+            Assert.True(Mathf.Min(size.x, Mathf.Min(size.y, size.z)) > 0.0299f);
+        }
     }
 }
