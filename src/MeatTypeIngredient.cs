@@ -112,9 +112,8 @@ public class MeatTypeIngredient : IngredientBase {
 		else if (currentUsedUtensil != null)
 		{
 			
-			// This set of utensils is not the one used in SetCookedLevel (oven there, mixer here),
-			// so a level written in one utensil can be read back as the other kind.
-			if ( currentUsedUtensil is FryingPanUtensil || currentUsedUtensil is MixerUtensil)
+			// The utensils of SetCookedLevel, so a level is read back as the kind it was written.
+			if ( currentUsedUtensil is FryingPanUtensil || currentUsedUtensil is OvenUtensil)
 			{
 				toReturn = friedLevel;
 			}

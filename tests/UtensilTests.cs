@@ -134,6 +134,30 @@ public class UtensilTests
 	}
 
 	[Fact]
+	public void AFishBakedAgainGoesOnFromTheLevelItHad()
+	{
+		KitchenTests.ToTable("Fish");
+		IngredientBase fish = GameObject.Find("Fish(Clone)").GetComponent<IngredientBase>();
+		Drop("Fish", "Oven", SceneType.OvenScene);
+		Game.Run("wait 3");
+		Game.Run("tap Drawer");
+		Game.Run("wait 1.5");
+		Game.Run("tap OvenSwitch");
+		Game.Run("wait 2");
+		float baked = fish.GetCookedLevel();
+		Assert.True(baked > 0f);
+		Game.Run("tap OvenSwitch");
+		Done();
+		Drop("Fish", "Oven", SceneType.OvenScene);
+		Game.Run("wait 3");
+		Game.Run("tap Drawer");
+		Game.Run("wait 1.5");
+		Game.Run("tap OvenSwitch");
+		Game.Run("wait 1");
+		Assert.True(fish.GetCookedLevel() > baked);
+	}
+
+	[Fact]
 	public void MixerBlendsTheIngredientIntoAMixtureThatIsPickedUpFromItsPlateByItsPiece()
 	{
 		KitchenTests.ToTable("Carrot");
