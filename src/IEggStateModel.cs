@@ -281,7 +281,8 @@ public abstract class IEggStateModel : MonoBehaviour
 		foreach (var renderer in renderers)
 		{
 			renderer.collider.enabled = true;
-			renderer.gameObject.AddComponent<Rigidbody>();
+			if (renderer.rigidbody == null)
+				renderer.gameObject.AddComponent<Rigidbody>();
 			
 		}
 	}

@@ -273,7 +273,8 @@ public class IMixtureStateModel : MonoBehaviour {
 		{
 			// Re-enables colliders that PutIngredientInWokDish turns off.
 			i.collider.enabled = true;
-			i.gameObject.AddComponent<Rigidbody>();
+			if(i.rigidbody == null)
+				i.gameObject.AddComponent<Rigidbody>();
 		}
 	}
 

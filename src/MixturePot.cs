@@ -120,7 +120,7 @@ public class MixturePot : IMixtureStateModel {
 	public override void ResetIngredientPhysicInPot()
 	{
 		InitializeRenderer();
-		if(mixtureRenderer.rigidbody != null)
+		if(mixtureRenderer.rigidbody == null)
 		{
 			mixtureRenderer.collider.enabled = true;
 			mixtureRenderer.gameObject.AddComponent(typeof(Rigidbody));

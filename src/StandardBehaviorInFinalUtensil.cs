@@ -31,9 +31,9 @@ public class StandardBehaviorInFinalUtensil
     foreach (Renderer rend in allRenderers)
     {
       rend.collider.enabled = true;
-      // AddComponent gives a new Rigidbody each call, so this is meant for pieces whose body was
-      // removed earlier.
-      rend.gameObject.AddComponent<Rigidbody>();
+      // A body is added only to pieces whose body was removed earlier.
+      if (rend.rigidbody == null)
+        rend.gameObject.AddComponent<Rigidbody>();
     }
   }
 

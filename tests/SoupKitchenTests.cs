@@ -69,6 +69,19 @@ public class SoupKitchenTests
     }
 
     [Fact]
+    public void BackFromTheFinalSceneLeavesOneBodyOnEachPieceInThePot()
+    {
+        Pot pot = ToTheSoup();
+        Run("drag Cube1 PotTop", "wait 1", "tap DoneButton", "wait 8", "drag Carrot(Clone) Basket", "drag Tomato(Clone) Basket",
+            "drag Egg(Clone) Basket", "tap LeftDoneButton", "wait 6", "drag Carrot(Clone) Mixer", "wait 2", "tap MixerButton", "wait 3.5",
+            "tap DoneButton", "wait 3", "drag Mixture(Clone) FinalUtensil", "wait 1", "drag Tomato(Clone) FinalUtensil", "wait 1",
+            "tap FinalUtensil", "wait 3", "tap BackButton", "wait 2");
+        Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
+        Assert.Equal(pot.transform, GameObject.Find("Mixture(Clone)").transform.parent);
+        foreach (Rigidbody body in pot.GetComponentsInChildren<Rigidbody>()) Assert.Single(body.GetComponents<Rigidbody>());
+    }
+
+    [Fact]
     public void ACubeLetGoOffThePotGoesBackAndTheThirdCubeEndsTheStepWithoutDone()
     {
         ToTheSoup();
