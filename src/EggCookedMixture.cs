@@ -26,7 +26,7 @@ public class EggCookedMixture : IEggStateModel
 		Component[] pieces = GetComponentsInChildren(typeof(Transform), true); 	
 		foreach(Component piece in pieces)
 		{
-			if(piece.gameObject != gameObject && piece.gameObject.name!="3dmodelOriginalMixedModel")
+			if(piece != null && piece.gameObject != gameObject && piece.gameObject.name!="3dmodelOriginalMixedModel")
 			{
 				DestroyImmediate (piece.gameObject);
 			}

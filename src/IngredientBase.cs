@@ -543,11 +543,12 @@ public class IngredientBase : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Restores the scale captured by the latest GrowBig; if StartHighlight was never called, this
-	/// is the default zero vector.
+	/// Restores the scale captured by the latest GrowBig; an ingredient not highlighted is left as it
+	/// is.
 	/// </summary>
 	public void StopHighlight()
 	{
+		if (!beingHighlighted) return;
 		beingHighlighted = false;
 		iTween.StopByName(gameObject, "ingredientGrowSmall");
 		iTween.StopByName(gameObject, "ingredientGrowBig");

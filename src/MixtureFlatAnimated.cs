@@ -116,7 +116,7 @@ public class MixtureFlatAnimated : IMixtureStateModel
 	
 	public override void PrepareIngredientForTheBoard ()
 	{
-		// This path does not call InitializeRenderer first, so it relies on Start having run.
+		InitializeRenderer();
 		Rigidbody rigidbody = mixtureRenderer.rigidbody;
 		if ( rigidbody == null)
 		{
@@ -263,6 +263,7 @@ public class MixtureFlatAnimated : IMixtureStateModel
 	
 	public override void PrepareRecycleIngredient ()
 	{
+		InitializeRenderer();
 		//Need Rigidbody for contact collider in regrate
 		mixtureRenderer.gameObject.AddComponent<Rigidbody>();
 		mixtureRenderer.rigidbody.velocity = new Vector3(0,0,0);
