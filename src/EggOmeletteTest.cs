@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Test variant of the omelette. DeletePhysic looks up EggOmelettePiece components rather than
-/// EggOmelettePieceTest.
+/// Test variant of the omelette, whose pieces are EggOmelettePieceTest components.
 /// </summary>
 public class EggOmeletteTest : IEggStateModel
 {
@@ -47,9 +46,9 @@ public class EggOmeletteTest : IEggStateModel
 	/// </summary>
 	public void DeletePhysic ()
 	{
-		EggOmelettePiece[] eggPieces = GetComponentsInChildren<EggOmelettePiece>();
+		EggOmelettePieceTest[] eggPieces = GetComponentsInChildren<EggOmelettePieceTest>();
 		
-		foreach(EggOmelettePiece eggPiece in eggPieces)
+		foreach(EggOmelettePieceTest eggPiece in eggPieces)
 		{
 			Destroy(eggPiece.rigidbody);
 			eggPiece.collider.isTrigger = true;
