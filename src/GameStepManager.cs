@@ -90,7 +90,7 @@ public class GameStepManager : MonoBehaviour {
             foreach (Camera cam in cams) {
                 if (cam != null) {
                     cam.enabled = false;
-                    cam.tag = string.Empty;
+                    cam.tag = "Untagged";
                     AudioListener l = cam.GetComponent<AudioListener>();
                     if (l != null) {
                         l.enabled = false;
