@@ -81,11 +81,13 @@ public class LevelTest : MonoBehaviour {
 		angle = raightHand ? angle : -angle;
 
 
-		// The clamp acts on currentAngle, which this method never changes; the applied rotation
-		// itself is not limited.
+		// The clamp keeps currentAngle between the limits, and the applied rotation shrinks by what it cut.
+		currentAngle += angle;
 		if (limitAngle) {
+			float unlimited = currentAngle;
 			currentAngle = Mathf.Min(currentAngle,maxAngle);
 			currentAngle = Mathf.Max(currentAngle,minAngle);
+			angle -= unlimited - currentAngle;
 		}
 		
 
@@ -98,7 +100,7 @@ public class LevelTest : MonoBehaviour {
 
 			// Euler z comes back in 0..360, so with a negative minimum it is shifted to -360..0 to
 			// compare against the limits.
-			if (minAngle<0 && currentAngle>0) {
+			if (minAngle<0 && transform.rotation.eulerAngles.z>0) {
 				currentAngle =-360+transform.rotation.eulerAngles.z;
 			}
 			else if (minAngle>=0){

@@ -47,6 +47,16 @@ public class PreviewTests
     }
 
     [Fact]
+    public void TheLeverStopsAtItsLimitAndReportsHowFarItTurned()
+    {
+        Open("leveltest");
+        Game.Run("drag Lever by 150 -300");
+        Vector3 sphere = GameObject.Find("Sphere").transform.position;
+        Assert.True(Mathf.Abs(sphere.x - 3f) < 0.01f && Mathf.Abs(sphere.y) < 0.01f);
+        Assert.Equal(0f, GameObject.Find("Lever").GetComponent<LevelTest>().GetPercentageRotated(), 3);
+    }
+
+    [Fact]
     public void TesterMakesOneManagerThatRunsTheLowestIdStepAndMovesTheCamerasThere()
     {
         string text = NewRun.Logged(() =>

@@ -40,14 +40,14 @@ public static class PreviewLevels
         return guest.GetComponent<RestaurantAnimal>();
     }
 
-    /// <summary>A lever turning about its pivot, its "Sphere" end held by the pointer.</summary>
+    /// <summary>A lever turning about its pivot, its "Sphere" end held by the pointer, clockwise a quarter turn at most.</summary>
     static void LevelTestLevel()
     {
         Camera cam = Kit.Cam(Kit.Obj("Main Camera", null, 0f, 0f, -10f), true);
         GameObject lever = Kit.Obj("Lever");
         Kit.Touchable(lever, 0.5f, 3f).GetComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
         Kit.Obj("Sphere", lever.transform, 0f, 3f, 0f);
-        Kit.Add<LevelTest>(lever, "RotateCamera", cam);
+        Kit.Add<LevelTest>(lever, "RotateCamera", cam, "minAngle", -90f, "maxAngle", 0f);
         Kit.Wake();
     }
 
