@@ -13,6 +13,14 @@ public class PandaControllerInIntro : MonoBehaviour
 
 	private Panda panda;
 
+	void OnDestroy()
+	{
+		if(panda != null)
+		{
+			panda.PandaShowIdle -= PandaShowIdle;
+		}
+	}
+
 	public void InitializeInIntroScene()
 	{
 		InitializeZenletix();

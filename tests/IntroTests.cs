@@ -40,6 +40,17 @@ public class IntroTests
     }
 
     [Fact]
+    public void TheIntroIdlesStayInTheIntro()
+    {
+        Boot();
+        NewRun.Run("wait 6", "tap StartButton", "wait 14", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
+        Assert.Equal(SceneType.SushiScene, SceneStepManager.GetCurrentSceneType());
+        Animation model = Panda.GetInstance().transform.Find("3dmodel").animation;
+        for (int i = 0; i < 900; i++, Game.Frame())
+            Assert.False(model.IsPlaying(PandaAnimations.idleRandom1) || model.IsPlaying(PandaAnimations.idleRandom2));
+    }
+
+    [Fact]
     public void TapWhileTheOverlayCoversDoesNothingAndEscapeOnTheStartScreenQuits()
     {
         Boot();

@@ -13,8 +13,8 @@ public class SaladKitchenTests
 		NewRun.Start();
 		Game.Out = TextWriter.Null;
 		Game.Start();
-		// The first guest of a new run that waits two seconds longer orders salad.
-		Run("wait 6", "tap StartButton", "wait 12", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
+		// The first guest of a new run that waits six seconds longer orders salad.
+		Run("wait 6", "tap StartButton", "wait 16", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
 		Assert.Equal("saladlevel", Application.loadedLevelName);
 		Assert.Equal(SceneType.SaladScene, SceneStepManager.GetCurrentSceneType());
 

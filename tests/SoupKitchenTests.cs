@@ -14,7 +14,7 @@ public class SoupKitchenTests
         NewRun.Start();
         Game.Out = TextWriter.Null;
         Game.Start();
-        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap HomeButton", "wait 8", "tap StartButton", "wait 12",
+        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap HomeButton", "wait 8", "tap StartButton", "wait 11",
             "tap MainDoor", "wait 6", "tap Dog(Clone)", "wait 5");
         Assert.Equal("souplevel", Application.loadedLevelName);
         Assert.Equal(SceneType.SoupScene, SceneStepManager.GetCurrentSceneType());

@@ -13,7 +13,7 @@ public class SushiKitchenTests
         NewRun.Start();
         Game.Out = TextWriter.Null;
         Game.Start();
-        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
+        Run("wait 6", "tap StartButton", "wait 14", "tap MainDoor", "wait 6", "tap Cat(Clone)", "wait 5");
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class WokKitchenTests
         NewRun.Start();
         Game.Out = TextWriter.Null;
         Game.Start();
-        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap HomeButton", "wait 8", "tap StartButton", "wait 13",
+        Run("wait 6", "tap StartButton", "wait 10", "tap MainDoor", "wait 6", "tap HomeButton", "wait 8", "tap StartButton", "wait 12",
             "tap MainDoor", "wait 6", "tap Dog(Clone)", "wait 5");
         Assert.Equal("woklevel", Application.loadedLevelName);
         Assert.Equal(SceneType.FridgeScene, SceneStepManager.GetCurrentSceneType());
