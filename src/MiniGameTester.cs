@@ -15,7 +15,7 @@ public class MiniGameTester : MonoBehaviour {
 
 	void Awake () {
         MiniGameTester[] testers = GameObject.FindObjectsOfType(typeof(MiniGameTester)) as MiniGameTester[];
-        if (testers.Length > 1) {
+        if (testers.Length > 1 && System.Array.Exists(testers, t => t.active)) {
             Destroy(this.gameObject);
             return;
         }
