@@ -17,7 +17,7 @@ public class FadeOut : MonoBehaviour {
 		};
 		Hashtable ht = leanParams.ToHash();
 		// Tweens the sprite alpha from 1 to 0 over duration seconds through UpdateValue.
-		LeanTween.value(gameObject, UpdateValue, 1f, 0f, duration);
+		LeanTween.value(gameObject, UpdateValue, 1f, 0f, duration, ht);
 	}
 
 	public void UpdateValue(float val){

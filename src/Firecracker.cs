@@ -27,7 +27,7 @@ public class Firecracker : MonoBehaviour
 			// Reparents each effect so it survives this object being destroyed 0.1 seconds later.
 			system.transform.parent = transform.parent;	
 			system.Play();
-			Destroy(system, 2f);
+			Destroy(system.gameObject, 2f);
 		}	
 		
 		Destroy(gameObject, 0.1f);

@@ -33,6 +33,7 @@ public class Panda : MonoBehaviour
 		if(instance != this)
 		{
 			Destroy(this.gameObject);
+			enabled = false;
 			GetComponent<UnityInputDetectorBehaviour>().OnTouch -= OnTouch;
 		}
 	}
@@ -275,9 +276,9 @@ public class Panda : MonoBehaviour
 	{
 		foreach(AudioSource source in audioSources)
 		{
-			// Each source's GameObject name is lowercased and compared with the clip name. Only
+			// Each source's GameObject name is compared with the clip name, both lowercased. Only
 			// the first match plays.
-			if(source.name.ToLower() == name)
+			if(source.name.ToLower() == name.ToLower())
 			{
 				source.Play();
 				return;
