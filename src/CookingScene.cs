@@ -277,6 +277,7 @@ public class CookingScene : AsianKitchenScene
         {
 			finalSceneInUse.collider.enabled = true;
 			finalSceneInUse = null;
+			finalSceneBeingUsed = false;
 		}
 		utensilInUse = null;		
 		IngredientsHelper.ActivateIngredientInKitchenDrag();

@@ -43,7 +43,15 @@ public class SoupKitchenTests
         Assert.Equal(pot.transform, GameObject.Find("Carrot(Clone)").transform.parent);
         // The heat turned off in the final scene, then back to the kitchen: the final scene lights the button with the heat again.
         Run("tap FinalUtensil", "wait 1.2", "tap StoveButton", "tap BackButton", "wait 1.2");
-        Run("drag Tomato(Clone) BoilingPot", "wait 4", "tap DoneButton", "wait 3");
+        Run("drag Tomato(Clone) BoilingPot", "wait 4");
+        // A piece held in the boiling pot turns that pot's spoon off, though the final scene was seen before.
+        Vector3 piece = Camera.main.WorldToScreenPoint(GameObject.Find("Tomato(Clone)").GetComponentInChildren<PhysicDragInPot>().collider.bounds.center);
+        Input.SetMouse(piece, true);
+        Game.Frame();
+        Assert.False(GameObject.Find("PotSpoon").collider.enabled);
+        Input.SetMouse(piece, false);
+        Game.Frame();
+        Run("tap DoneButton", "wait 3");
         Assert.NotNull(GameObject.Find("Tomato(Clone)").transform.parent.GetComponent<PlateOnTable>());
         Run("drag Tomato(Clone) FinalUtensil", "wait 2");
         Assert.Equal(SceneType.FinalScene, SceneStepManager.GetCurrentSceneType());
