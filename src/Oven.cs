@@ -122,7 +122,7 @@ public class Oven : MonoBehaviour {
 		// The switch stays untouchable while the drawer is out.
 		ovenSwitchCollider.collider.enabled = false;
 		// Stops a running close tween so the two drawer moves never fight.
-		iTween.StopByName(gameObject, "closedrawer");
+		iTween.StopByName(drawer.gameObject, "closedrawer");
 		iTween.MoveTo(drawer.gameObject, iTween.Hash("name", "opendrawer",
 		                                                        "position", drawerOpenPosition.position, 
 		                                                        "easetype", iTween.EaseType.linear,
@@ -145,7 +145,7 @@ public class Oven : MonoBehaviour {
 	
 	public void CloseDrawer(){
 		closeDrawerSound.audio.Play ();
-		iTween.StopByName(gameObject, "opendrawer");
+		iTween.StopByName(drawer.gameObject, "opendrawer");
 		iTween.MoveTo(drawer.gameObject, iTween.Hash("name", "closedrawer",
 		                                                        "position", drawerClosePosition.position, 
 		                                                        "easetype", iTween.EaseType.linear,
@@ -153,8 +153,8 @@ public class Oven : MonoBehaviour {
 	}
 
 	public void StopDoorITween(){
-		iTween.StopByName(gameObject, "opendoor");
-		iTween.StopByName(gameObject, "closedoor");
+		iTween.StopByName(door.gameObject, "opendoor");
+		iTween.StopByName(door.gameObject, "closedoor");
 	}
 	
 	/// <summary>

@@ -118,7 +118,7 @@ public class UtensilTests
 	[Fact]
 	public void OvenDrawerTakesTheIngredientTheDoorClosesTheSwitchBakesItAndTheOvenOpensWhenDone()
 	{
-		KitchenTests.ToTable("Tomato");
+		KitchenTests.ToTable("Tomato", "Carrot");
 		Drop("Tomato", "Oven", SceneType.OvenScene);
 		Game.Run("wait 3");
 		Assert.Equal("DrawerTray", GameObject.Find("Tomato(Clone)").transform.parent.name);
@@ -131,6 +131,17 @@ public class UtensilTests
 		Game.Run("wait 4");
 		Assert.Equal(SceneType.CookingScene, SceneStepManager.GetCurrentSceneType());
 		InPlate<IngredientBase>("Tomato(Clone)");
+		// An ingredient held over the oven while its door still closes: the oven's hint stops the door's turn.
+		Game.Run("wait 0.5");
+		Transform door = GameObject.Find("OvenDoor").transform;
+		foreach (string at in new[] { "Carrot(Clone)", "Oven", "Oven" })
+		{
+			Input.SetMouse(Camera.main.WorldToScreenPoint(GameObject.Find(at).collider.bounds.center), true);
+			Game.Frame();
+		}
+		Quaternion hinted = door.localRotation;
+		Game.Run("wait 0.5");
+		Assert.Equal(hinted, door.localRotation);
 	}
 
 	[Fact]
