@@ -167,7 +167,7 @@ public class FryingPanCustomDrag3d : MonoBehaviour
 
     private Camera GetCamera()
     {
-        return overrideCamera != null ? overrideCamera : Camera.mainCamera;
+        return overrideCamera != null ? overrideCamera : Camera.main;
     }
 
     public void StartDragging()

@@ -42,7 +42,7 @@ public class PagedSwipeContainer : MonoBehaviour {
 	
     public Camera GetCameraToUse()
     {
-        return cameraToUse != null ? cameraToUse : Camera.mainCamera;
+        return cameraToUse != null ? cameraToUse : Camera.main;
     }
 
     private void FitToCamera()

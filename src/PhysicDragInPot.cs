@@ -289,7 +289,7 @@ public class PhysicDragInPot : MonoBehaviour {
         }
         else
         {
-            return Camera.mainCamera;
+            return Camera.main;
         }
 
     }

@@ -34,7 +34,7 @@ public class SplitForMaki : MonoBehaviour {
 			end = Input.mousePosition;
 			started = false;
 			
-			Camera cam = Camera.mainCamera;
+			Camera cam = Camera.main;
 			float nearz = cam.near;
 			float dist = Vector3.Distance(start, end);
 			// The swipe is sampled every density pixels of screen distance, e.g. a 350 pixel swipe

@@ -224,7 +224,7 @@ public class saladCustomDrag3d : MonoBehaviour
 	
 	private Camera GetCamera ()
 	{
-		return overrideCamera != null ? overrideCamera : Camera.mainCamera;
+		return overrideCamera != null ? overrideCamera : Camera.main;
 	}
 
 	public void StartDragging ()

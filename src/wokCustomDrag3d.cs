@@ -204,7 +204,7 @@ public class wokCustomDrag3d : MonoBehaviour
 
     private Camera GetCamera()
     {
-        return overrideCamera != null ? overrideCamera : Camera.mainCamera;
+        return overrideCamera != null ? overrideCamera : Camera.main;
     }
 
     public void StartDragging()
