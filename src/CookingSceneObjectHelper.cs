@@ -34,9 +34,11 @@ public class CookingSceneObjectHelper : MonoBehaviour {
 	
 	private void OnDestroy()
     {
-		// Also clears the static field when a destroyed duplicate runs this, leaving GetInstance
-		// null even though the first instance still exists.
-		cookingSceneObjectHelper = null;
+		// Only the instance in use clears the static field; a destroyed duplicate leaves it.
+		if (cookingSceneObjectHelper == this)
+		{
+			cookingSceneObjectHelper = null;
+		}
 	}
 	
 	public static CookingSceneObjectHelper GetInstance()

@@ -39,8 +39,11 @@ public class PandaControllerInKitchenScene : MonoBehaviour
 			panda.OnPandaMoveFinish -= OnPandaMoveFinish;
 			panda.PandaShowIdle -= PandaShowIdle;
 		}
-		DishBase.GetInstance().OnTooMuchPepperInDish -= OnTooMuchPepperInDish;
-		DishBase.GetInstance().OnTooMuchCondimentInDish -= OnTooMuchCondimentInDish;
+		if(DishBase.GetInstance() != null)
+		{
+			DishBase.GetInstance().OnTooMuchPepperInDish -= OnTooMuchPepperInDish;
+			DishBase.GetInstance().OnTooMuchCondimentInDish -= OnTooMuchCondimentInDish;
+		}
 		if(container != null)
 		{
 			HideContainerInHand();
