@@ -48,6 +48,9 @@ public class IngredientVerticalList : MonoBehaviour
             if (ingredientsCount < ingredientPrefabList.Count)
             {
                 ingredients[ingredientsCount].transform.parent = slot.transform;
+                // The fridge model and size come first, so that the height below is theirs.
+                ingredients[ingredientsCount].SwitchToInFridgeModel();
+                ingredients[ingredientsCount].transform.localScale = ingredients[ingredientsCount].sizeInFridge;
 
                 Vector3 tempPosition = Vector3.zero;
                 // Raised by half the bounding box height, so the item rests on the slot origin

@@ -211,7 +211,7 @@ public class PagedSwipeContainer : MonoBehaviour {
 		state = State.InActive;
 		// This one basically states that we are in the fridge scene , and somehow reached the 
 		// fridge list end. so rememeber that this is diffrent from RollOut() :(
-		if(currentPage == GetComponent<NewIngredientVerticalControler>().GetPageNumber() - 1){
+		if(currentPage > 0 && currentPage == GetComponent<NewIngredientVerticalControler>().GetPageNumber() - 1){
 			RollToPage(0, true);
 		}
 	}
