@@ -162,6 +162,11 @@ public class FryingPanCustomDrag3d : MonoBehaviour
 			this.rigidbody.velocity = Vector3.zero;
 			StopDragging();
         }
+        else if (touch.fingerId == 0)
+        {
+			// A drag begun by a touch on the pan itself ends on release too.
+			StopDragging();
+        }
 	}
 	
 
