@@ -311,7 +311,7 @@ public class FryingPanUtensil : Utensil
 	{
 		// Time already cooked is stored so the next SwithOn blends only over what remains of
 		// duration.
-		spentTime = Time.time - startTime;
+		spentTime += Time.time - startTime;
 		isSwitchTurnedOn = false;
 		cookingScene.TurnOffSwitch (1);
 		GetComponentInChildren<SmokeControl> ().StopSmoke ();
@@ -322,6 +322,7 @@ public class FryingPanUtensil : Utensil
 			ingredientIsMixture = true;
 			stopTime = Time.time;
 		}
+		CancelInvoke("StartButtonBlinking");
 		StopButtonBlinking();
 	}
 	
