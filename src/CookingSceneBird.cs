@@ -23,6 +23,11 @@ public class CookingSceneBird : MonoBehaviour
 
 	public void FlyIn()
 	{
+		// No second flight, nor its sound, while the bird flies.
+		if (isFlying) 
+        {
+			return;
+		}
 		// Even odds of each path; each path has its own sound.
 		float value = UnityEngine.Random.Range(0f, 1f);
 		if (value < 0.5f) 

@@ -299,8 +299,8 @@ public class CuttingBoardUtensil : Utensil {
 	}
 
 	private void OnIngredientReady() {
-		// The handler is added on every call and never removed here, so repeated gratings can
-		// stack OnGratterReady calls.
+		// Removing first keeps one subscription over repeated gratings.
+		gratterPosition.OnGratterReady-=OnGratterReady;
 		gratterPosition.OnGratterReady+=OnGratterReady;
 		gratterPosition.MoveGratter();
 	}

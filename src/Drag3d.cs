@@ -189,6 +189,10 @@ public class Drag3d : MonoBehaviour {
 
 			// compute offset
 			offset = thisPositionOnPlane - positionOnPlane;
+			// Update adds the offset to each point, so the seed has it too.
+			if(useOffset){
+				mousePreviousPosition += offset;
+			}
 			dragging = true;
 
 			// Dispatchs OnDragStart event

@@ -306,7 +306,7 @@ public class IngredientInFridge : MonoBehaviour
                         // Assumes the child that carries IngredientBase also carries
                         // IngredientInFridge.
                         tempSlot.GetComponentInChildren<IngredientInFridge>().ShowTheIngredient(true);
-                        tempSlot.SetIfSlotInFridgeIsEmpty(true);
+                        tempSlot.SetIfSlotInFridgeIsEmpty(false);
                     }
                 }
             }

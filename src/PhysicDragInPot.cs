@@ -75,7 +75,8 @@ public class PhysicDragInPot : MonoBehaviour {
             StartDragging();
             // The spoon collider is switched off while an item is dragged, and only the mouse-up
             // path turns it back on.
-            DesactivateSpoon();
+            if (dragging)
+                DesactivateSpoon();
         }
 
         if(Input.GetMouseButton(0))

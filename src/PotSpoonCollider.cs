@@ -88,6 +88,12 @@ public class PotSpoonCollider : MonoBehaviour {
 
     private void PlaySpoonSound()
     {
+        // Stirring again before a release's fade-out is over calls off its stop and fades back in.
+        if(IsInvoking("StopSound"))
+        {
+            CancelInvoke("StopSound");
+            audioSource.GetComponent<AudioVolumeControl>().FadeIn(0.2f, 0);
+        }
         if(!audioSource.isPlaying)
         {
             audioSource.Play();
