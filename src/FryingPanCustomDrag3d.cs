@@ -162,12 +162,17 @@ public class FryingPanCustomDrag3d : MonoBehaviour
 			this.rigidbody.velocity = Vector3.zero;
 			StopDragging();
         }
+        else if (touch.fingerId == 0)
+        {
+			// A drag begun by a touch on the pan itself ends on release too.
+			StopDragging();
+        }
 	}
 	
 
     private Camera GetCamera()
     {
-        return overrideCamera != null ? overrideCamera : Camera.mainCamera;
+        return overrideCamera != null ? overrideCamera : Camera.main;
     }
 
     public void StartDragging()
