@@ -310,8 +310,10 @@ public class FryingPanUtensil : Utensil
 	public void SwitchOff ()
 	{
 		// Time already cooked is stored so the next SwithOn blends only over what remains of
-		// duration.
-		spentTime += Time.time - startTime;
+		// duration; a switch-on still pending is dropped.
+		CancelInvoke("SwithOn");
+		if (isSwitchTurnedOn)
+			spentTime += Time.time - startTime;
 		isSwitchTurnedOn = false;
 		cookingScene.TurnOffSwitch (1);
 		GetComponentInChildren<SmokeControl> ().StopSmoke ();

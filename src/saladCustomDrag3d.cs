@@ -219,6 +219,11 @@ public class saladCustomDrag3d : MonoBehaviour
 			rigidbody.velocity = Vector3.zero;
 			StopDragging ();
 		}
+		else if (touch.fingerId == 0)
+		{
+			// A drag begun by a touch on the spoon itself ends on release too.
+			StopDragging ();
+		}
 			
 	}
 	

@@ -194,6 +194,9 @@ public class wokCustomDrag3d : MonoBehaviour
     {
         if (touch.fingerId != 0 || !IsWokSceneStarted) // pan finger is always 0
         {
+            // A drag begun by a touch on the wok itself ends on release too.
+            if (touch.fingerId == 0)
+                StopDragging();
             return;
         }
         collider.enabled = false;

@@ -116,6 +116,16 @@ public class UtensilTests
 	}
 
 	[Fact]
+	public void FryingPanSwitchedOffBeforeItsHeatComesOnStaysOff()
+	{
+		KitchenTests.ToTable("Egg");
+		Drop("Egg", "FryingPan", SceneType.FryingPanScene);
+		Game.Run("tap Switch");
+		Game.Run("wait 1.5");
+		Assert.False(LightOn(1));
+	}
+
+	[Fact]
 	public void OvenDrawerTakesTheIngredientTheDoorClosesTheSwitchBakesItAndTheOvenOpensWhenDone()
 	{
 		KitchenTests.ToTable("Tomato", "Carrot");
