@@ -401,19 +401,21 @@ public class IngredientBase : MonoBehaviour {
     }
 
     /// <summary>
-    /// Renderers are re-enabled at alpha 1 first, so the fade-in starts from the current value,
-    /// which is 1.
+    /// Starts from the alpha shown before the renderers are re-enabled at alpha 1: 0 when they
+    /// were hidden, so a faded-out or hidden ingredient fades in.
     /// </summary>
     public void FadeIn()
     {
-        ShowMeshes();
         GetAllRendererInChildren();
+        float fromAlpha = ingredientRenderers[0].enabled ? ingredientRenderers[0].material.GetFloat("_OverallAlpha") : 0f;
+        ShowMeshes();
+        UpdateOverallAlpha(fromAlpha);
         iTween.StopByName(gameObject, "ingredientFadeOut");
         Hashtable fadeInHash = new Hashtable
         {
             {"name", "ingredientFadeIn"},
             {"easetype", iTween.EaseType.easeOutCubic},
-            {"from", ingredientRenderers[0].material.GetFloat("_OverallAlpha")},
+            {"from", fromAlpha},
             {"to", 1f},
             {"onupdate", "UpdateOverallAlpha"},
             {"onupdatetarget", gameObject},
