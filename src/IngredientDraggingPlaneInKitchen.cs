@@ -15,7 +15,6 @@ public class IngredientDraggingPlaneInKitchen : MonoBehaviour {
 	/// </summary>
 	public Plane GetDraggingPlane()
 	{
-		Plane draggingPlane = new Plane(transform.forward, transform.position);
-		return draggingPlane;
+		return new Plane(transform.forward, transform.position);
 	}
 }
