@@ -208,7 +208,7 @@ public class IngredientBase : MonoBehaviour {
 	/// is not Drag3d, input detector or IngredientBase, is destroyed.
 	/// </summary>
 	private void DestroyTemporaryComponents () {
-		List<UnityInputDetectorBehaviour> listOfCollidersToDestroy = new List<UnityInputDetectorBehaviour> ();
+		List<UnityInputDetectorBehaviour> inputDetectorsToDestroy = new List<UnityInputDetectorBehaviour> ();
 		Component[] components = transform.GetComponentsInChildren<Component>();
 		foreach(Component component in components) {
 			bool isTransform = component is Transform;
@@ -219,7 +219,7 @@ public class IngredientBase : MonoBehaviour {
 			bool isUnityInputDetectorBehaviour = component is UnityInputDetectorBehaviour;
 			bool isIngredient = component is IngredientBase;
 			bool isGrater = component is GratterPoint;
-			bool isIngredientBoiled = component is IngredientInThePlate;
+			bool isIngredientInThePlate = component is IngredientInThePlate;
 
             if (isCollider) {
 				continue;
@@ -229,10 +229,10 @@ public class IngredientBase : MonoBehaviour {
 				continue;
 			} else if (isGrater) {
 				continue;
-			} else if (isIngredientBoiled) {
+			} else if (isIngredientInThePlate) {
 				continue;
 			} else if (!isDirectlyRelatedToIngredient && isUnityInputDetectorBehaviour) {
-				listOfCollidersToDestroy.Add((UnityInputDetectorBehaviour) component);
+				inputDetectorsToDestroy.Add((UnityInputDetectorBehaviour) component);
 			} else if (isDirectlyRelatedToIngredient && (isCollider || isDrag3d || isUnityInputDetectorBehaviour || isIngredient)) {
 				continue;
 			} else {
@@ -240,7 +240,7 @@ public class IngredientBase : MonoBehaviour {
 				DestroyImmediate(component);
 			}
 		}
-		foreach (UnityInputDetectorBehaviour component in listOfCollidersToDestroy) {
+		foreach (UnityInputDetectorBehaviour component in inputDetectorsToDestroy) {
 			DestroyImmediate(component);
 		}
 	}
