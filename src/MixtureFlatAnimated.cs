@@ -61,7 +61,7 @@ public class MixtureFlatAnimated : IMixtureStateModel
 			bool boxColliderOfMixture = (component.gameObject == mixtureRenderer.gameObject);
 			bool componentIsDrag = component is Drag3d;
 			bool componentIsMixtureState = component is IMixtureStateModel;
-			bool componentIsMixtureBall = component is MixtureFlatAnimatedRenderer;
+			bool componentIsMixtureRenderer = component is MixtureFlatAnimatedRenderer;
 			bool componentIsAnimation = component is Animation;		
 			bool componentIsRigidBody = component is Rigidbody;		
 								
@@ -69,7 +69,7 @@ public class MixtureFlatAnimated : IMixtureStateModel
 			bool mixtureAllowedComponents = boxColliderOfMixture &&  
 											 (componentIsCollider ||  
 											  componentIsDrag ||
-											  componentIsMixtureBall );
+											  componentIsMixtureRenderer );
 			
 			if (componentIsCollider)
 			{
