@@ -40,7 +40,7 @@ public class MixturePot : IMixtureStateModel {
 			bool isRenderer = component is MeshFilter ||component is MeshRenderer || component is SkinnedMeshRenderer;
 			bool isCollider = component is Collider;
 			bool itselfFlag = (component.gameObject == mixtureRenderer.gameObject);
-			bool isCameraBehaviour = component is Drag3d;
+			bool isDrag3d = component is Drag3d;
 			bool isInputDetector = component is UnityInputDetectorBehaviour;
 			bool isIMixtureState = component is IMixtureStateModel;
 			bool isMixtureRenderer = component is MixturePotRenderer;
@@ -59,7 +59,7 @@ public class MixturePot : IMixtureStateModel {
 				continue;
 			// Never reached for colliders, since those already continued above; only keeps Drag3d,
 			// input detector and MixturePotRenderer on the renderer object itself.
-			if (itselfFlag && (isCollider || isCameraBehaviour || isInputDetector || isMixtureRenderer))
+			if (itselfFlag && (isCollider || isDrag3d || isInputDetector || isMixtureRenderer))
 				continue;
 			
 			Destroy(component);
