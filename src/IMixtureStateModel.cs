@@ -185,7 +185,7 @@ public class IMixtureStateModel : MonoBehaviour {
 			i.gameObject.collider.isTrigger = false;
 			CreateBubble bubble = i.gameObject.AddComponent<CreateBubble>();
 			bubble.GenerateBubbles();
-			PiecesBehaviourInFryingPan piecesBehaviourWok = i.gameObject.AddComponent<PiecesBehaviourInFryingPan>();
+			PiecesBehaviourInFryingPan piecesBehaviourInPan = i.gameObject.AddComponent<PiecesBehaviourInFryingPan>();
 			Rigidbody rigidBody = i.rigidbody;
 			if(rigidBody == null){
 				rigidBody = i.gameObject.AddComponent<Rigidbody>();
