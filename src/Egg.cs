@@ -178,18 +178,18 @@ public class Egg : IngredientBase
 
     public void SwitchToScramble()
     {
-        EggOmeletteJuice boiledEggModel = eggStateModel as EggOmeletteJuice;
-        Vector3 originalEggPositionInFrying = boiledEggModel.GetComponentInChildren<Renderer>().transform.position;
+        EggOmeletteJuice juiceModel = eggStateModel as EggOmeletteJuice;
+        Vector3 originalEggPositionInFrying = juiceModel.GetComponentInChildren<Renderer>().transform.position;
         transform.FindChild("3dmodelomelette").position = Vector3Helper.ModifyY(
             originalEggPositionInFrying,
             originalEggPositionInFrying.y + 0.1f);
-        transform.FindChild("3dmodelomelette").rotation = boiledEggModel.transform.rotation;
+        transform.FindChild("3dmodelomelette").rotation = juiceModel.transform.rotation;
         transform.FindChild("3dmodelomelette").gameObject.SetActive(true);
         eggState = EggState.Omelette;
         StartCoroutine(StartOmeletteTransition());
         transform.FindChild("transitionJuiceOmelette").gameObject.SetActive(true);
         transform.FindChild("transitionJuiceOmelette").position =
-            boiledEggModel.GetComponentInChildren<Renderer>().transform.position;
+            juiceModel.GetComponentInChildren<Renderer>().transform.position;
         GetComponentInChildren<EggTransitionSmoke>().PlaySmokeEffect();
     }
 
