@@ -126,7 +126,7 @@ public class IngredientInFridge : MonoBehaviour
 
         // Added on every touch and removed in OnTouchRelease, so touches and releases must stay
         // paired.
-        inFridgeListener.AddListenerForIngredient((IngredientBase)GetComponent<IngredientBase>());
+        inFridgeListener.AddListenerForIngredient(GetComponent<IngredientBase>());
         
     }
 
@@ -139,7 +139,7 @@ public class IngredientInFridge : MonoBehaviour
         animalInFridge.StopEyeFollowFinger();
         // The animal's gaze returns to the fridge look-at point 0.3 s after release.
         Invoke("LookAtTheFridge", 0.3f);
-        inFridgeListener.RemoveListenerForIngredient((IngredientBase)GetComponent<IngredientBase>());
+        inFridgeListener.RemoveListenerForIngredient(GetComponent<IngredientBase>());
         // Release also runs the container overlap test, so a drop on the container is seen here as
         // well as in OnDragEnd.
         DragEndCheckIsInContainer();
@@ -157,7 +157,7 @@ public class IngredientInFridge : MonoBehaviour
         if(!isResetDrag && (ingredientState == IngredientState.InFridge))
         {
             animalInFridge.StopAnimation();
-            animalInFridge.AnimalSeeIngredientReaction((IngredientBase)GetComponent<IngredientBase>());
+            animalInFridge.AnimalSeeIngredientReaction(GetComponent<IngredientBase>());
         }
     }
 
@@ -234,7 +234,7 @@ public class IngredientInFridge : MonoBehaviour
         //如果食材可以被重置回冰箱 则执行后面的代码
         if (!isResetDrag && dragEndTime - dragStartTime > 0.2f && GetComponent<iTween>() == null)
         {
-            ((IngredientInThePlate)render).transform.localPosition = new Vector3(0, 0, 0);
+            render.transform.localPosition = new Vector3(0, 0, 0);
             // This path needs a non-reset drag, more than 0.2 s between drag start and end, and no
             // iTween already on the object. Otherwise MoveBackToFridgeOnClick snaps it back.
             transform.parent = slotInFridge.transform;
@@ -243,11 +243,11 @@ public class IngredientInFridge : MonoBehaviour
             // instead.
             if (slotInFridge.rotationInSlot != Vector3.zero)
             {
-                ((IngredientInThePlate)GetComponentInChildren<IngredientInThePlate>()).transform.localRotation = Quaternion.Euler(slotInFridge.rotationInSlot);
+                GetComponentInChildren<IngredientInThePlate>().transform.localRotation = Quaternion.Euler(slotInFridge.rotationInSlot);
             }
             else
             {
-                ((IngredientInThePlate)GetComponentInChildren<IngredientInThePlate>()).transform.localRotation = slotInFridge.originalRotation;
+                GetComponentInChildren<IngredientInThePlate>().transform.localRotation = slotInFridge.originalRotation;
             }
 
             transform.localPosition = positionInFridge;
@@ -317,7 +317,7 @@ public class IngredientInFridge : MonoBehaviour
     {
         if(!isResetDrag)
         {
-            ((IngredientInThePlate)render).transform.localPosition = new Vector3(0, 0, 0);
+            render.transform.localPosition = new Vector3(0, 0, 0);
             transform.parent = slotInFridge.transform;
 
             transform.localPosition = positionInFridge;
@@ -342,7 +342,7 @@ public class IngredientInFridge : MonoBehaviour
         {
             // Uses an overlap of axis-aligned bounds with the container's Detector child, not a
             // physics trigger.
-            if (((Transform)transform).collider.bounds.Intersects(((IngredientContainer)ingredientContainer).transform.FindChild("Detector").collider.bounds))
+            if (transform.collider.bounds.Intersects(ingredientContainer.transform.FindChild("Detector").collider.bounds))
             {
                 ingredientState = IngredientState.InTheContainer;
             }
