@@ -21,7 +21,7 @@ public class PotSoup : MonoBehaviour {
 	void Start ()
     {
         // The spoon script is read from a sibling SpoonRotatingCollider under the same parent.
-        spoonRotateScript = ((SpoonRotatingCollider)transform.parent.GetComponentInChildren<SpoonRotatingCollider>()).GetComponent<DragRotate3d>();
+        spoonRotateScript = transform.parent.GetComponentInChildren<SpoonRotatingCollider>().GetComponent<DragRotate3d>();
         ripple = GetComponentInChildren<PotSoupRipple>();
 
         rotatingAxis = new Vector3(0,1,0);
