@@ -93,7 +93,7 @@ public class Fridge : MonoBehaviour {
 			newIngredientVerticalControler.PlaySound("SlideFallSoundContainer");
 		}else{
 			// The int overload excludes the max, so the page is 0 to 4.
-			pagedSwipeContainer.RollToPage((int)Random.Range(0, 5), false);
+			pagedSwipeContainer.RollToPage(Random.Range(0, 5), false);
 		}
     }
 	
