@@ -37,8 +37,7 @@ public class FirecrackersController : MonoBehaviour
 		// OnEndFiring comes about 0.75 seconds after the start.
 		for (int i = firecrackers.Length - 1; i >= 0; i--)
 		{
-			int idx = i;
-			firecrackers[idx].Fire();
+			firecrackers[i].Fire();
 			yield return new WaitForSeconds(delayBetweenFiring);
 		}
 		if (OnEndFiring != null)
