@@ -334,8 +334,7 @@ public class saladCustomDrag3d : MonoBehaviour
 	private void InitializePlane(){ //if should not put on plane only change the normal when first touch so that will not effect other component
 		
 		if(! putObjectOnPlane){
-			Plane plane = new Plane (normal.normalized,  transform.position);
-			this.plane = plane;
+			this.plane = new Plane (normal.normalized,  transform.position);
 		}else{
 			this.plane = new Plane (normal.normalized, pointIn);
 		}

@@ -235,8 +235,7 @@ public class wokCustomDrag3d : MonoBehaviour
         // keeps its depth; otherwise it uses the fixed pointIn.
         if (!putObjectOnPlane)
         {
-            Plane curPlane = new Plane(normal.normalized, transform.position);
-            plane = curPlane;
+            plane = new Plane(normal.normalized, transform.position);
         }
         else
         {
