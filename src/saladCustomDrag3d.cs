@@ -239,7 +239,7 @@ public class saladCustomDrag3d : MonoBehaviour
 
 		//because we're usgin a plane we can't use a raycast to grab an object
 		//instead we project the input position on the plane
-		Vector3 difference = new Vector3(); 
+		Vector3 positionOnPlane = new Vector3(); 
 		
 		//screen projection to the current plane
 		Vector3 inputPosition = GetInputPosition ();
@@ -250,14 +250,14 @@ public class saladCustomDrag3d : MonoBehaviour
 		InitializePlane ();
 		
 		Vector3 worldInputPosition = usedCamera.ScreenToWorldPoint (new Vector3 (inputPosition.x, inputPosition.y, 1));
-		bool projectionApplied = GetScreenProjectionOnPlane(new Vector3 (worldInputPosition.x, worldInputPosition.y, worldInputPosition.z), out difference);
+		bool projectionApplied = GetScreenProjectionOnPlane(new Vector3 (worldInputPosition.x, worldInputPosition.y, worldInputPosition.z), out positionOnPlane);
 			
 		// If the ray misses the plane no drag starts and no OnDragStart is sent.
 		if (projectionApplied) {
 			//let's drag
-			mousePreviousPosition = difference;
+			mousePreviousPosition = positionOnPlane;
 			
-			transform.position = difference;
+			transform.position = positionOnPlane;
 			dragging = true;
 			
 			Dispatch ("OnDragStart");
