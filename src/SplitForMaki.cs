@@ -39,11 +39,11 @@ public class SplitForMaki : MonoBehaviour {
 			float dist = Vector3.Distance(start, end);
 			// The swipe is sampled every density pixels of screen distance, e.g. a 350 pixel swipe
 			// gives 100 rays. A swipe shorter than 3.5 pixels gives zero steps and no cut.
-			int steps = (int)((float)dist/(float)density);
+			int steps = (int)(dist/density);
 		
 			for (int i = 0; i < steps; i++)
 			{
-				Ray ray = cam.ScreenPointToRay(Vector3.Lerp((Vector3)start, (Vector3)end, (float)i/(float)steps));
+				Ray ray = cam.ScreenPointToRay(Vector3.Lerp(start, end, (float)i/(float)steps));
 				RaycastHit hit;
 				if(Physics.Raycast(ray,out hit))
 				{

@@ -314,7 +314,7 @@ public class Sushi : MonoBehaviour {
 			IngredientForMaki[] tempIngredientForMaki = cutSushi.GetComponentsInChildren<IngredientForMaki>();
 			
 			//combine ingredients to 
-			Transform tempSusy = cutSushi.transform.FindChild("SeaweedAndRice") as Transform;
+			Transform tempSusy = cutSushi.transform.FindChild("SeaweedAndRice");
 			BoxCollider deletedBoxCollider = tempSusy.GetComponent<BoxCollider>();
 			if(deletedBoxCollider != null)
 				Destroy(deletedBoxCollider);
