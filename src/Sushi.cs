@@ -270,8 +270,7 @@ public class Sushi : MonoBehaviour {
 	
 	public void PlaceThePiecesOfSushi(){
         foreach(SplitForMaki cutSushi in cuttedSushis){
-            Vector3 tempNewEulerAngles = new Vector3(0,0,90);
-            cutSushi.transform.rotation = Quaternion.Euler(tempNewEulerAngles);
+            cutSushi.transform.rotation = Quaternion.Euler(new Vector3(0,0,90));
         }
 	}
 
