@@ -28,7 +28,7 @@ public class iTweenParams
 	public GameObject onUpdateTarget { get { return (GameObject)values["onupdatetarget"]; } set { values["onupdatetarget"] = value; } }
 	public string onComplete { get { return (string)values["oncomplete"]; } set { values["oncomplete"] = value; } }
 	public GameObject onCompleteTarget { get { return (GameObject)values["oncompletetarget"]; } set { values["oncompletetarget"] = value; } }
-	public object onCompleteParams { get { return (object)values["oncompleteparams"]; } set { values["oncompleteparams"] = value; } }
+	public object onCompleteParams { get { return values["oncompleteparams"]; } set { values["oncompleteparams"] = value; } }
 
 	public Hashtable ToHash()
 	{
