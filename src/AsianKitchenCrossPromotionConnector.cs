@@ -20,8 +20,7 @@ public class AsianKitchenCrossPromotionConnector : ICsConnector
 	
 	public bool GetShowPromotion()
 	{
-		bool onOff = SavingManager.GetManager().promotionEnabled;
-		return onOff;
+		return SavingManager.GetManager().promotionEnabled;
 	}
 	
 	public void SetShowPromotion(bool on)
@@ -42,8 +41,7 @@ public class AsianKitchenCrossPromotionConnector : ICsConnector
 
 	public bool GetSoundEnabled()
 	{
-		bool onOff = SavingManager.GetManager().soundEnabled;
-		return onOff;
+		return SavingManager.GetManager().soundEnabled;
 	}
 	
 	public void SetSoundEnabled(bool on)
@@ -60,8 +58,7 @@ public class AsianKitchenCrossPromotionConnector : ICsConnector
 	
 	public bool GetMusicEnabled()
 	{
-		bool onOff = SavingManager.GetManager().musicEnabled;
-		return onOff;
+		return SavingManager.GetManager().musicEnabled;
 	}
 	
 	public void SetMusicEnabled(bool on)
