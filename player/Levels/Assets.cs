@@ -22,7 +22,7 @@ public static class GameAssets
         Kit.Add<PandaEyeFollow>(panda, "eyes", new Transform[0]);
         // The clips are on the model, "3dmodel" (AnimalTester plays them there).
         GameObject model = Kit.Obj("3dmodel", panda.transform);
-        Animation clips = Kit.Clips(model, 1.5f);
+        Kit.Clips(model, 1.5f);
         foreach (FieldInfo f in typeof(PandaAnimations).GetFields())
             if (f.IsLiteral) Kit.Clips(model, 1.5f, (string)f.GetValue(null));
         // Panda.PlaySound picks the source whose object is named like the clip.
