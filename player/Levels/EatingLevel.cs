@@ -36,7 +36,7 @@ public static class EatingLevel
         Transform stand = Kit.Obj("PandaStandPosition", null, 3.2f, 0f, 4.5f).transform;
         stand.rotation = Quaternion.Euler(0f, 180f, 0f);
         Transform nearTable = Kit.Obj("NearTablePosition", null, 2.8f, 0f, 1.5f).transform;
-        Transform kitchenDoor = Kit.Obj("ServeDishPosition", null, 6.5f, 0f, 1.5f).transform;
+        Transform serveDish = Kit.Obj("ServeDishPosition", null, 6.5f, 0f, 1.5f).transform;
         Path("pandagotoserveposition", new Vector3(3f, 0f, 2.5f), new Vector3(2.8f, 0f, 1.5f));
         Path("pandagotokitchen", new Vector3(5f, 0f, 1.5f), new Vector3(6.5f, 0f, 1.5f));
         Path("pandaservedish", new Vector3(5f, 0f, 1.5f), new Vector3(2.8f, 0f, 1.5f));
@@ -75,7 +75,7 @@ public static class EatingLevel
         AnimalControllerInEatingScene animals = Kit.Add<AnimalControllerInEatingScene>(level, "chair", chairs, "outsideDoorPosition", outside,
             "thinkingBubble", thinking, "eyeFollowPanel", panel);
         PandaControllerInEatingScene panda = Kit.Add<PandaControllerInEatingScene>(level, "pandaStandPosition", stand,
-            "serveDishPosition", kitchenDoor, "nearTablePosition", nearTable, "scaleInEatingScene", Vector3.one,
+            "serveDishPosition", serveDish, "nearTablePosition", nearTable, "scaleInEatingScene", Vector3.one,
             "innerDoor", inner, "outerDoor", outer, "eyeFollowPanel", panel);
         Kit.Add<EatingSceneObjectHelper>(level, "animalController", animals, "pandaController", panda,
             "tablePosition", tablePosition, "leavePosition", leave, "dishDragColliders", new[] { top }, "feedBackBubble", feedbackBubble,
