@@ -70,7 +70,7 @@ public class RestaurantTests
         }
     }
 
-    /// <summary>Orders (a tap on the guest) and goes to the kitchen's level; until the kitchens are built, a level with only its scene.</summary>
+    /// <summary>Orders (a tap on the guest) and goes to the kitchen's level, here a level with only its scene.</summary>
     static void OrderAndGoToTheKitchen()
     {
         SceneType kitchen = (SceneType)System.Enum.Parse(typeof(SceneType), Ordered() + "Scene");
