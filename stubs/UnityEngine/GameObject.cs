@@ -13,8 +13,7 @@ namespace UnityEngine
         Transform transformField;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, true) { }
-        internal GameObject(string name, bool register)
+        public GameObject(string name)
         {
             goName = name;
             transformField = new Transform();

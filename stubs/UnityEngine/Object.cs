@@ -96,7 +96,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, false);
+            var go = new GameObject(src.name);
             go.tag = src.tag; go.layer = src.layer; go.activeSelfField = src.activeSelfField;
             map[src] = go; map[src.transform] = go.transform;
             Transform st = src.transform, t = go.transform;
