@@ -106,17 +106,11 @@ public class CreateBubble : MonoBehaviour
 			if(null != GetComponentInChildren<EggSunnyAnimatedRendererWhite>())
 			{
 				SkinnedMeshRenderer curBounds = GetComponentInChildren<EggSunnyAnimatedRendererWhite>().GetComponentInChildren<SkinnedMeshRenderer>();
-				Vector3 pos = curBounds.bounds.center;
-				Vector3 size = curBounds.bounds.size;
-				Bounds objBound = new Bounds(curBounds.bounds.center, curBounds.bounds.size);
-				return objBound;
+				return new Bounds(curBounds.bounds.center, curBounds.bounds.size);
 			}
 			else {
 				SkinnedMeshRenderer curBounds = GetComponentInChildren<SkinnedMeshRenderer>();
-				Vector3 pos = curBounds.bounds.center;
-				Vector3 size = curBounds.bounds.size;
-				Bounds objBound = new Bounds(curBounds.bounds.center, curBounds.bounds.size);
-				return objBound;
+				return new Bounds(curBounds.bounds.center, curBounds.bounds.size);
 			}
 		}
 		else {

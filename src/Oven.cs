@@ -113,8 +113,7 @@ public class Oven : MonoBehaviour {
 
 	public Vector3 GetStuffOnDrawerPosition()
 	{
-		Vector3 stuffPosition = drawer.transform.position;
-		return stuffPosition;
+		return drawer.transform.position;
 	}
 
 	public void OpenDrawer(){
