@@ -26,7 +26,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera mainCamera { get { return main; } }
         public static Camera[] allCameras
         {
             get
